@@ -1,0 +1,55 @@
+/*
+ * Defines one sealed SqlBuilder per dialect. Each constructor passes the base a dialect object, or
+ * null for SQLite, then installs a Clone() of that dialect's RebuildOptions preset. GetDialect
+ * returns a constant inherited from the base.
+ */
+namespace ApacheHBaseConnector {
+    internal sealed class SqLiteSqlBuilder : EvdeFen.Sql.SqlBuilder {
+        /// <summary>
+        /// Unlike the other two builders, this passes null as the dialect object; only
+        /// SetBuildOptions brings in SQLite's settings.
+        /// </summary>
+        public SqLiteSqlBuilder() : base(null) {
+            SetBuildOptions(EvdeFen.Sql.RebuildOptions.SQLite.Clone());
+        }
+        public override string GetDialect() {
+            string dialect = DEFAULT_DIALECT;
+            return dialect;
+        }
+        /// <summary>
+        /// The copy runs the constructor, so it starts from the preset options, not from any
+        /// options later changed on this instance.
+        /// </summary>
+        public override EvdeFen.Sql.SqlBuilder Clone() {
+            EvdeFen.Sql.SqlBuilder copy = new SqLiteSqlBuilder();
+            return copy;
+        }
+    }
+    internal sealed class MySqlSqlBuilder : EvdeFen.Sql.SqlBuilder {
+        internal static byte[] ScratchBuffer;
+        public MySqlSqlBuilder() : base(new EvdeFen.Sql.MySQLDialect()) {
+            SetBuildOptions(EvdeFen.Sql.RebuildOptions.MySQL.Clone());
+        }
+        public override string GetDialect() {
+            string dialect = MYSQL_DIALECT;
+            return dialect;
+        }
+        public override EvdeFen.Sql.SqlBuilder Clone() {
+            EvdeFen.Sql.SqlBuilder copy = new MySqlSqlBuilder();
+            return copy;
+        }
+    }
+    internal sealed class OracleSqlBuilder : EvdeFen.Sql.SqlBuilder {
+        public OracleSqlBuilder() : base(new EvdeFen.Sql.OracleDialect()) {
+            SetBuildOptions(EvdeFen.Sql.RebuildOptions.Oracle.Clone());
+        }
+        public override string GetDialect() {
+            string dialect = ORACLE_DIALECT;
+            return dialect;
+        }
+        public override EvdeFen.Sql.SqlBuilder Clone() {
+            EvdeFen.Sql.SqlBuilder copy = new OracleSqlBuilder();
+            return copy;
+        }
+    }
+}

@@ -1,0 +1,410 @@
+namespace ApacheHBaseConnector {
+using System;
+using System.Data.Common;
+using EvdeFen.Sql;
+
+internal class FilterTranslator : FilterTranslatorBase {
+	public void SetConnection(HBaseConnection value) {
+		this.connection = value;
+	}
+
+	public void SetEvaluationResult(EvaluationResult value) {
+		this.evaluationResult = value;
+	}
+
+	// Gets the row key values from the given statement.
+	public string[] GetUpsertValues(SqlStatement statement, QueryParameterCollection parameters) {
+		if (statement is SqlUpsertStatement) {
+			SqlCollection<SqlColumn> columns = statement.GetColumns(HBaseConnectorBase.RowKeyColumn, HBaseConnectorBase.RowKeyColumn);
+			if (columns.Size() > 0) {
+				string[] values = new string[columns.Size()];
+				for (int index = 0; index < columns.Size(); index++) {
+          values[index] = columns.Get(index).GetValueExpr().Evaluate().GetValueAsString((string) null);
+				}
+				return values;
+			}
+		} else {
+			PseudoColumnOptions columnValues = new PseudoColumnOptions();
+			BuildFilterExpression(statement.GetCriteria(), false, parameters, null, null, columnValues, true);
+			return StringUtil.bF((string) (columnValues.C(HBaseConnectorBase.RowKeyName)), ",");
+		}
+
+		return null;
+	}
+
+	// Adds the selected columns to the request.
+	public void AddColumnSelection(SqlQueryStatement query, ColumnSet schema, MetadataRow request, PseudoColumnOptions columns) {
+		if (query.GetColumns() != null && !(query.IsAsteriskQuery())) {
+			SqlCollection<SqlColumn> selected = query.GetColumns();
+			for (int index = 0; index < selected.Size(); index++) {
+				if (selected.Get(index) is SqlWildcardColumn) {
+					return;
+				}
+				if (!selected.Get(index).GetColumnName().ToLower().Equals(HBaseConnectorBase.RowKeyName)) {
+				string name = selected.Get(index).GetColumnName();
+					string sourceField = "";
+						if (schema != null && schema.r(name)) {
+							name = schema.j(selected.Get(index).GetColumnName());
+							sourceField = schema.Bv(selected.Get(index).GetColumnName(), ((string) ("other:sourcefield")));
+						}
+
+					if (!StringUtil.Dp(sourceField) && !columns.ContainsKey(sourceField))
+
+					{
+						columns.N(sourceField, name);
+					} else if (!columns.ContainsKey(name))
+
+					{
+						columns.N(name, name);
+					}
+				}
+			}
+
+			if (!StringUtil.Dp(request.Jc(""))) {
+				string[] names = new string[columns.V()];
+				ColumnEnumerator enumerator = columns.S();
+				int count = 0;
+				while (enumerator.Jk()) {
+					names[count] = (string) (enumerator.JR());
+					count++;
+				}
+
+				names = StringUtil.XZ(names);
+				foreach (string column in names) {
+					request.hf("columns", column);
+				}
+			} else {
+				ColumnEnumerator enumerator = columns.S();
+				while (enumerator.Jk()) {
+					request.hf("columns", (string) (enumerator.JR()));
+				}
+			}
+		}
+	}
+
+	// Gets the filter for the WHERE criteria of the statement.
+	public FilterBase BuildFilter(SqlStatement statement, QueryParameterCollection parameters, ColumnSet schema, PseudoColumnOptions columns) {
+		FilterBase filter = BuildFilterExpression(statement.GetCriteria(), false, parameters, schema, columns, null, false);
+		return filter;
+	}
+
+	public FilterBase BuildFilterExpression(SqlExpression expression, bool negate, QueryParameterCollection parameters, ColumnSet schema, PseudoColumnOptions columns, PseudoColumnOptions values, bool validate) {
+		if (expression == null) {
+			return null;
+		}
+
+		if (expression is SqlConditionNot) {
+			negate = true;
+			expression = ((SqlConditionNot) expression).GetCondition();
+		}
+
+		if (expression is SqlCondition) {
+			SqlCondition condition = (SqlCondition) expression;
+      FilterBase leftFilter = BuildFilterExpression(condition.GetLeft(), negate, parameters, schema, columns, values, validate);
+      SqlExpression leftCriteria = condition.GetLeft();
+      while (leftCriteria is SqlCondition) {
+        leftCriteria = ((SqlCondition)leftCriteria).GetRight();
+      }
+      if (leftCriteria is SqlConditionNot) {
+        leftCriteria = ((SqlConditionNot)leftCriteria).GetCondition();
+      }
+
+			string leftName = "";
+      if (((SqlCriteria)leftCriteria).GetLeft() is SqlColumn) {
+        leftName = ((SqlCriteria)leftCriteria).GetResolvedLeftName();
+      } else if (((SqlCriteria)leftCriteria).GetRight() is SqlColumn) {
+        leftName = ((SqlCriteria)leftCriteria).GetResolvedRightName();
+      }
+
+      SqlExpression rightCriteria = condition.GetRight();
+      while (rightCriteria is SqlCondition) {
+        rightCriteria = ((SqlCondition)rightCriteria).GetLeft();
+      }
+      if (rightCriteria is SqlConditionNot) {
+        rightCriteria = ((SqlConditionNot)rightCriteria).GetCondition();
+      }
+
+			string rightName = "";
+      if (((SqlCriteria)rightCriteria).GetLeft() is SqlColumn) {
+        rightName = ((SqlCriteria)rightCriteria).GetResolvedLeftName();
+      } else if (((SqlCriteria)rightCriteria).GetRight() is SqlColumn) {
+        rightName = ((SqlCriteria)rightCriteria).GetResolvedRightName();
+      }
+
+			FilterList filterList = new FilterList();
+			switch (condition.GetLogicOp()) {
+				case EvdeFen.Sql.SqlLogicalOperator.And: {
+					if (validate) {
+            if (rightName.Length > 0 && leftName.ToLower().Equals(rightName.ToLower()))
+						{
+              string leftOp = ((SqlCriteria)leftCriteria).GetOperatorAsString();
+              string rightOp = ((SqlCriteria)rightCriteria).GetOperatorAsString();
+							if (leftOp.Equals(rightOp) || leftOp.Equals("=") || rightOp.Equals("=")) {
+								throw new ConnectorException("ApacheHBaseAttributeBuilder", "Invalid use of AND operator.  An AND cannot be performed on the same column using the specified operators: " + leftName + " AND " + rightName);
+							}
+						}
+					}
+
+					filterList.SetOperator(0);
+				}
+				break;
+				case EvdeFen.Sql.SqlLogicalOperator.Or: {
+					if (validate) {
+						if (!(leftName.ToLower().Equals(rightName.ToLower()))) {
+							throw new ConnectorException("ApacheHBaseAttributeBuilder", "Invalid use of OR operator.  An OR cannot be performed on different columns: " + leftName + " OR " + rightName);
+						}
+					}
+
+					filterList.SetOperator(1);
+				}
+				break;
+				default: {
+					throw new ConnectorException("ApacheHBaseAttributeBuilder", "Invalid logical operator.  Only the AND and OR operators are supported.");
+				}
+			}
+
+			filterList.AddFilter(leftFilter);
+			FilterBase rightFilter = BuildFilterExpression(condition.GetRight(), negate, parameters, schema, columns, values, validate);
+			filterList.AddFilter(rightFilter);
+			return filterList;
+		}
+
+		if (expression is SqlCriteria) {
+			SqlCriteria criteria = (SqlCriteria) expression;
+
+			SqlColumn column;
+			SqlExpression valueExpression;
+			if (criteria.GetLeft() is SqlColumn) {
+				column = (SqlColumn) criteria.GetLeft();
+				valueExpression = criteria.GetRight();
+			} else if (criteria.GetRight() is SqlColumn) {
+				column = (SqlColumn) criteria.GetRight();
+				valueExpression = criteria.GetLeft();
+			} else {
+				return null;
+			}
+
+			string columnName = column.GetColumnName();
+
+			string sourceField = columnName;
+			int dataType = 16;
+			int subType = 0;
+			if (schema != null && schema.r(columnName)) {
+				columnName = schema.j(columnName);
+				sourceField = StringUtil.bM(schema.Bv(columnName, ((string) ("other:sourcefield"))), columnName);
+				dataType = schema.OG(columnName);
+        subType = schema.OF(columnName);
+			} else {
+				if (schema != null) {
+					throw new ConnectorException("ApacheHBaseAttributeBuilder", "'" + columnName + "' is not a valid column.");
+				}
+			}
+			columnName = columnName.ToLower();
+
+      string op = criteria.GetOperatorAsString();
+			if (op.ToUpper().Equals("IN")) {
+				op = "=";
+			} else if (op.ToUpper().Equals("NOT IN")) {
+				op = "!=";
+				negate = true;
+			}
+
+			string value = "";
+			if (valueExpression is SqlExpressionList) {
+				SqlExpressionList list = (SqlExpressionList) valueExpression;
+        TextBuilder joined = new TextBuilder();
+        FilterBase filter = null;
+				FilterList filterList = null;
+				if (list.GetExprList().Length > 1) {
+					filterList = new FilterList();
+					if (negate) {
+						filterList.SetOperator(0);
+					} else {
+						filterList.SetOperator(1);
+					}
+				}
+
+				for (int index = 0; index < list.GetExprList().Length; index++) {
+					SqlValue sqlValue;
+					try {
+					  sqlValue = list.GetExprList()[index].Evaluate();
+					} catch(System.Exception ex) {
+						throw new ConnectorException("ApacheHBaseAttributeBuilder", ExceptionText.M(ex));
+					}
+
+					value = OperationBase.P(dataType, sqlValue, subType, this.connection);
+					filter = CreateFilter(expression, columnName, sourceField, value, op, negate, columns);
+					if (filterList != null) {
+						filterList.AddFilter(filter);
+					}
+
+					if (joined.b() > 0) {
+						joined.JW(",");
+					}
+
+					joined.JW(value.Trim());
+				}
+
+				AppendColumnValue(values, columnName, joined.ToString());
+				if (filterList != null) {
+					return filterList;
+				} else {
+					return filter;
+				}
+			} else {
+				try {
+          if (valueExpression is SqlValueExpression && ((SqlValueExpression)valueExpression).IsParameter())
+          {
+            if (((SqlValueExpression)valueExpression).GetParameterValue() != null)
+            {
+              value = ((SqlValueExpression)valueExpression).GetParameterValueAsString();
+            }
+            else
+            {
+              for (int index = 0; index < parameters.Size(); index++)
+              {
+                if (parameters.Get(index).GetName().Equals(((SqlValueExpression)valueExpression).GetParameterName()))
+                {
+                  value = parameters.Get(index).GetValueAsString();
+                  break;
+                }
+                else if (((SqlValueExpression)valueExpression).GetParameterName().IndexOf('@') == 0 && parameters.Get(index).GetName().Equals(((SqlValueExpression)valueExpression).GetParameterName().Substring(1)))
+                {
+                  value = parameters.Get(index).GetValueAsString();
+                  break;
+                }
+              }
+            }
+          }
+          else
+					{
+            value = OperationBase.P(dataType, valueExpression.Evaluate(), subType, this.connection);
+					}
+
+					AppendColumnValue(values, columnName, value);
+					return CreateFilter(expression, columnName, sourceField, value, op, negate, columns);
+				} catch(System.Exception ex) {
+					throw new ConnectorException("ApacheHBaseAttributeBuilder", ExceptionText.M(ex));
+				}
+			}
+		}
+
+		return null;
+	}
+
+	// Builds filters.
+	private FilterBase CreateFilter(SqlExpression expression, string columnName, string sourceField, string value, string op, bool negate, PseudoColumnOptions columns) {
+		if (value == null) {
+			if (this.evaluationResult != null) {
+				this.evaluationResult.ResultInfo = EvdeFen.Sql.ResultInfo.Partial;
+				this.evaluationResult.AddUnsupportedElement(expression);
+			}
+
+			return null;
+		}
+
+		if (CaseInsensitiveCompare.F(columnName, HBaseConnectorBase.RowKeyName)) {
+			if (value.StartsWith("%")) {
+				if (this.evaluationResult != null && (!(value.EndsWith("%")))) {
+					this.evaluationResult.ResultInfo = EvdeFen.Sql.ResultInfo.Partial;
+					this.evaluationResult.AddUnsupportedElement(expression);
+				}
+
+				value = StringUtil.w(value, "%", "");
+				RowFilter rowFilter = new RowFilter(value);
+				rowFilter.SetComparatorType("SubstringComparator");
+				rowFilter.SetCompareOperator(negate ? GetOperatorToken("!=") : GetOperatorToken("="));
+				return rowFilter;
+			}
+
+			if (value.EndsWith("%")) {
+				return new PrefixFilter(CaseInsensitiveCompare.M(value, 0, value.Length - 1));
+			}
+
+			if (!(GetOperatorToken(op).Equals("NO_OP"))) {
+				RowFilter rowFilter = new RowFilter(value);
+				rowFilter.SetComparatorType("BinaryComparator");
+				rowFilter.SetCompareOperator(GetOperatorToken(op));
+				return rowFilter;
+			}
+		} else {
+			if (columns != null && columns.V() > 0 && (!(columns.ContainsKey(columnName)))) {
+				columns.N(columnName, null);
+			}
+
+			if (value.IndexOf('%') >= 0) {
+				value = StringUtil.w(value, "%", "");
+				SingleColumnValueFilter columnFilter = new SingleColumnValueFilter();
+				columnFilter.SetColumn(sourceField);
+				columnFilter.SetCompareOpName(negate ? GetOperatorToken("!=") : GetOperatorToken("="));
+				columnFilter.SetIfMissingFlag(true);
+				columnFilter.SetComparatorNameValue("SubstringComparator");
+				columnFilter.SetFilterValue(value);
+				return columnFilter;
+			}
+
+			if (!(GetOperatorToken(op).Equals("NO_OP"))) {
+				SingleColumnValueFilter columnFilter = new SingleColumnValueFilter();
+				columnFilter.SetColumn(sourceField);
+				columnFilter.SetCompareOpName(GetOperatorToken(op));
+				columnFilter.SetIfMissingFlag(true);
+				columnFilter.SetComparatorNameValue("BinaryComparator");
+				columnFilter.SetFilterValue(value);
+				return columnFilter;
+			}
+		}
+
+		return null;
+	}
+
+	// Stores column values.
+	private void AppendColumnValue(PseudoColumnOptions values, string columnName, string value) {
+		if (values != null && value != null) {
+			string key = columnName;
+			if (values.ContainsKey(key)) {
+				string existing = (string) (values.C(key));
+				values.g(key);
+				values.N(key, existing + "," + value);
+			} else {
+				values.N(key, value);
+			}
+		}
+	}
+
+	// Retrieve operator token.
+	private string GetOperatorToken(string op) {
+		if (op.Equals("=")) {
+			return "EQUAL";
+		}
+
+		if (op.Equals(">")) {
+			return "GREATER";
+		}
+
+		if (op.Equals(">=")) {
+			return "GREATER_OR_EQUAL";
+		}
+
+		if (op.Equals("<")) {
+			return "LESS";
+		}
+
+		if (op.Equals("<=")) {
+			return "LESS_OR_EQUAL";
+		}
+
+		if (op.Equals("!=")) {
+			return "NOT_EQUAL";
+		}
+
+		return "NO_OP";
+	}
+
+	// Connection instance.
+	private HBaseConnection connection = null;
+
+	// Query evaluation result instance.
+	private EvaluationResult evaluationResult = null;
+}
+
+}

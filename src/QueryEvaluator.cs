@@ -1,0 +1,71 @@
+namespace ApacheHBaseConnector {
+using System;
+using System.Data;
+using System.Data.Common;
+using EvdeFen.Sql;
+
+internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
+  public IQueryEvaluationResult CanExecute(SQLQuery query) {
+		EvaluationResult result = new EvaluationResult();
+		QueryExecutor executor = new QueryExecutor();
+
+		ResultInfo info = executor.CanExecute(query).GetResultInfo();
+		SqlQueryStatement select = query.GetQuery().GetSelect();
+		ColumnSet schema = null;
+
+		FilterTranslator translator = new FilterTranslator();
+		translator.SetEvaluationResult(result);
+
+		PseudoColumnOptions columns = new PseudoColumnOptions();
+		if (info == ResultInfo.Complete && (query.GetQuery().GetStatementType() == StatementType.SELECT)) {
+			if (schema == null) {
+				schema = GetTableSchema(select);
+			}
+
+			translator.BuildFilter(select, null, schema, columns);
+		} else {
+			result.ResultInfo = info;
+		}
+
+		if (query.GetQuery().GetStatement().IsJoinQuery()) {
+			if (schema == null) {
+				schema = GetTableSchema(select);
+			}
+
+			SqlCollection<SqlJoin> joins = query.GetQuery().GetSelect().GetJoins();
+			for (int index = 0; index < joins.Size(); index++) {
+				translator.BuildFilterExpression(joins.Get(index).GetCondition(), false, null, schema, columns, null, false);
+			}
+		}
+
+    if (this.connection.o("UseSQLFiltering", false)) {
+			result.ResultInfo = ResultInfo.None;
+      return result;
+		} else {
+			return result;
+		}
+	}
+
+	// Get the table schema for the current query.
+	private ColumnSet GetTableSchema(SqlQueryStatement select) {
+		try {
+  		ColumnSetMap<string, ColumnSet> schemas = connection.g(select);
+  		return schemas.b(select.GetTableName().ToLower());
+		} catch (Exception ex) {
+      throw new TableSchemaException("Get table schema failed, " + ExceptionText.M(ex));
+		}
+	}
+
+  public IDataConnection GetConnection() {
+		IDataConnection value = this.connection;
+		return value;
+	}
+
+  public void SetConnection(IDataConnection value) {
+		this.connection = (HBaseConnection)(object) value;
+	}
+
+  private HBaseConnection connection;
+}
+
+}

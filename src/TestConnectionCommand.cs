@@ -1,0 +1,6 @@
+namespace ApacheHBaseConnector
+{
+	class TestConnectionCommand
+	{
+	}
+}
