@@ -4,20 +4,19 @@ using EvdeFen.Sql;
 
 internal class CloseConnectionOperation: OperationBase, IOperation, IFinishable {
   public string GetDescriptor() {
-		TextBuilder info = new TextBuilder();
-		info.JW("<rsb:info                      desc='Closes the connection to Apache HBase.'>");
-		info.JW("</rsb:info>");
+		XmlBuilder info = new XmlBuilder();
+		info.Append("<rsb:info                      desc='Closes the connection to Apache HBase.'>");
+		info.Append("</rsb:info>");
 		string descriptor = info.ToString();
 		return descriptor;
 	}
 
-  public void Execute(ExecutionContext context) {
-		g(context);
+  public void Execute(IRequestContext context) {
+		Initialize(context);
 
-		OutputWriter.fe(new ResponseFinalizer(), m);
 	}
 
-  public void Finish(MetadataRow row) {
+  public void OnResponse(RowBuilder row) {
 	}
 }
 }

@@ -5,13 +5,13 @@ using EvdeFen.Sql;
 
 internal class ConnectionParamsBuilder {
 	// Initialize connection properties.
-  public static void ApplyConnectionProperties(ExecutionContext context, MetadataRow row) {
-		IDataConnection connection = (IDataConnection) (context.eZ("connection"));
+  public static void ApplyConnectionProperties(IRequestContext context, RowBuilder row) {
+		IDataConnection connection = (IDataConnection) (context.Get("connection"));
 
 		string server = connection.GetConnectionProperty("Server");
-		string port = StringUtil.bM(connection.GetConnectionProperty("Port"), "");
+		string port = ValueHelper.GetString(connection.GetConnectionProperty("Port"), "");
 
-		if (!StringUtil.Dp(server)) {
+		if (!ValueHelper.IsEmpty(server)) {
 			if (
           ((server.StartsWith("http://") &&  port.Equals("80")) ||
            (server.StartsWith("https://") && port.Equals("443")))
@@ -19,68 +19,68 @@ internal class ConnectionParamsBuilder {
 				port = "";
 			}
 
-			row.hi("Server", server);
+			row.SetProperty("Server", server);
 		}
 
-		if (!StringUtil.Dp(port)) {
-			row.hi("Port", port);
+		if (!ValueHelper.IsEmpty(port)) {
+			row.SetProperty("Port", port);
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("AuthScheme"))) {
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("AuthScheme"))) {
 			string authScheme = connection.GetConnectionProperty("authscheme").ToUpper();
-			row.hi("authscheme", authScheme);
+			row.SetProperty("authscheme", authScheme);
 		}
 
-		if (StringUtil.Dp(row.Jc("kerberostoken")) && !StringUtil.Dp(connection.GetConnectionProperty("KerberosToken"))) {
-			row.hi("kerberostoken", connection.GetConnectionProperty("KerberosToken"));
+		if (ValueHelper.IsEmpty(row.GetProperty("kerberostoken")) && !ValueHelper.IsEmpty(connection.GetConnectionProperty("KerberosToken"))) {
+			row.SetProperty("kerberostoken", connection.GetConnectionProperty("KerberosToken"));
 		}
 
-		if (StringUtil.Dp(row.Jc("user")) && !StringUtil.Dp(connection.GetConnectionProperty("User"))) {
-			row.hi("user", connection.GetConnectionProperty("User"));
-			if (StringUtil.Dp(row.Jc(Fcg.Tt)) || (row.Jc(Fcg.Tt).ToUpper()).Equals("NONE")) {
-				row.hi("authscheme", "BASIC");
+		if (ValueHelper.IsEmpty(row.GetProperty("user")) && !ValueHelper.IsEmpty(connection.GetConnectionProperty("User"))) {
+			row.SetProperty("user", connection.GetConnectionProperty("User"));
+			if (ValueHelper.IsEmpty(row.GetProperty(Fcg.Tt)) || (row.GetProperty(Fcg.Tt).ToUpper()).Equals("NONE")) {
+				row.SetProperty("authscheme", "BASIC");
 			}
 		}
 
-		if (StringUtil.Dp(row.Jc("password")) && !StringUtil.Dp(connection.GetConnectionProperty("Password"))) {
-			row.hi("password", connection.GetConnectionProperty("Password"));
+		if (ValueHelper.IsEmpty(row.GetProperty("password")) && !ValueHelper.IsEmpty(connection.GetConnectionProperty("Password"))) {
+			row.SetProperty("password", connection.GetConnectionProperty("Password"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("PageSize"))) {
-			row.hi("PageSize", connection.GetConnectionProperty("PageSize"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("PageSize"))) {
+			row.SetProperty("PageSize", connection.GetConnectionProperty("PageSize"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("TypeDetectionScheme"))) {
-			row.hi("TypeDetectionScheme", connection.GetConnectionProperty("TypeDetectionScheme"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("TypeDetectionScheme"))) {
+			row.SetProperty("TypeDetectionScheme", connection.GetConnectionProperty("TypeDetectionScheme"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("RowScanDepth"))) {
-			row.hi("RowScanDepth", connection.GetConnectionProperty("RowScanDepth"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("RowScanDepth"))) {
+			row.SetProperty("RowScanDepth", connection.GetConnectionProperty("RowScanDepth"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("RetrieveSelectedColumnsOnly"))) {
-			row.hi("RetrieveSelectedColumnsOnly", connection.GetConnectionProperty("RetrieveSelectedColumnsOnly"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("RetrieveSelectedColumnsOnly"))) {
+			row.SetProperty("RetrieveSelectedColumnsOnly", connection.GetConnectionProperty("RetrieveSelectedColumnsOnly"));
 		}
 
-    if (!StringUtil.Dp(connection.GetConnectionProperty("ResetTableMetadataOnDelete"))) {
-      row.hi("ResetTableMetadataOnDelete", connection.GetConnectionProperty("ResetTableMetadataOnDelete"));
+    if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("ResetTableMetadataOnDelete"))) {
+      row.SetProperty("ResetTableMetadataOnDelete", connection.GetConnectionProperty("ResetTableMetadataOnDelete"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("IncludeDisabledTables"))) {
-			row.hi("IncludeDisabledTables", connection.GetConnectionProperty("IncludeDisabledTables"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("IncludeDisabledTables"))) {
+			row.SetProperty("IncludeDisabledTables", connection.GetConnectionProperty("IncludeDisabledTables"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("UseSQLFiltering"))) {
-			row.hi("UseSQLFiltering", connection.GetConnectionProperty("UseSQLFiltering"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("UseSQLFiltering"))) {
+			row.SetProperty("UseSQLFiltering", connection.GetConnectionProperty("UseSQLFiltering"));
 		}
 
-		if (!StringUtil.Dp(connection.GetConnectionProperty("connectionobject"))) {
-			row.hi("connectionobject", connection.GetConnectionProperty("connectionobject"));
+		if (!ValueHelper.IsEmpty(connection.GetConnectionProperty("connectionobject"))) {
+			row.SetProperty("connectionobject", connection.GetConnectionProperty("connectionobject"));
 		}
 
 		ConnectionConfigurer.Q(row, connection);
 
-		row.hi("PostDataAfterNegotiate", "false");
+		row.SetProperty("PostDataAfterNegotiate", "false");
 	}
 }
 

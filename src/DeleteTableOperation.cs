@@ -5,31 +5,31 @@ using EvdeFen.Sql;
 
 internal class DeleteTableOperation: OperationBase, IOperation {
   public string GetDescriptor() {
-		TextBuilder info = new TextBuilder();
-		info.JW("<rsb:info                     desc='Lists tables available for the dataset in the specified project.'>");
-		info.JW("<input name='TableName'");
-		info.JW("       desc='The name of the table to perform a deletion on.' required='TRUE' />");
-		info.JW("<output name='Success'");
-		info.JW("        desc='Used to determine if the deletion was successful.' />");
-		info.JW("</rsb:info>");
+		XmlBuilder info = new XmlBuilder();
+		info.Append("<rsb:info                     desc='Lists tables available for the dataset in the specified project.'>");
+		info.Append("<input name='TableName'");
+		info.Append("       desc='The name of the table to perform a deletion on.' required='TRUE' />");
+		info.Append("<output name='Success'");
+		info.Append("        desc='Used to determine if the deletion was successful.' />");
+		info.Append("</rsb:info>");
 		string descriptor = info.ToString();
 		return descriptor;
 	}
 
-  public void Execute(ExecutionContext context) {
-		g(context);
+  public void Execute(IRequestContext context) {
+		Initialize(context);
 
-		string url = HBaseConnectorBase.BuildBaseUrl(m) + m.Jc("TableName");
+		string url = HBaseConnectorBase.BuildBaseUrl(cmdProperties) + m.GetProperty("TableName");
 		url += "/schema";
 
-		HttpRequest request = new HttpRequest(m);
-    request.b(url);
+		HttpRequestClient request = new HttpRequestClient(cmdProperties, null);
+    request.SetUrl(url);
 		try {
-			request.M();
-			OutputWriter.fc("Success", "true");
-			OutputWriter.JB();
+			request.Delete();
+			context.AddValue("Success", "true");
+			context.SaveRows();
 		} catch (Exception ex) {
-      throw new ConnectorException("ApacheHBaseDelete", "Delete failed: " + ex.Message);
+      throw new HBaseException("ApacheHBaseDelete", "Delete failed: " + ex.Message);
 		}
 	}
 }

@@ -24,20 +24,20 @@ internal sealed class FilterList: FilterBase {
 	}
 
   public override string ToJson() {
-		TextBuilder json = new TextBuilder();
+		XmlBuilder json = new XmlBuilder();
 		if (Filters.w() > 1) {
-			json.JW("{\"type\":\"FilterList\",\"op\":\"").JW(GetOperatorName()).JW("\",\"filters\":[");
+			json.Append("{\"type\":\"FilterList\",\"op\":\"").Append(GetOperatorName()).Append("\",\"filters\":[");
 		}
 
 		for (int index = 0; index < Filters.w(); index++) {
-			json.JW(Filters.hR(index).ToJson());
+			json.Append(Filters.hR(index).ToJson());
 			if (index < Filters.w() - 1) {
-				json.JW(",");
+				json.Append(",");
 			}
 		}
 
 		if (Filters.w() > 1) {
-			json.JW("]}");
+			json.Append("]}");
 		}
 
 		string result = json.ToString();

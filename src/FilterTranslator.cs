@@ -33,7 +33,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 	}
 
 	// Adds the selected columns to the request.
-	public void AddColumnSelection(SqlQueryStatement query, ColumnSet schema, MetadataRow request, PseudoColumnOptions columns) {
+	public void AddColumnSelection(SqlQueryStatement query, ColumnSet schema, RowBuilder request, PseudoColumnOptions columns) {
 		if (query.GetColumns() != null && !(query.IsAsteriskQuery())) {
 			SqlCollection<SqlColumn> selected = query.GetColumns();
 			for (int index = 0; index < selected.Size(); index++) {
@@ -48,7 +48,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 							sourceField = schema.Bv(selected.Get(index).GetColumnName(), ((string) ("other:sourcefield")));
 						}
 
-					if (!StringUtil.Dp(sourceField) && !columns.ContainsKey(sourceField))
+					if (!ValueHelper.IsEmpty(sourceField) && !columns.ContainsKey(sourceField))
 
 					{
 						columns.N(sourceField, name);
@@ -60,7 +60,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 				}
 			}
 
-			if (!StringUtil.Dp(request.Jc(""))) {
+			if (!ValueHelper.IsEmpty(request.GetProperty(""))) {
 				string[] names = new string[columns.V()];
 				ColumnEnumerator enumerator = columns.S();
 				int count = 0;
@@ -71,12 +71,12 @@ internal class FilterTranslator : FilterTranslatorBase {
 
 				names = StringUtil.XZ(names);
 				foreach (string column in names) {
-					request.hf("columns", column);
+					request.AddProperty("columns", column);
 				}
 			} else {
 				ColumnEnumerator enumerator = columns.S();
 				while (enumerator.Jk()) {
-					request.hf("columns", (string) (enumerator.JR()));
+					request.AddProperty("columns", (string) (enumerator.JR()));
 				}
 			}
 		}
@@ -140,7 +140,7 @@ internal class FilterTranslator : FilterTranslatorBase {
               string leftOp = ((SqlCriteria)leftCriteria).GetOperatorAsString();
               string rightOp = ((SqlCriteria)rightCriteria).GetOperatorAsString();
 							if (leftOp.Equals(rightOp) || leftOp.Equals("=") || rightOp.Equals("=")) {
-								throw new ConnectorException("ApacheHBaseAttributeBuilder", "Invalid use of AND operator.  An AND cannot be performed on the same column using the specified operators: " + leftName + " AND " + rightName);
+								throw new HBaseException("ApacheHBaseAttributeBuilder", "Invalid use of AND operator.  An AND cannot be performed on the same column using the specified operators: " + leftName + " AND " + rightName);
 							}
 						}
 					}
@@ -151,7 +151,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 				case EvdeFen.Sql.SqlLogicalOperator.Or: {
 					if (validate) {
 						if (!(leftName.ToLower().Equals(rightName.ToLower()))) {
-							throw new ConnectorException("ApacheHBaseAttributeBuilder", "Invalid use of OR operator.  An OR cannot be performed on different columns: " + leftName + " OR " + rightName);
+							throw new HBaseException("ApacheHBaseAttributeBuilder", "Invalid use of OR operator.  An OR cannot be performed on different columns: " + leftName + " OR " + rightName);
 						}
 					}
 
@@ -159,7 +159,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 				}
 				break;
 				default: {
-					throw new ConnectorException("ApacheHBaseAttributeBuilder", "Invalid logical operator.  Only the AND and OR operators are supported.");
+					throw new HBaseException("ApacheHBaseAttributeBuilder", "Invalid logical operator.  Only the AND and OR operators are supported.");
 				}
 			}
 
@@ -191,12 +191,12 @@ internal class FilterTranslator : FilterTranslatorBase {
 			int subType = 0;
 			if (schema != null && schema.r(columnName)) {
 				columnName = schema.j(columnName);
-				sourceField = StringUtil.bM(schema.Bv(columnName, ((string) ("other:sourcefield"))), columnName);
+				sourceField = ValueHelper.GetString(schema.Bv(columnName, ((string) ("other:sourcefield"))), columnName);
 				dataType = schema.OG(columnName);
         subType = schema.OF(columnName);
 			} else {
 				if (schema != null) {
-					throw new ConnectorException("ApacheHBaseAttributeBuilder", "'" + columnName + "' is not a valid column.");
+					throw new HBaseException("ApacheHBaseAttributeBuilder", "'" + columnName + "' is not a valid column.");
 				}
 			}
 			columnName = columnName.ToLower();
@@ -212,7 +212,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 			string value = "";
 			if (valueExpression is SqlExpressionList) {
 				SqlExpressionList list = (SqlExpressionList) valueExpression;
-        TextBuilder joined = new TextBuilder();
+        XmlBuilder joined = new XmlBuilder();
         FilterBase filter = null;
 				FilterList filterList = null;
 				if (list.GetExprList().Length > 1) {
@@ -229,7 +229,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					try {
 					  sqlValue = list.GetExprList()[index].Evaluate();
 					} catch(System.Exception ex) {
-						throw new ConnectorException("ApacheHBaseAttributeBuilder", ExceptionText.M(ex));
+						throw new HBaseException("ApacheHBaseAttributeBuilder", ExceptionText.Format(ex));
 					}
 
 					value = OperationBase.P(dataType, sqlValue, subType, this.connection);
@@ -238,11 +238,11 @@ internal class FilterTranslator : FilterTranslatorBase {
 						filterList.AddFilter(filter);
 					}
 
-					if (joined.b() > 0) {
-						joined.JW(",");
+					if (joined.Length() > 0) {
+						joined.Append(",");
 					}
 
-					joined.JW(value.Trim());
+					joined.Append(value.Trim());
 				}
 
 				AppendColumnValue(values, columnName, joined.ToString());
@@ -284,7 +284,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					AppendColumnValue(values, columnName, value);
 					return CreateFilter(expression, columnName, sourceField, value, op, negate, columns);
 				} catch(System.Exception ex) {
-					throw new ConnectorException("ApacheHBaseAttributeBuilder", ExceptionText.M(ex));
+					throw new HBaseException("ApacheHBaseAttributeBuilder", ExceptionText.Format(ex));
 				}
 			}
 		}

@@ -52,7 +52,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
   		ColumnSetMap<string, ColumnSet> schemas = connection.g(select);
   		return schemas.b(select.GetTableName().ToLower());
 		} catch (Exception ex) {
-      throw new TableSchemaException("Get table schema failed, " + ExceptionText.M(ex));
+      throw new TableSchemaException("Get table schema failed, " + ExceptionText.Format(ex));
 		}
 	}
 
