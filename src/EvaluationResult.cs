@@ -14,24 +14,24 @@ internal class EvaluationResult: IQueryEvaluationResult {
 
   protected internal void AddUnsupportedElement(object element) {
 		if (this.UnsupportedElements == null) {
-			this.UnsupportedElements = new ItemList<object>();
+			this.UnsupportedElements = new ArrayList<object>();
 		}
 
 		this.UnsupportedElements.Add(element);
 		this.ResultInfo = EvdeFen.Sql.ResultInfo.Partial;
 	}
 
-  public ItemList<object> GetUnsupportedElements() {
-		ItemList<object> elements = this.UnsupportedElements;
+  public ArrayList<object> GetUnsupportedElements() {
+		ArrayList<object> elements = this.UnsupportedElements;
 		return elements;
 	}
 
-  public ColumnSetMap<EvdeFen.Sql.OperationRank, ItemList<object>> GetUnsupportedOperations() {
-		ColumnSetMap<EvdeFen.Sql.OperationRank, ItemList<object>> operations = null;
+  public StringMap<EvdeFen.Sql.OperationRank, ArrayList<object>> GetUnsupportedOperations() {
+		StringMap<EvdeFen.Sql.OperationRank, ArrayList<object>> operations = null;
 		return operations;
 	}
 
   public EvdeFen.Sql.ResultInfo ResultInfo;
-	public ItemList<object> UnsupportedElements;
+	public ArrayList<object> UnsupportedElements;
 }
 }

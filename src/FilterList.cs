@@ -1,7 +1,7 @@
 namespace ApacheHBaseConnector {
 internal sealed class FilterList: FilterBase {
 	public FilterList() {
-		Filters = new ItemList<FilterBase>();
+		Filters = new ArrayList<FilterBase>();
 		Operator = 0;
 	}
 
@@ -25,18 +25,18 @@ internal sealed class FilterList: FilterBase {
 
   public override string ToJson() {
 		XmlBuilder json = new XmlBuilder();
-		if (Filters.w() > 1) {
+		if (Filters.Size() > 1) {
 			json.Append("{\"type\":\"FilterList\",\"op\":\"").Append(GetOperatorName()).Append("\",\"filters\":[");
 		}
 
-		for (int index = 0; index < Filters.w(); index++) {
-			json.Append(Filters.hR(index).ToJson());
-			if (index < Filters.w() - 1) {
+		for (int index = 0; index < Filters.Size(); index++) {
+			json.Append(Filters.Get(index).ToJson());
+			if (index < Filters.Size() - 1) {
 				json.Append(",");
 			}
 		}
 
-		if (Filters.w() > 1) {
+		if (Filters.Size() > 1) {
 			json.Append("]}");
 		}
 
@@ -44,7 +44,7 @@ internal sealed class FilterList: FilterBase {
 		return result;
 	}
 
-	internal ItemList<FilterBase> Filters;
+	internal ArrayList<FilterBase> Filters;
 	internal int Operator;
 }
 }

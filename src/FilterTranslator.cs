@@ -24,16 +24,16 @@ internal class FilterTranslator : FilterTranslatorBase {
 				return values;
 			}
 		} else {
-			PseudoColumnOptions columnValues = new PseudoColumnOptions();
+			ColumnMap columnValues = new ColumnMap();
 			BuildFilterExpression(statement.GetCriteria(), false, parameters, null, null, columnValues, true);
-			return StringUtil.bF((string) (columnValues.C(HBaseConnectorBase.RowKeyName)), ",");
+			return StringUtil.bF((string) (columnValues.Get(HBaseConnectorBase.RowKeyName)), ",");
 		}
 
 		return null;
 	}
 
 	// Adds the selected columns to the request.
-	public void AddColumnSelection(SqlQueryStatement query, ColumnSet schema, RowBuilder request, PseudoColumnOptions columns) {
+	public void AddColumnSelection(SqlQueryStatement query, ColumnSet schema, RowBuilder request, ColumnMap columns) {
 		if (query.GetColumns() != null && !(query.IsAsteriskQuery())) {
 			SqlCollection<SqlColumn> selected = query.GetColumns();
 			for (int index = 0; index < selected.Size(); index++) {
@@ -51,21 +51,21 @@ internal class FilterTranslator : FilterTranslatorBase {
 					if (!ValueHelper.IsEmpty(sourceField) && !columns.ContainsKey(sourceField))
 
 					{
-						columns.N(sourceField, name);
+						columns.Put(sourceField, name);
 					} else if (!columns.ContainsKey(name))
 
 					{
-						columns.N(name, name);
+						columns.Put(name, name);
 					}
 				}
 			}
 
 			if (!ValueHelper.IsEmpty(request.GetProperty(""))) {
-				string[] names = new string[columns.V()];
-				ColumnEnumerator enumerator = columns.S();
+				string[] names = new string[columns.Count()];
+				ColumnEnumerator enumerator = columns.Keys();
 				int count = 0;
-				while (enumerator.Jk()) {
-					names[count] = (string) (enumerator.JR());
+				while (enumerator.HasMore()) {
+					names[count] = (string) (enumerator.Next());
 					count++;
 				}
 
@@ -74,21 +74,21 @@ internal class FilterTranslator : FilterTranslatorBase {
 					request.AddProperty("columns", column);
 				}
 			} else {
-				ColumnEnumerator enumerator = columns.S();
-				while (enumerator.Jk()) {
-					request.AddProperty("columns", (string) (enumerator.JR()));
+				ColumnEnumerator enumerator = columns.Keys();
+				while (enumerator.HasMore()) {
+					request.AddProperty("columns", (string) (enumerator.Next()));
 				}
 			}
 		}
 	}
 
 	// Gets the filter for the WHERE criteria of the statement.
-	public FilterBase BuildFilter(SqlStatement statement, QueryParameterCollection parameters, ColumnSet schema, PseudoColumnOptions columns) {
+	public FilterBase BuildFilter(SqlStatement statement, QueryParameterCollection parameters, ColumnSet schema, ColumnMap columns) {
 		FilterBase filter = BuildFilterExpression(statement.GetCriteria(), false, parameters, schema, columns, null, false);
 		return filter;
 	}
 
-	public FilterBase BuildFilterExpression(SqlExpression expression, bool negate, QueryParameterCollection parameters, ColumnSet schema, PseudoColumnOptions columns, PseudoColumnOptions values, bool validate) {
+	public FilterBase BuildFilterExpression(SqlExpression expression, bool negate, QueryParameterCollection parameters, ColumnSet schema, ColumnMap columns, ColumnMap values, bool validate) {
 		if (expression == null) {
 			return null;
 		}
@@ -293,7 +293,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 	}
 
 	// Builds filters.
-	private FilterBase CreateFilter(SqlExpression expression, string columnName, string sourceField, string value, string op, bool negate, PseudoColumnOptions columns) {
+	private FilterBase CreateFilter(SqlExpression expression, string columnName, string sourceField, string value, string op, bool negate, ColumnMap columns) {
 		if (value == null) {
 			if (this.evaluationResult != null) {
 				this.evaluationResult.ResultInfo = EvdeFen.Sql.ResultInfo.Partial;
@@ -328,8 +328,8 @@ internal class FilterTranslator : FilterTranslatorBase {
 				return rowFilter;
 			}
 		} else {
-			if (columns != null && columns.V() > 0 && (!(columns.ContainsKey(columnName)))) {
-				columns.N(columnName, null);
+			if (columns != null && columns.Count() > 0 && (!(columns.ContainsKey(columnName)))) {
+				columns.Put(columnName, null);
 			}
 
 			if (value.IndexOf('%') >= 0) {
@@ -358,15 +358,15 @@ internal class FilterTranslator : FilterTranslatorBase {
 	}
 
 	// Stores column values.
-	private void AppendColumnValue(PseudoColumnOptions values, string columnName, string value) {
+	private void AppendColumnValue(ColumnMap values, string columnName, string value) {
 		if (values != null && value != null) {
 			string key = columnName;
 			if (values.ContainsKey(key)) {
-				string existing = (string) (values.C(key));
-				values.g(key);
-				values.N(key, existing + "," + value);
+				string existing = (string) (values.Get(key));
+				values.Remove(key);
+				values.Put(key, existing + "," + value);
 			} else {
-				values.N(key, value);
+				values.Put(key, value);
 			}
 		}
 	}

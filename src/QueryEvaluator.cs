@@ -16,7 +16,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
 		FilterTranslator translator = new FilterTranslator();
 		translator.SetEvaluationResult(result);
 
-		PseudoColumnOptions columns = new PseudoColumnOptions();
+		ColumnMap columns = new ColumnMap();
 		if (info == ResultInfo.Complete && (query.GetQuery().GetStatementType() == StatementType.SELECT)) {
 			if (schema == null) {
 				schema = GetTableSchema(select);
@@ -49,8 +49,8 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
 	// Get the table schema for the current query.
 	private ColumnSet GetTableSchema(SqlQueryStatement select) {
 		try {
-  		ColumnSetMap<string, ColumnSet> schemas = connection.g(select);
-  		return schemas.b(select.GetTableName().ToLower());
+  		StringMap<string, ColumnSet> schemas = connection.ExtractSchema(select);
+  		return schemas.Get(select.GetTableName().ToLower());
 		} catch (Exception ex) {
       throw new TableSchemaException("Get table schema failed, " + ExceptionText.Format(ex));
 		}
