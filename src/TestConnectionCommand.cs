@@ -1,6 +1,11 @@
 namespace ApacheHBaseConnector
 {
-	class TestConnectionCommand
+	class TestConnectionCommand : OperationBase, IOperation
 	{
+		public void Execute(IRequestContext requestContext)
+		{
+			Initialize(requestContext);
+			context.CallProcedure(new HBaseListTablesOperation(), cmdProperties);
+		}
 	}
 }
