@@ -43,9 +43,9 @@ internal class FilterTranslator : FilterTranslatorBase {
 				if (!selected.Get(index).GetColumnName().ToLower().Equals(HBaseConnectorBase.RowKeyName)) {
 				string name = selected.Get(index).GetColumnName();
 					string sourceField = "";
-						if (schema != null && schema.r(name)) {
+						if (schema != null && schema.Exists(name)) {
 							name = schema.j(selected.Get(index).GetColumnName());
-							sourceField = schema.Bv(selected.Get(index).GetColumnName(), ((string) ("other:sourcefield")));
+							sourceField = schema.GetColumnAttribute(selected.Get(index).GetColumnName(), ((string) ("other:sourcefield")));
 						}
 
 					if (!ValueHelper.IsEmpty(sourceField) && !columns.ContainsKey(sourceField))
@@ -189,11 +189,11 @@ internal class FilterTranslator : FilterTranslatorBase {
 			string sourceField = columnName;
 			int dataType = 16;
 			int subType = 0;
-			if (schema != null && schema.r(columnName)) {
+			if (schema != null && schema.Exists(columnName)) {
 				columnName = schema.j(columnName);
-				sourceField = ValueHelper.GetString(schema.Bv(columnName, ((string) ("other:sourcefield"))), columnName);
-				dataType = schema.OG(columnName);
-        subType = schema.OF(columnName);
+				sourceField = ValueHelper.GetString(schema.GetColumnAttribute(columnName, ((string) ("other:sourcefield"))), columnName);
+				dataType = schema.GetSchemaType(columnName);
+        subType = schema.GetTextFormat(columnName);
 			} else {
 				if (schema != null) {
 					throw new HBaseException("ApacheHBaseAttributeBuilder", "'" + columnName + "' is not a valid column.");
