@@ -44,7 +44,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 				string name = selected.Get(index).GetColumnName();
 					string sourceField = "";
 						if (schema != null && schema.Exists(name)) {
-							name = schema.j(selected.Get(index).GetColumnName());
+							name = schema.GetColumn(selected.Get(index).GetColumnName()).GetColumnName();
 							sourceField = schema.GetColumnAttribute(selected.Get(index).GetColumnName(), ((string) ("other:sourcefield")));
 						}
 
@@ -190,7 +190,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 			int dataType = 16;
 			int subType = 0;
 			if (schema != null && schema.Exists(columnName)) {
-				columnName = schema.j(columnName);
+				columnName = schema.GetColumn(columnName).GetColumnName();
 				sourceField = ValueHelper.GetString(schema.GetColumnAttribute(columnName, ((string) ("other:sourcefield"))), columnName);
 				dataType = schema.GetSchemaType(columnName);
         subType = schema.GetTextFormat(columnName);
