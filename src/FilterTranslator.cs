@@ -232,7 +232,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 						throw new HBaseException("ApacheHBaseAttributeBuilder", ExceptionText.Format(ex));
 					}
 
-					value = OperationBase.P(dataType, sqlValue, subType, this.connection);
+					value = OperationBase.EvaluateExpression(dataType, sqlValue, subType, this.connection);
 					filter = CreateFilter(expression, columnName, sourceField, value, op, negate, columns);
 					if (filterList != null) {
 						filterList.AddFilter(filter);
@@ -278,7 +278,7 @@ internal class FilterTranslator : FilterTranslatorBase {
           }
           else
 					{
-            value = OperationBase.P(dataType, valueExpression.Evaluate(), subType, this.connection);
+            value = OperationBase.EvaluateExpression(dataType, valueExpression.Evaluate(), subType, this.connection);
 					}
 
 					AppendColumnValue(values, columnName, value);

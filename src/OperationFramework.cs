@@ -129,5 +129,20 @@ internal class OperationBase {
 		queryHelper = new FilterTranslator();
 		queryHelper.SetConnection(apacheHBaseConnection);
 	}
+
+	// The text the REST server stores for a value of the column's type; dates use the DatetimeFormat setting.
+	public static string EvaluateExpression(int dataType, EvdeFen.Sql.SqlValue value, int textFormat, HBaseConnection connection) {
+		if (value == null || value.IsNull()) {
+			return null;
+		}
+		if (dataType == 6 && value.GetValue() is DateTime) {
+			string format = connection == null ? null : connection.GetConnectionProperty("DatetimeFormat");
+			return ((DateTime) value.GetValue()).ToString(ValueHelper.GetString(format, "yyyy-MM-dd'T'HH:mm:ss.fffzzz"), System.Globalization.CultureInfo.InvariantCulture);
+		}
+		return value.GetValueAsString((string) null, System.Globalization.CultureInfo.InvariantCulture);
+	}
+}
+
+internal class FilterTranslatorBase {
 }
 }
