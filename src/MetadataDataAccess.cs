@@ -68,61 +68,61 @@ namespace ApacheHBaseConnector
 		public override ColumnInfo[] GetColumns(String catalogName, String schemaName, String tableName)
 		{
 			ColumnSet row;
-			if (ValueHelper.bQ("sys_catalogs", tableName))
+			if (StringHelper.EqualsIgnoreCase("sys_catalogs", tableName))
 			{
 				row = GetCatalogsSchema();
 			}
 			else
 			{
-				if (ValueHelper.bQ("sys_schemas", tableName))
+				if (StringHelper.EqualsIgnoreCase("sys_schemas", tableName))
 				{
 					row = GetSchemasSchema();
 				}
 				else
 				{
-					if (ValueHelper.bQ("sys_tables", tableName))
+					if (StringHelper.EqualsIgnoreCase("sys_tables", tableName))
 					{
 						row = GetTablesSchema();
 					}
 					else
 					{
-						if (ValueHelper.bQ("sys_views", tableName))
+						if (StringHelper.EqualsIgnoreCase("sys_views", tableName))
 						{
 							row = GetViewsSchema();
 						}
 						else
 						{
-							if (ValueHelper.bQ("sys_tablesviews", tableName))
+							if (StringHelper.EqualsIgnoreCase("sys_tablesviews", tableName))
 							{
 								row = GetTablesViewsSchema();
 							}
 							else
 							{
-								if (ValueHelper.bQ("sys_tablecolumns", tableName))
+								if (StringHelper.EqualsIgnoreCase("sys_tablecolumns", tableName))
 								{
 									row = GetTableColumnsSchema();
 								}
 								else
 								{
-									if (ValueHelper.bQ("sys_viewcolumns", tableName))
+									if (StringHelper.EqualsIgnoreCase("sys_viewcolumns", tableName))
 									{
 										row = GetViewColumnsSchema();
 									}
 									else
 									{
-										if (ValueHelper.bQ("sys_procedures", tableName))
+										if (StringHelper.EqualsIgnoreCase("sys_procedures", tableName))
 										{
 											row = GetProceduresSchema();
 										}
 										else
 										{
-											if (ValueHelper.bQ("sys_procedureparameters", tableName))
+											if (StringHelper.EqualsIgnoreCase("sys_procedureparameters", tableName))
 											{
 												row = GetProcedureParametersSchema();
 											}
 											else
 											{
-												if (ValueHelper.bQ("sys_keycolumns", tableName))
+												if (StringHelper.EqualsIgnoreCase("sys_keycolumns", tableName))
 												{
 													row = GetKeyColumnsSchema();
 												}
@@ -131,49 +131,49 @@ namespace ApacheHBaseConnector
 													// Both spellings of the connection-properties table
 													// share one layout, whose columns are registered
 													// under the sys_connection_props table name.
-													if (ValueHelper.bQ("sys_connection_props", tableName) || ValueHelper.bQ("sys_connection_properties", tableName))
+													if (StringHelper.EqualsIgnoreCase("sys_connection_props", tableName) || StringHelper.EqualsIgnoreCase("sys_connection_properties", tableName))
 													{
 														row = GetConnectionPropsSchema();
 													}
 													else
 													{
-														if (ValueHelper.bQ("sys_sqlinfo", tableName))
+														if (StringHelper.EqualsIgnoreCase("sys_sqlinfo", tableName))
 														{
 															row = GetSqlInfoSchema();
 														}
 														else
 														{
-															if (ValueHelper.bQ("sys_querystats", tableName))
+															if (StringHelper.EqualsIgnoreCase("sys_querystats", tableName))
 															{
 																row = GetQueryStatsSchema();
 															}
 															else
 															{
-																if (ValueHelper.bQ("sys_syncstatus", tableName))
+																if (StringHelper.EqualsIgnoreCase("sys_syncstatus", tableName))
 																{
 																	row = GetSyncStatusSchema();
 																}
 																else
 																{
-																	if (ValueHelper.bQ("sys_identity", tableName))
+																	if (StringHelper.EqualsIgnoreCase("sys_identity", tableName))
 																	{
 																		row = GetIdentitySchema();
 																	}
 																	else
 																	{
-																		if (ValueHelper.bQ("sys_indexes", tableName))
+																		if (StringHelper.EqualsIgnoreCase("sys_indexes", tableName))
 																		{
 																			row = GetIndexesSchema();
 																		}
 																		else
 																		{
-																			if (ValueHelper.bQ("sys_options", tableName))
+																			if (StringHelper.EqualsIgnoreCase("sys_options", tableName))
 																			{
 																				row = GetOptionsSchema();
 																			}
 																			else
 																			{
-																				if (ValueHelper.bQ("sys_information", tableName))
+																				if (StringHelper.EqualsIgnoreCase("sys_information", tableName))
 																				{
 																					row = GetInformationSchema();
 																				}
@@ -229,12 +229,12 @@ namespace ApacheHBaseConnector
 			var extendedColumns = new StringMap<string, ColumnSet>();
 			// The planning steps run only when a table with a non-empty name is present. A SELECT
 			// with no table skips straight to the row-building step.
-			if (!(table == null || ValueHelper.Dp(table.GetName())))
+			if (!(table == null || ValueHelper.IsEmpty(table.GetName())))
 			{
 				// This call throws for an unknown table name, so the planner never sees a table
 				// that lacks a layout.
 				var columns = GetColumns(table.GetCatalog(), table.GetSchema(), table.GetName());
-				if (!(ValueHelper.Dp(selStatement.GetTableName())))
+				if (!(ValueHelper.IsEmpty(selStatement.GetTableName())))
 				{
 					// The layout is registered under the lowercased table name. That key is what
 					// the planner and visitor later receive through extendedColumns.
@@ -260,7 +260,7 @@ namespace ApacheHBaseConnector
 			var isPseudo = false;
 			// IsPseudoColumn from the WHERE clause switches GetColumnRows between pseudo columns
 			// only and ordinary columns. ValueHelper.a is given false as the fallback.
-			isPseudo = ValueHelper.a(GetCriteriaValue(selStatement, "IsPseudoColumn", paramCollection), false);
+			isPseudo = ValueHelper.ToBool(GetCriteriaValue(selStatement, "IsPseudoColumn", paramCollection), false);
 			var catValue = GetCriteriaValue(selStatement, "CatalogName", paramCollection);
 			// These three fields outlive this call. GetTables, GetViews, GetIndexes, GetColumnRows
 			// and the procedure builders read them directly, and the next ExecuteQuery call
@@ -314,19 +314,19 @@ namespace ApacheHBaseConnector
 				// The table name is tested against each system table in turn. The first match
 				// builds the rows, and a name that matches none leaves output null, which becomes
 				// an empty result below.
-				if (ValueHelper.bQ("sys_catalogs", selStatement.GetTableName()))
+				if (StringHelper.EqualsIgnoreCase("sys_catalogs", selStatement.GetTableName()))
 				{
 					output = GetCatalogs();
 				}
 				else
 				{
-					if (ValueHelper.bQ("sys_schemas", selStatement.GetTableName()))
+					if (StringHelper.EqualsIgnoreCase("sys_schemas", selStatement.GetTableName()))
 					{
 						output = GetSchemas(catValue);
 					}
 					else
 					{
-						if (ValueHelper.bQ("sys_tables", selStatement.GetTableName()))
+						if (StringHelper.EqualsIgnoreCase("sys_tables", selStatement.GetTableName()))
 						{
 							// Table rows get any extra columns configured in customTables appended
 							// to them.
@@ -334,33 +334,33 @@ namespace ApacheHBaseConnector
 						}
 						else
 						{
-							if (ValueHelper.bQ("sys_views", selStatement.GetTableName()))
+							if (StringHelper.EqualsIgnoreCase("sys_views", selStatement.GetTableName()))
 							{
 								output = GetViews(catValue, schemaValue, tableValue, customViews);
 							}
 							else
 							{
-								if (ValueHelper.bQ("sys_tablesviews", selStatement.GetTableName()))
+								if (StringHelper.EqualsIgnoreCase("sys_tablesviews", selStatement.GetTableName()))
 								{
 									output = GetTablesAndViews(catValue, schemaValue, tableValue);
 								}
 								else
 								{
-									if (ValueHelper.bQ("sys_tablecolumns", selStatement.GetTableName()))
+									if (StringHelper.EqualsIgnoreCase("sys_tablecolumns", selStatement.GetTableName()))
 									{
 										// An IsKey criterion that ValueHelper.a reads as true
 										// switches GetColumnRows to flag 3, which keeps key
 										// columns only. Without it, flag 1 returns every column.
 										var isKey = GetCriteriaValue(selStatement, "IsKey", paramCollection);
-										var isKeyFlag = ValueHelper.a(isKey, false);
+										var isKeyFlag = ValueHelper.ToBool(isKey, false);
 										output = GetColumnRows(catValue, schemaValue, tableValue, colValue, isKeyFlag ? 3 : 1, isPseudo, customTableColumns);
 									}
 									else
 									{
-										if (ValueHelper.bQ("sys_viewcolumns", selStatement.GetTableName()))
+										if (StringHelper.EqualsIgnoreCase("sys_viewcolumns", selStatement.GetTableName()))
 										{
 											var isKey = GetCriteriaValue(selStatement, "IsKey", paramCollection);
-											var isKeyFlag = ValueHelper.a(isKey, false);
+											var isKeyFlag = ValueHelper.ToBool(isKey, false);
 											// View columns follow the same IsKey rule as table
 											// columns, but they take their extra columns from
 											// customViewColumns instead.
@@ -368,13 +368,13 @@ namespace ApacheHBaseConnector
 										}
 										else
 										{
-											if (ValueHelper.bQ("sys_indexes", selStatement.GetTableName()))
+											if (StringHelper.EqualsIgnoreCase("sys_indexes", selStatement.GetTableName()))
 											{
 												output = GetIndexes(catValue, schemaValue, tableValue);
 											}
 											else
 											{
-												if (ValueHelper.bQ("sys_procedures", selStatement.GetTableName()))
+												if (StringHelper.EqualsIgnoreCase("sys_procedures", selStatement.GetTableName()))
 												{
 													// Catalog and schema are re-read here with the plain
 													// lookup, so values computed earlier in this call
@@ -392,7 +392,7 @@ namespace ApacheHBaseConnector
 												}
 												else
 												{
-													if (ValueHelper.bQ("sys_procedureparameters", selStatement.GetTableName()))
+													if (StringHelper.EqualsIgnoreCase("sys_procedureparameters", selStatement.GetTableName()))
 													{
 														catValue = GetCriteriaValue(selStatement, "CatalogName", paramCollection);
 														schemaValue = GetCriteriaValue(selStatement, "SchemaName", paramCollection);
@@ -406,19 +406,19 @@ namespace ApacheHBaseConnector
 													}
 													else
 													{
-														if (ValueHelper.bQ("sys_keycolumns", selStatement.GetTableName()))
+														if (StringHelper.EqualsIgnoreCase("sys_keycolumns", selStatement.GetTableName()))
 														{
 															// For key columns, an IsForeignKey criterion picks
 															// flag 4, which gives foreign-key rows only.
 															// Otherwise flag 2 lists primary keys and their
 															// references. No custom extra columns are passed.
 															var isForeignKey = GetCriteriaValue(selStatement, "IsForeignKey", paramCollection);
-															var isForeignKeyFlag = ValueHelper.a(isForeignKey, false);
+															var isForeignKeyFlag = ValueHelper.ToBool(isForeignKey, false);
 															output = GetColumnRows(catValue, schemaValue, tableValue, colValue, isForeignKeyFlag ? 4 : 2, isPseudo, null);
 														}
 														else
 														{
-															if (ValueHelper.bQ("sys_connection_props", selStatement.GetTableName()) || ValueHelper.bQ("sys_connection_properties", selStatement.GetTableName()))
+															if (StringHelper.EqualsIgnoreCase("sys_connection_props", selStatement.GetTableName()) || StringHelper.EqualsIgnoreCase("sys_connection_properties", selStatement.GetTableName()))
 															{
 																// Starts from the provider's property metadata
 																// table. It fills the Value column only for
@@ -428,17 +428,17 @@ namespace ApacheHBaseConnector
 																for (int i = 0; i < connProps.Q(); i++)
 																{
 																	var props = connProps.H(i);
-																	var propName = ValueHelper.DE(props.Jc("PropertyName"));
+																	var propName = ValueHelper.DE(props.GetProperty("PropertyName"));
 																	// The RTK, OAuthClientId and OAuthClientSecret rows
 																	// stay in the table, but their Value is never filled
 																	// from the connection.
-																	if (StringHelper.F(propName, "RTK") || StringHelper.F(propName, "OAuthClientId") || StringHelper.F(propName, "OAuthClientSecret"))
+																	if (StringHelper.EqualsIgnoreCase(propName, "RTK") || StringHelper.EqualsIgnoreCase(propName, "OAuthClientId") || StringHelper.EqualsIgnoreCase(propName, "OAuthClientSecret"))
 																	{
 																		continue;
 																	}
 																	if (propNames.Contains(propName))
 																	{
-																		connProps.H(i).hi("Value", hbaseConnection.GetConnectionProperty(propName));
+																		connProps.H(i).SetProperty("Value", hbaseConnection.GetConnectionProperty(propName));
 																	}
 																}
 																// Connection properties whose lowercased name starts
@@ -481,7 +481,7 @@ namespace ApacheHBaseConnector
 															}
 															else
 															{
-																if (ValueHelper.bQ("sys_sqlinfo", selStatement.GetTableName()))
+																if (StringHelper.EqualsIgnoreCase("sys_sqlinfo", selStatement.GetTableName()))
 																{
 																	// The raw WHERE condition is passed through, and
 																	// GetSqlInfo filters its fixed rows against it.
@@ -489,7 +489,7 @@ namespace ApacheHBaseConnector
 																}
 																else
 																{
-																	if (ValueHelper.bQ("sys_querystats", selStatement.GetTableName()))
+																	if (StringHelper.EqualsIgnoreCase("sys_querystats", selStatement.GetTableName()))
 																	{
 																		// Id and ConnectionId criteria narrow the query
 																		// statistics returned by ProcessRegistry. Either one
@@ -500,7 +500,7 @@ namespace ApacheHBaseConnector
 																	}
 																	else
 																	{
-																		if (ValueHelper.bQ("sys_syncstatus", selStatement.GetTableName()))
+																		if (StringHelper.EqualsIgnoreCase("sys_syncstatus", selStatement.GetTableName()))
 																		{
 																			// The Query criterion is handed to the sync status
 																			// reader before it is iterated.
@@ -509,13 +509,13 @@ namespace ApacheHBaseConnector
 																		}
 																		else
 																		{
-																			if (ValueHelper.bQ("sys_identity", selStatement.GetTableName()))
+																			if (StringHelper.EqualsIgnoreCase("sys_identity", selStatement.GetTableName()))
 																			{
 																				output = GetIdentity();
 																			}
 																			else
 																			{
-																				if (ValueHelper.bQ("sys_options", selStatement.GetTableName()))
+																				if (StringHelper.EqualsIgnoreCase("sys_options", selStatement.GetTableName()))
 																				{
 																					// Like sys_sqlinfo, the option rows are filtered
 																					// against the raw WHERE condition.
@@ -523,7 +523,7 @@ namespace ApacheHBaseConnector
 																				}
 																				else
 																				{
-																					if (ValueHelper.bQ("sys_information", selStatement.GetTableName()))
+																					if (StringHelper.EqualsIgnoreCase("sys_information", selStatement.GetTableName()))
 																					{
 																						output = GetInformation();
 																					}
@@ -565,7 +565,7 @@ namespace ApacheHBaseConnector
 			}
 			catch (Exception ex)
 			{
-				throw new HBaseException("GetSchemas", ValueHelper.vn(ex));
+				throw new HBaseException("GetSchemas", ValueHelper.GetMessage(ex));
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
 
@@ -574,7 +574,7 @@ namespace ApacheHBaseConnector
 				foreach (String catalog in catalogs)
 				{
 					RowBuilder map = RowFactory.M();
-					map.hi("CatalogName", catalog);
+					map.SetProperty("CatalogName", catalog);
 					out1.Add(map);
 				}
 			}
@@ -596,7 +596,7 @@ namespace ApacheHBaseConnector
 			}
 			catch (Exception ex)
 			{
-				throw new HBaseException("GetCatalogs", ValueHelper.vn(ex));
+				throw new HBaseException("GetCatalogs", ValueHelper.GetMessage(ex));
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
 
@@ -605,8 +605,8 @@ namespace ApacheHBaseConnector
 				foreach (EvdeFen.Sql.SchemaInfo schema in schemas)
 				{
 					RowBuilder map = RowFactory.M();
-					map.hi("CatalogName", schema.GetCatalogName());
-					map.hi("SchemaName", schema.GetSchemaName());
+					map.SetProperty("CatalogName", schema.GetCatalogName());
+					map.SetProperty("SchemaName", schema.GetSchemaName());
 					out1.Add(map);
 				}
 			}
@@ -637,18 +637,18 @@ namespace ApacheHBaseConnector
 			{
 				RowBuilder mapping = RowFactory.M();
 				EvdeFen.Sql.TableInfo table = tables.H(i);
-				mapping.hi("CatalogName", table.GetCatalogName());
-				mapping.hi("SchemaName", table.GetSchemaName());
-				mapping.hi("TableName", table.GetTableName());
-				mapping.hi("TableType", table.GetTableType());
-				mapping.hi("Description", table.GetRemark());
+				mapping.SetProperty("CatalogName", table.GetCatalogName());
+				mapping.SetProperty("SchemaName", table.GetSchemaName());
+				mapping.SetProperty("TableName", table.GetTableName());
+				mapping.SetProperty("TableType", table.GetTableType());
+				mapping.SetProperty("Description", table.GetRemark());
 				// Each extra-column spec adds a column named OutputName, whose value is read from
 				// the table's extra info under ExtraKey.
 				if (!(extendedPropertiesArray == null))
 				{
 					foreach (ExtraColumnSpec pair in extendedPropertiesArray)
 					{
-						mapping.hi(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
+						mapping.SetProperty(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
 					}
 				}
 				out1.Add(mapping);
@@ -713,21 +713,21 @@ namespace ApacheHBaseConnector
 						var record = RowFactory.M();
 						// With no key column name, the row's Id column is read instead of a named
 						// key column.
-						record.hi("Id", row.Jc((ValueHelper.Dp(columnName)) ? "Id" : columnName));
-						record.hi("Batch", batchName);
-						record.hi("Operation", operationName);
+						record.SetProperty("Id", row.GetProperty((ValueHelper.IsEmpty(columnName)) ? "Id" : columnName));
+						record.SetProperty("Batch", batchName);
+						record.SetProperty("Operation", operationName);
 						// A Message is added only when the row is not successful and has an error
 						// description. With no status code it is FAILED. Otherwise code and
 						// description are joined by a colon, so code 404 with description Not
 						// Found gives 404:Not Found.
-						if (!(ValueHelper.a(row.Jc("Success"), false)))
+						if (!(ValueHelper.ToBool(row.GetProperty("Success"), false)))
 						{
-							var errorDesc = row.Jc("ErrorMessage");
-							var errorCode = row.Jc("ErrorStatusCode");
-							if (!(ValueHelper.Dp(errorDesc)))
+							var errorDesc = row.GetProperty("ErrorMessage");
+							var errorCode = row.GetProperty("ErrorStatusCode");
+							if (!(ValueHelper.IsEmpty(errorDesc)))
 							{
-								var reason = (ValueHelper.Dp(errorCode)) ? ("FAILED") : (errorCode + ":" + errorDesc);
-								record.hi("Message", reason);
+								var reason = (ValueHelper.IsEmpty(errorCode)) ? ("FAILED") : (errorCode + ":" + errorDesc);
+								record.SetProperty("Message", reason);
 							}
 						}
 						outputArray.Add(record);
@@ -749,26 +749,26 @@ namespace ApacheHBaseConnector
 							var warnIndex = m.V("ErrorMessage", null);
 							// With no key column, scopeIndex is -1 and the rows are built without
 							// an Id.
-							var scopeIndex = (ValueHelper.Dp(columnName)) ? (-1) : m.V(columnName, null);
+							var scopeIndex = (ValueHelper.IsEmpty(columnName)) ? (-1) : m.V(columnName, null);
 							while (dr.Next())
 							{
 								var record = RowFactory.M();
 								if (!(scopeIndex <= -1))
 								{
-									record.hi("Id", (String)(dr.GetValue(scopeIndex, EvdeFen.Sql.DataType.STRING)));
+									record.SetProperty("Id", (String)(dr.GetValue(scopeIndex, EvdeFen.Sql.DataType.STRING)));
 								}
-								record.hi("Batch", batchName);
-								record.hi("Operation", operationName);
+								record.SetProperty("Batch", batchName);
+								record.SetProperty("Operation", operationName);
 								// Same message rule as the in-memory path, but the values are read
 								// from the reader by column index.
 								if (!((bool)(dr.GetValue(successIndex, EvdeFen.Sql.DataType.BOOLEAN))))
 								{
 									var errorDesc = (String)(dr.GetValue(warnIndex, EvdeFen.Sql.DataType.STRING));
 									var errorCode = (String)(dr.GetValue(codeIndex, EvdeFen.Sql.DataType.STRING));
-									if (!(ValueHelper.Dp(errorDesc)))
+									if (!(ValueHelper.IsEmpty(errorDesc)))
 									{
-										var reason = (ValueHelper.Dp(errorCode)) ? ("FAILED") : (errorCode + ":" + errorDesc);
-										record.hi("Message", reason);
+										var reason = (ValueHelper.IsEmpty(errorCode)) ? ("FAILED") : (errorCode + ":" + errorDesc);
+										record.SetProperty("Message", reason);
 									}
 								}
 
@@ -823,18 +823,18 @@ namespace ApacheHBaseConnector
 			{
 				EvdeFen.Sql.IndexInfo index = indexes.Q(i);
 				RowBuilder mapping = RowFactory.M();
-				mapping.hi("CatalogName", index.GetCatalogName());
-				mapping.hi("SchemaName", index.GetSchemaName());
-				mapping.hi("TableName", index.GetTableName());
-				mapping.hi("IndexName", index.GetIndexName());
-				mapping.hi("ColumnName", index.GetColumnName());
+				mapping.SetProperty("CatalogName", index.GetCatalogName());
+				mapping.SetProperty("SchemaName", index.GetSchemaName());
+				mapping.SetProperty("TableName", index.GetTableName());
+				mapping.SetProperty("IndexName", index.GetIndexName());
+				mapping.SetProperty("ColumnName", index.GetColumnName());
 				// Booleans and numbers are written as strings by concatenating them with an empty
 				// string.
-				mapping.hi("IsUnique", "" + (index.GetIsUnique()));
-				mapping.hi("IsPrimary", "" + (index.GetIsprimary()));
-				mapping.hi("Type", "" + (index.GetType()));
-				mapping.hi("SortOrder", index.GetSortOrder());
-				mapping.hi("OrdinalPosition", "" + (index.GetOrdinal()));
+				mapping.SetProperty("IsUnique", "" + (index.GetIsUnique()));
+				mapping.SetProperty("IsPrimary", "" + (index.GetIsprimary()));
+				mapping.SetProperty("Type", "" + (index.GetType()));
+				mapping.SetProperty("SortOrder", index.GetSortOrder());
+				mapping.SetProperty("OrdinalPosition", "" + (index.GetOrdinal()));
 				out1.Add(mapping);
 			}
 			return out1;
@@ -889,17 +889,17 @@ namespace ApacheHBaseConnector
 			{
 				RowBuilder mapping = RowFactory.M();
 				EvdeFen.Sql.TableInfo table = tables.H(i);
-				mapping.hi("CatalogName", table.GetCatalogName());
-				mapping.hi("SchemaName", table.GetSchemaName());
-				mapping.hi("TableName", table.GetTableName());
-				mapping.hi("TableType", table.GetTableType());
-				mapping.hi("Description", table.GetRemark());
-				mapping.hi("IsUpdateable", IsUpdateable(table, "VIEW"));
+				mapping.SetProperty("CatalogName", table.GetCatalogName());
+				mapping.SetProperty("SchemaName", table.GetSchemaName());
+				mapping.SetProperty("TableName", table.GetTableName());
+				mapping.SetProperty("TableType", table.GetTableType());
+				mapping.SetProperty("Description", table.GetRemark());
+				mapping.SetProperty("IsUpdateable", IsUpdateable(table, "VIEW"));
 				if (!(extendedPropertiesArray == null))
 				{
 					foreach (ExtraColumnSpec pair in extendedPropertiesArray)
 					{
-						mapping.hi(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
+						mapping.SetProperty(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
 					}
 				}
 				out1.Add(mapping);
@@ -937,22 +937,22 @@ namespace ApacheHBaseConnector
 				// returned twice by the connection yields a single row.
 				if (!tableSet.Contains(table))
 				{
-					mapping.hi("CatalogName", table.GetCatalogName());
-					mapping.hi("SchemaName", table.GetSchemaName());
-					mapping.hi("TableName", table.GetTableName());
-					mapping.hi("TableType", table.GetTableType());
-					mapping.hi("Description", table.GetRemark());
-					mapping.hi("IsUpdateable", IsUpdateable(table, null));
+					mapping.SetProperty("CatalogName", table.GetCatalogName());
+					mapping.SetProperty("SchemaName", table.GetSchemaName());
+					mapping.SetProperty("TableName", table.GetTableName());
+					mapping.SetProperty("TableType", table.GetTableType());
+					mapping.SetProperty("Description", table.GetRemark());
+					mapping.SetProperty("IsUpdateable", IsUpdateable(table, null));
 					// VIEW entries take their extra columns from customViews and all other types
 					// from customTables. The layout itself declares the merged customTablesViews
 					// list.
-					if (ValueHelper.bQ("VIEW", table.GetTableType()))
+					if (StringHelper.EqualsIgnoreCase("VIEW", table.GetTableType()))
 					{
 						if (!(customViews == null))
 						{
 							foreach (ExtraColumnSpec pair in customViews)
 							{
-								mapping.hi(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
+								mapping.SetProperty(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
 							}
 						}
 					}
@@ -962,7 +962,7 @@ namespace ApacheHBaseConnector
 						{
 							foreach (ExtraColumnSpec pair in customTables)
 							{
-								mapping.hi(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
+								mapping.SetProperty(pair.OutputName, table.GetExtraInfo(pair.ExtraKey));
 							}
 						}
 					}
@@ -1016,7 +1016,7 @@ namespace ApacheHBaseConnector
 			{
 				RowBuilder mapping = RowFactory.M();
 				EvdeFen.Sql.ColumnInfo column = columns.F(i);
-				var isProperyPseudoColumn = ValueHelper.a(column.GetExtraInfo("IsPseudoColumn"), false);
+				var isProperyPseudoColumn = ValueHelper.ToBool(column.GetExtraInfo("IsPseudoColumn"), false);
 				// do not include pseudo columns unless isPseudo set or requested explicitly
 				if (isPseudo)
 				{
@@ -1053,54 +1053,54 @@ namespace ApacheHBaseConnector
 				// is applied in addition to columnFilter.
 				if (!(columnName == null))
 				{
-					if (!(ValueHelper.bQ(columnName, columns.S(i))))
+					if (!(StringHelper.EqualsIgnoreCase(columnName, columns.S(i))))
 					{
 						continue;
 					}
 				}
-				mapping.hi("CatalogName", column.GetCatalogName());
-				mapping.hi("SchemaName", column.GetSchemaName());
-				mapping.hi("TableName", column.GetTableName());
-				mapping.hi("ColumnName", column.GetColumnName());
-				mapping.hi("DataType", "" + (column.GetDataType()));
-				mapping.hi("DataTypeName", column.GetDataTypeName());
+				mapping.SetProperty("CatalogName", column.GetCatalogName());
+				mapping.SetProperty("SchemaName", column.GetSchemaName());
+				mapping.SetProperty("TableName", column.GetTableName());
+				mapping.SetProperty("ColumnName", column.GetColumnName());
+				mapping.SetProperty("DataType", "" + (column.GetDataType()));
+				mapping.SetProperty("DataTypeName", column.GetDataTypeName());
 				// Size, scale and precision are written only when they are zero or more, so -1
 				// leaves the field out of the row.
 				if (column.GetColumnSize() > -1)
 				{
-					mapping.hi("Length", "" + (column.GetColumnSize()));
+					mapping.SetProperty("Length", "" + (column.GetColumnSize()));
 				}
 				if (column.GetScale() > -1)
 				{
-					mapping.hi("NumericScale", "" + (column.GetScale()));
+					mapping.SetProperty("NumericScale", "" + (column.GetScale()));
 				}
-				mapping.hi("IsNullable", "" + (column.GetIsNullable()));
-				mapping.hi("Description", column.GetDescription());
-				mapping.hi("Ordinal", "" + (column.GetOrdinal()));
-				mapping.hi("IsAutoIncrement", "" + (column.GetIsAutoIncrement()));
-				mapping.hi("IsGeneratedColumn", "" + (column.GetIsDbGenerated()));
-				mapping.hi("IsReadOnly", "" + (column.GetIsReadonly()));
-				mapping.hi("IsKey", "" + (column.GetIsKey()));
-				var pseudoColumn = ValueHelper.a(column.GetExtraInfo("IsPseudoColumn"), false);
-				mapping.hi("IsPseudoColumn", (pseudoColumn) ? ("true") : ("false"));
+				mapping.SetProperty("IsNullable", "" + (column.GetIsNullable()));
+				mapping.SetProperty("Description", column.GetDescription());
+				mapping.SetProperty("Ordinal", "" + (column.GetOrdinal()));
+				mapping.SetProperty("IsAutoIncrement", "" + (column.GetIsAutoIncrement()));
+				mapping.SetProperty("IsGeneratedColumn", "" + (column.GetIsDbGenerated()));
+				mapping.SetProperty("IsReadOnly", "" + (column.GetIsReadonly()));
+				mapping.SetProperty("IsKey", "" + (column.GetIsKey()));
+				var pseudoColumn = ValueHelper.ToBool(column.GetExtraInfo("IsPseudoColumn"), false);
+				mapping.SetProperty("IsPseudoColumn", (pseudoColumn) ? ("true") : ("false"));
 				if (column.GetPrecision() > -1)
 				{
-					mapping.hi("NumericPrecision", "" + (column.GetPrecision()));
+					mapping.SetProperty("NumericPrecision", "" + (column.GetPrecision()));
 				}
 				if (!(extendedPropertiesArray == null))
 				{
 					foreach (ExtraColumnSpec pair in extendedPropertiesArray)
 					{
-						mapping.hi(pair.OutputName, column.GetExtraInfo(pair.ExtraKey));
+						mapping.SetProperty(pair.OutputName, column.GetExtraInfo(pair.ExtraKey));
 					}
 				}
-				mapping.hi("IsHidden", "" + (column.GetIsHidden()));
+				mapping.SetProperty("IsHidden", "" + (column.GetIsHidden()));
 				// In flag 3 the row is marked as a key that is not a foreign key, after the
 				// generic IsKey value written above.
 				if (flag == 3)
 				{
-					mapping.hi("IsKey", "true");
-					mapping.hi("IsForeignKey", "false");
+					mapping.SetProperty("IsKey", "true");
+					mapping.SetProperty("IsForeignKey", "false");
 				}
 				// Key modes add the row itself only for flag 2 when the column is a key. Every
 				// reference on the column then produces an extra foreign-key row, and columns
@@ -1109,11 +1109,11 @@ namespace ApacheHBaseConnector
 				{
 					if (flag == 2 && column.GetIsKey())
 					{
-						mapping.hi("IsForeignKey", "false");
+						mapping.SetProperty("IsForeignKey", "false");
 						out1.Add(mapping);
 					}
 					var refs = column.GetReference();
-					if (!(ValueHelper.Dp(refs)))
+					if (!(ValueHelper.IsEmpty(refs)))
 					{
 						// The reference text is wrapped in parentheses so that one or several
 						// comma-separated references parse as a single expression.
@@ -1195,22 +1195,22 @@ namespace ApacheHBaseConnector
 								}
 							}
 							// generate foreign key name as standard that used in other DB
-							if (ValueHelper.Dp(r_cn))
+							if (ValueHelper.IsEmpty(r_cn))
 							{
 								r_cn = BuildForeignKeyName(column, r_cat, r_sch, r_t, r_c);
 							}
-							kr.hi("IsKey", "false");
-							kr.hi("IsForeignKey", "true");
+							kr.SetProperty("IsKey", "false");
+							kr.SetProperty("IsForeignKey", "true");
 							// The primary-key name is always built from the referenced parts,
 							// whether the foreign-key name was given or generated.
-							kr.hi("PrimaryKeyName", BuildPrimaryKeyName(r_cat, r_sch, r_t, r_c));
-							kr.hi("ForeignKeyName", r_cn);
+							kr.SetProperty("PrimaryKeyName", BuildPrimaryKeyName(r_cat, r_sch, r_t, r_c));
+							kr.SetProperty("ForeignKeyName", r_cn);
 							// A null referenced catalog or schema falls back to the connection's
 							// current catalog or schema name.
-							kr.hi("ReferencedCatalogName", (r_cat != null) ? r_cat : hbaseConnection.GetCatalogName());
-							kr.hi("ReferencedSchemaName", (r_sch != null) ? r_sch : hbaseConnection.GetSchemaName());
-							kr.hi("ReferencedTableName", r_t);
-							kr.hi("ReferencedColumnName", r_c);
+							kr.SetProperty("ReferencedCatalogName", (r_cat != null) ? r_cat : hbaseConnection.GetCatalogName());
+							kr.SetProperty("ReferencedSchemaName", (r_sch != null) ? r_sch : hbaseConnection.GetSchemaName());
+							kr.SetProperty("ReferencedTableName", r_t);
+							kr.SetProperty("ReferencedColumnName", r_c);
 							out1.Add(kr);
 						}
 					}
@@ -1244,11 +1244,11 @@ namespace ApacheHBaseConnector
 			{
 				RowBuilder mapping = RowFactory.M();
 				EvdeFen.Sql.SpInfo spinfo = schema.H(i);
-				mapping.hi("CatalogName", spinfo.GetCatalogName());
-				mapping.hi("SchemaName", spinfo.GetSchemaName());
-				mapping.hi("ProcedureName", spinfo.GetProcedureName());
-				mapping.hi("Description", spinfo.GetDescription());
-				mapping.hi("ProcedureType", spinfo.GetProcedureType());
+				mapping.SetProperty("CatalogName", spinfo.GetCatalogName());
+				mapping.SetProperty("SchemaName", spinfo.GetSchemaName());
+				mapping.SetProperty("ProcedureName", spinfo.GetProcedureName());
+				mapping.SetProperty("Description", spinfo.GetDescription());
+				mapping.SetProperty("ProcedureType", spinfo.GetProcedureType());
 				out1.Add(mapping);
 			}
 			return out1;
@@ -1280,20 +1280,20 @@ namespace ApacheHBaseConnector
 			{
 				RowBuilder mapping = RowFactory.M();
 				EvdeFen.Sql.SpParameterInfo paraminfo = procParams.b(i);
-				mapping.hi("CatalogName", paraminfo.GetCatalogName());
-				mapping.hi("SchemaName", paraminfo.GetSchemaName());
-				mapping.hi("ProcedureName", paraminfo.GetProcedureName());
-				mapping.hi("ColumnName", paraminfo.GetParameterName());
-				mapping.hi("Direction", "" + (paraminfo.GetParamType()));
-				mapping.hi("DataType", "" + (paraminfo.GetDataType()));
-				mapping.hi("DataTypeName", paraminfo.GetDataTypeName());
-				mapping.hi("NumericPrecision", "" + (paraminfo.GetPrecision()));
-				mapping.hi("Length", "" + (paraminfo.GetColumnSize()));
-				mapping.hi("NumbericScale", "" + (paraminfo.GetScale()));
-				mapping.hi("IsNullable", "" + (paraminfo.GetIsNullable()));
-				mapping.hi("IsRequired", "" + (paraminfo.GetIsRequired()));
-				mapping.hi("Description", paraminfo.GetDescription());
-				mapping.hi("Ordinal", "" + (paraminfo.GetOrdinal()));
+				mapping.SetProperty("CatalogName", paraminfo.GetCatalogName());
+				mapping.SetProperty("SchemaName", paraminfo.GetSchemaName());
+				mapping.SetProperty("ProcedureName", paraminfo.GetProcedureName());
+				mapping.SetProperty("ColumnName", paraminfo.GetParameterName());
+				mapping.SetProperty("Direction", "" + (paraminfo.GetParamType()));
+				mapping.SetProperty("DataType", "" + (paraminfo.GetDataType()));
+				mapping.SetProperty("DataTypeName", paraminfo.GetDataTypeName());
+				mapping.SetProperty("NumericPrecision", "" + (paraminfo.GetPrecision()));
+				mapping.SetProperty("Length", "" + (paraminfo.GetColumnSize()));
+				mapping.SetProperty("NumbericScale", "" + (paraminfo.GetScale()));
+				mapping.SetProperty("IsNullable", "" + (paraminfo.GetIsNullable()));
+				mapping.SetProperty("IsRequired", "" + (paraminfo.GetIsRequired()));
+				mapping.SetProperty("Description", paraminfo.GetDescription());
+				mapping.SetProperty("Ordinal", "" + (paraminfo.GetOrdinal()));
 				out1.Add(mapping);
 			}
 			return out1;
@@ -1327,26 +1327,26 @@ namespace ApacheHBaseConnector
 			while (sync.g())
 			{
 				RowBuilder column = RowFactory.M();
-				column.hi("Query", sync.F());
-				column.hi("Source", sync.b());
-				column.hi("Destination", sync.d());
-				column.hi("Other", sync.S());
+				column.SetProperty("Query", sync.F());
+				column.SetProperty("Source", sync.b());
+				column.SetProperty("Destination", sync.d());
+				column.SetProperty("Other", sync.S());
 				if (!(sync.C() == null))
 				{
-					column.hi("LastModTime", sync.C().gW("yyyy-MM-dd'T'HH:mm:ssZ"));
+					column.SetProperty("LastModTime", sync.C().gW("yyyy-MM-dd'T'HH:mm:ssZ"));
 				}
 				if (!(sync.V() == null))
 				{
-					column.hi("LastRunTime", sync.V().gW("yyyy-MM-dd'T'HH:mm:ssZ"));
+					column.SetProperty("LastRunTime", sync.V().gW("yyyy-MM-dd'T'HH:mm:ssZ"));
 				}
-				column.hi("AffectedRows", "" + (sync.N()));
+				column.SetProperty("AffectedRows", "" + (sync.N()));
 				if (!(sync.M() == null))
 				{
-					column.hi("Info", sync.M());
+					column.SetProperty("Info", sync.M());
 				}
 				if (!(sync.w() == null))
 				{
-					column.hi("Status", sync.w());
+					column.SetProperty("Status", sync.w());
 				}
 				out1.Add(column);
 			}
@@ -1358,12 +1358,12 @@ namespace ApacheHBaseConnector
 		private static RowBuilder ToQueryStatsRow(QueryProcess process)
 		{
 			RowBuilder sp = RowFactory.M();
-			sp.hi("Id", process.h);
-			sp.hi("ConnectionId", process.a);
-			sp.hi("Sql", process.E);
-			sp.hi("IsRunning", (process.C) ? ("true") : ("false"));
-			sp.hi("StartTime", (process.r == null) ? (null) : (process.r.gW("yyyy-MM-dd HH:mm:ss")));
-			sp.hi("AffectedRows", "" + (process.bat));
+			sp.SetProperty("Id", process.h);
+			sp.SetProperty("ConnectionId", process.a);
+			sp.SetProperty("Sql", process.E);
+			sp.SetProperty("IsRunning", (process.C) ? ("true") : ("false"));
+			sp.SetProperty("StartTime", (process.r == null) ? (null) : (process.r.gW("yyyy-MM-dd HH:mm:ss")));
+			sp.SetProperty("AffectedRows", "" + (process.bat));
 			RowBuilder row = sp;
 			return row;
 		}
@@ -1849,7 +1849,7 @@ namespace ApacheHBaseConnector
 					{
 						throw new HBaseException("ParseReference", MessageFormatter.o("CustomizedSysTableOrViewColumns value is invalid.", new object[0]));
 					}
-					if (!(ValueHelper.Dp(colisr) || ValueHelper.Dp(value)))
+					if (!(ValueHelper.IsEmpty(colisr) || ValueHelper.IsEmpty(value)))
 					{
 						out1.Add(new ExtraColumnSpec(colisr, value));
 					}
@@ -1858,7 +1858,7 @@ namespace ApacheHBaseConnector
 				{
 					// Every failure, including the invalid-value error thrown just above, is
 					// rethrown as an HBaseException with an empty code and the original message.
-					throw new HBaseException("", ValueHelper.vn(ex));
+					throw new HBaseException("", ValueHelper.GetMessage(ex));
 				}
 			}
 			return out1;
@@ -1873,11 +1873,11 @@ namespace ApacheHBaseConnector
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
 			foreach (RowBuilder conn in conns)
 			{
-				var con = conn.Jc(columnName);
+				var con = conn.GetProperty(columnName);
 				if (!(con == null))
 				{
 					bool result_ = false;
-					if (StringHelper.F(value, "LIKE"))
+					if (StringHelper.EqualsIgnoreCase(value, "LIKE"))
 					{
 						result_ = PatternMatcher.H(con, ValueHelper.Dt(name));
 					}
@@ -1885,7 +1885,7 @@ namespace ApacheHBaseConnector
 					{
 						if (value.Equals("="))
 						{
-							result_ = StringHelper.F(con, name);
+							result_ = StringHelper.EqualsIgnoreCase(con, name);
 						}
 					}
 					if (result_)
@@ -1955,11 +1955,11 @@ namespace ApacheHBaseConnector
 		{
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
 			RowBuilder m = RowFactory.M();
-			m.hi("Version", "18.0.6883.0");
-			m.hi("Datasource", ProviderDefinitions.ProviderName);
-			m.hi("NodeId", NodeIdentifier.H());
-			m.hi("Location", Assembly.GetExecutingAssembly().Location);
-			m.hi("Environment", System.Environment.Version.ToString());
+			m.SetProperty("Version", "18.0.6883.0");
+			m.SetProperty("Datasource", ProviderDefinitions.ProviderName);
+			m.SetProperty("NodeId", NodeIdentifier.H());
+			m.SetProperty("Location", Assembly.GetExecutingAssembly().Location);
+			m.SetProperty("Environment", System.Environment.Version.ToString());
 			out1.Add(m);
 			return out1;
 		}
@@ -2145,7 +2145,7 @@ namespace ApacheHBaseConnector
 		{
 			var cga = ApacheHBaseRegistry.DbOptions.GetConfigAsString(EvdeFen.Sql.DbOptions.StringFunctions);
 			String ret;
-			if (!(ValueHelper.Dp(cga)))
+			if (!(ValueHelper.IsEmpty(cga)))
 			{
 				var add = new XmlBuilder();
 				var tokens = ValueHelper.bj(cga, ',');
@@ -2177,7 +2177,7 @@ namespace ApacheHBaseConnector
 		{
 			var cga = ApacheHBaseRegistry.DbOptions.GetConfigAsString(EvdeFen.Sql.DbOptions.NumericFunctions);
 			String ret;
-			if (!(ValueHelper.Dp(cga)))
+			if (!(ValueHelper.IsEmpty(cga)))
 			{
 				var add = new XmlBuilder();
 				var tokens = ValueHelper.bj(cga, ',');
@@ -2208,7 +2208,7 @@ namespace ApacheHBaseConnector
 		{
 			var cga = ApacheHBaseRegistry.DbOptions.GetConfigAsString(EvdeFen.Sql.DbOptions.TimeDateFunctions);
 			String ret;
-			if (!(ValueHelper.Dp(cga)))
+			if (!(ValueHelper.IsEmpty(cga)))
 			{
 				var add = new XmlBuilder();
 				var tokens = ValueHelper.bj(cga, ',');
@@ -2239,16 +2239,16 @@ namespace ApacheHBaseConnector
 		private static RowBuilder CreateSqlInfoRow(String key, String val)
 		{
 			RowBuilder mapping = RowFactory.M();
-			mapping.hi("NAME", key);
-			mapping.hi("VALUE", val);
+			mapping.SetProperty("NAME", key);
+			mapping.SetProperty("VALUE", val);
 			return mapping;
 		}
 
 		private static RowBuilder CreateOptionRow(String key, String val)
 		{
 			RowBuilder mapping = RowFactory.M();
-			mapping.hi("Name", key);
-			mapping.hi("Value", val);
+			mapping.SetProperty("Name", key);
+			mapping.SetProperty("Value", val);
 			return mapping;
 		}
 
@@ -2264,12 +2264,12 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private static String IsUpdateable(EvdeFen.Sql.TableInfo t, String ttype)
 		{
-			if (ValueHelper.Dp(ttype))
+			if (ValueHelper.IsEmpty(ttype))
 			{
 				ttype = t.GetTableType();
 			}
 			bool defValue;
-			if (ValueHelper.bQ("VIEW", ttype))
+			if (StringHelper.EqualsIgnoreCase("VIEW", ttype))
 			{
 				defValue = false;
 			}
@@ -2277,7 +2277,7 @@ namespace ApacheHBaseConnector
 			{
 				defValue = true;
 			}
-			var ret = (ValueHelper.a(t.GetExtraInfo("IsUpdateable"), defValue)) ? ("true") : ("false");
+			var ret = (ValueHelper.ToBool(t.GetExtraInfo("IsUpdateable"), defValue)) ? ("true") : ("false");
 			return ret;
 		}
 
@@ -2298,20 +2298,20 @@ namespace ApacheHBaseConnector
 		{
 			var buf = new XmlBuilder();
 			buf.JW("FK");
-			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.Dp(cinfo.GetCatalogName())))
+			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.IsEmpty(cinfo.GetCatalogName())))
 			{
 				buf.JW("_").JW(cinfo.GetCatalogName());
 			}
-			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.Dp(cinfo.GetSchemaName())))
+			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.IsEmpty(cinfo.GetSchemaName())))
 			{
 				buf.JW("_").JW(cinfo.GetSchemaName());
 			}
 			buf.JW("_").JW(cinfo.GetTableName()).JW("_").JW(cinfo.GetColumnName()).JW("_REF");
-			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.Dp(refCat)))
+			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.IsEmpty(refCat)))
 			{
 				buf.JW("_").JW(refCat);
 			}
-			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.Dp(refSch)))
+			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.IsEmpty(refSch)))
 			{
 				buf.JW("_").JW(refSch);
 			}
@@ -2328,11 +2328,11 @@ namespace ApacheHBaseConnector
 		{
 			var buf = new XmlBuilder();
 			buf.JW("PK");
-			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.Dp(cat)))
+			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.IsEmpty(cat)))
 			{
 				buf.JW("_").JW(cat);
 			}
-			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.Dp(sch)))
+			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.IsEmpty(sch)))
 			{
 				buf.JW("_").JW(sch);
 			}
@@ -2430,7 +2430,7 @@ namespace ApacheHBaseConnector
 			String alias = name;
 			foreach (EvdeFen.Sql.SqlColumn column in stmt.GetColumns())
 			{
-				if (StringHelper.F(name, column.GetAlias()) || StringHelper.F(name, column.GetColumnName()))
+				if (StringHelper.EqualsIgnoreCase(name, column.GetAlias()) || StringHelper.EqualsIgnoreCase(name, column.GetColumnName()))
 				{
 					realName = column.GetColumnName();
 					alias = column.GetAlias();
@@ -2438,7 +2438,7 @@ namespace ApacheHBaseConnector
 				}
 			}
 			var data = this.EvaluateCriteriaValue(stmt, realName, paramCollection, isPseudo);
-			if (data == null && !(StringHelper.F(realName, alias)))
+			if (data == null && !(StringHelper.EqualsIgnoreCase(realName, alias)))
 			{
 				return this.EvaluateCriteriaValue(stmt, alias, paramCollection, isPseudo);
 			}
@@ -2497,7 +2497,7 @@ namespace ApacheHBaseConnector
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs) && (catalogName == null))
 			{
 				catalogName = hbaseConnection.GetCatalogName();
-				if (ValueHelper.Dp(catalogName))
+				if (ValueHelper.IsEmpty(catalogName))
 				{
 					throw new HBaseException("CoreException", "Unable to get catalog.");
 				}
@@ -2512,7 +2512,7 @@ namespace ApacheHBaseConnector
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas) && (schemaName == null))
 			{
 				schemaName = hbaseConnection.GetSchemaName();
-				if (ValueHelper.Dp(schemaName))
+				if (ValueHelper.IsEmpty(schemaName))
 				{
 					throw new HBaseException("CoreException", "Unable to get schema.");
 				}
@@ -2594,7 +2594,7 @@ namespace ApacheHBaseConnector
 
 			public bool Matches(MetadataDataAccess.ExtraColumnSpec arg)
 			{
-				if (ValueHelper.bQ(OutputName, arg.OutputName))
+				if (StringHelper.EqualsIgnoreCase(OutputName, arg.OutputName))
 				{
 					return true;
 				}

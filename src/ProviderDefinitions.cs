@@ -119,10 +119,10 @@ namespace ApacheHBaseConnector {
 		/// only "Enterprise" is ever returned.
 		/// </summary>
 		public static string GetDataSyncCategory(string key) {
-			if(ValueHelper.bQ("DataSyncVer", key)) {
+			if(StringHelper.EqualsIgnoreCase("DataSyncVer", key)) {
 				return "Enterprise";
 			}
-			if(ValueHelper.bQ("DataSyncCat", key)) {
+			if(StringHelper.EqualsIgnoreCase("DataSyncCat", key)) {
 				return "Source";
 			}
 	
