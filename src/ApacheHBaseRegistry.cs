@@ -53,5 +53,36 @@ namespace ApacheHBaseConnector
 			}
 			return result;
 		}
+
+		// The command that runs a statement: SELECT scans, INSERT, UPDATE, UPSERT and DELETE modify
+		// rows, CREATE and ALTER TABLE write the schema, DROP TABLE deletes it.
+		public static string GetCommandName(SqlCommandInfo command)
+		{
+			switch (command.GetStatementType())
+			{
+				case StatementType.SELECT: return "SELECT";
+				case StatementType.CREATE:
+				case StatementType.ALTER: return "MODIFYTABLE";
+				case StatementType.DROP: return "DELETETABLE";
+				default: return "MODIFY";
+			}
+		}
+
+		public static IOperation CreateCommand(string name)
+		{
+			return (IOperation)Activator.CreateInstance(CommandTypes.Get("MELMETRO.APACHEHBASEADOOPS." + name));
+		}
+
+		// A SELECT on a sys_ table is answered by MetadataDataAccess.
+		public static bool IsMetadataTable(SqlCommandInfo command)
+		{
+			string table = command.GetStatement().GetTableName();
+			return command.GetSelect() != null && table != null && table.StartsWith("sys_", StringComparison.OrdinalIgnoreCase);
+		}
+
+		public static IDataAccess CreateMetadataAccess()
+		{
+			return new LocalQueryParameterDataAccess(new QueryPlanDataAccess(new MetadataDataAccess()));
+		}
 	}
 }

@@ -3,9 +3,15 @@ using System;
 using System.Globalization;
 using EvdeFen.Sql;
 
+// A list of columns that tells key and foreign key columns apart by position.
+internal abstract class ColumnCollectionView {
+	public abstract bool OU(int index);
+	public abstract bool x(int index);
+}
+
 // A table's columns, found by name without regard to case.
-internal class ColumnSet {
-	private readonly ColumnInfo[] columns;
+internal class ColumnSet : ColumnCollectionView {
+	private ColumnInfo[] columns;
 
 	public ColumnSet(ColumnInfo[] columns) {
 		this.columns = columns ?? new ColumnInfo[0];
@@ -18,6 +24,39 @@ internal class ColumnSet {
 	// The name of the table that the column at the index belongs to.
 	public string GetColumnName(int index) {
 		return columns.Length > index ? columns[index].GetTableName() : null;
+	}
+
+	public int Q() {
+		return columns.Length;
+	}
+
+	public ColumnInfo F(int index) {
+		return columns[index];
+	}
+
+	public string S(int index) {
+		return columns[index].GetColumnName();
+	}
+
+	// The position of the named column, or -1.
+	public int V(string name, string table) {
+		return Array.FindIndex(columns, c => string.Equals(c.GetColumnName(), name, StringComparison.OrdinalIgnoreCase));
+	}
+
+	public override bool OU(int index) {
+		return columns[index].GetIsKey();
+	}
+
+	public override bool x(int index) {
+		return !string.IsNullOrEmpty(columns[index].GetReference());
+	}
+
+	// Keeps the columns whose field matches the pattern; 5 is LIKE, anything else is equality.
+	public void m(int op, string pattern, string field) {
+		MetadataCollection<ColumnInfo> kept = new MetadataCollection<ColumnInfo>();
+		kept.AddRange(columns);
+		kept.m(op, pattern, field);
+		columns = kept.ToArray();
 	}
 
 	public bool Exists(string name) {

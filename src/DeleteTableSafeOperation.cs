@@ -19,7 +19,7 @@ internal class DeleteTableSafeOperation: OperationBase, IOperation {
   public void Execute(IRequestContext context) {
 		Initialize(context);
 
-		string url = HBaseConnectorBase.BuildBaseUrl(cmdProperties) + m.GetProperty("TableName");
+		string url = HBaseConnectorBase.BuildBaseUrl(cmdProperties) + cmdProperties.GetProperty("TableName");
 		url += "/schema";
 
 		HttpRequestClient request = new HttpRequestClient(cmdProperties, null);

@@ -151,5 +151,24 @@ internal static class ConnectionConfigurer {
 			row.SetProperty("timeout", timeout);
 		}
 	}
+
+	// The value compared with the named column in the WHERE clause's AND-ed criteria: by = alone,
+	// or also by LIKE when the pattern is wanted.
+	public static EvdeFen.Sql.SqlExpression x(EvdeFen.Sql.SqlExpression criteria, string name, bool withPattern) {
+		if (criteria is EvdeFen.Sql.SqlCondition && ((EvdeFen.Sql.SqlCondition) criteria).GetLogicOp() == EvdeFen.Sql.SqlLogicalOperator.And) {
+			EvdeFen.Sql.SqlCondition condition = (EvdeFen.Sql.SqlCondition) criteria;
+			return x(condition.GetLeft(), name, withPattern) ?? x(condition.GetRight(), name, withPattern);
+		}
+		EvdeFen.Sql.SqlCriteria found = criteria as EvdeFen.Sql.SqlCriteria;
+		if (found != null && found.GetLeft() is EvdeFen.Sql.SqlColumn && StringHelper.EqualsIgnoreCase(found.GetResolvedLeftName(), name)
+				&& (found.GetOperatorAsString() == "=" || withPattern && found.GetOperatorAsString() == "LIKE")) {
+			return found.GetRight();
+		}
+		return null;
+	}
+
+	public static EvdeFen.Sql.QueryParameter x(EvdeFen.Sql.QueryParameterCollection parameters, string name) {
+		return parameters == null ? null : parameters.Find(name);
+	}
 }
 }

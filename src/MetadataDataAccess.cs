@@ -204,7 +204,7 @@ namespace ApacheHBaseConnector
 			}
 			// Every branch above either assigns row or throws, so row is always set when this line
 			// runs.
-			var result = row.Y();
+			var result = row.GetColumns();
 			return result;
 		}
 
@@ -238,7 +238,7 @@ namespace ApacheHBaseConnector
 				{
 					// The layout is registered under the lowercased table name. That key is what
 					// the planner and visitor later receive through extendedColumns.
-					extendedColumns.H(selStatement.GetTableName().ToLower(), new ColumnSet(columns));
+					extendedColumns.Put(selStatement.GetTableName().ToLower(), new ColumnSet(columns));
 				}
 				// The planner's b call runs before the visitor is built, because the visitor takes
 				// the planner itself as its statement context.
@@ -445,9 +445,9 @@ namespace ApacheHBaseConnector
 																// with _persist_ are added as extra Session rows.
 																// Names containing rtk, oauthclientid or
 																// oauthclientsecret are passed over.
-																for (int i = 0; i < propNames.w(); i++)
+																for (int i = 0; i < propNames.Size(); i++)
 																{
-																	var propName = propNames.hR(i).ToLower();
+																	var propName = propNames.Get(i).ToLower();
 																	if (propName.StartsWith("_persist_"))
 																	{
 																		if (propName.Contains("rtk") || propName.Contains("oauthclientid") || propName.Contains("oauthclientsecret"))
@@ -470,7 +470,7 @@ namespace ApacheHBaseConnector
 																		nprops.Add(hbaseConnection.GetConnectionProperty(propName));
 																		nprops.Add("True");
 																		nprops.Add(propName);
-																		connProps.F(nprops.x(), PropertyMetadataTable.R);
+																		connProps.F(nprops.ToArray(), PropertyMetadataTable.R);
 																	}
 																}
 																// connProps.F is called after both loops, and only
@@ -737,7 +737,7 @@ namespace ApacheHBaseConnector
 				{
 					// Fallback when the status holds no row list: results are read from the
 					// LastResultInfo source.
-					var dds = hbaseConnection.Q();
+					var dds = hbaseConnection.ExecuteDS();
 					try
 					{
 						var dr = dds.x("LastResultInfo");
@@ -1385,7 +1385,7 @@ namespace ApacheHBaseConnector
 					catalogsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_catalogs", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(catalogsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(catalogsSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1404,7 +1404,7 @@ namespace ApacheHBaseConnector
 					schemasSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_schemas", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(schemasSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(schemasSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1437,7 +1437,7 @@ namespace ApacheHBaseConnector
 					}
 				}
 			}
-			return new ColumnSet(tablesViewsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(tablesViewsSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1469,7 +1469,7 @@ namespace ApacheHBaseConnector
 					}
 				}
 			}
-			return new ColumnSet(tablesSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(tablesSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1501,7 +1501,7 @@ namespace ApacheHBaseConnector
 					}
 				}
 			}
-			return new ColumnSet(viewsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(viewsSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1527,7 +1527,7 @@ namespace ApacheHBaseConnector
 					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "Environment", "3", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(informationSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(informationSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1546,7 +1546,7 @@ namespace ApacheHBaseConnector
 					AddColumnSchema(tableColumnsSchema, "EvdeFen", "ApacheHBase", "sys_tablecolumns", customTableColumns);
 				}
 			}
-			return new ColumnSet(tableColumnsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(tableColumnsSchema.ToArray());
 		}
 
 		private ColumnSet GetViewColumnsSchema()
@@ -1561,7 +1561,7 @@ namespace ApacheHBaseConnector
 					AddColumnSchema(viewColumnsSchema, "EvdeFen", "ApacheHBase", "sys_viewcolumns", customViewColumns);
 				}
 			}
-			return new ColumnSet(viewColumnsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(viewColumnsSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1592,7 +1592,7 @@ namespace ApacheHBaseConnector
 			// The map lists true as the value IsPseudoColumn accepts, and it is passed only on
 			// this column.
 			ColumnMap validValueMap = new ColumnMap();
-			validValueMap.N("IsPseudoColumn", "true");
+			validValueMap.Put("IsPseudoColumn", "true");
 			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsPseudoColumn", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false, false, null, validValueMap));
 
 			if (!(extendedPropertiesArray == null))
@@ -1619,7 +1619,7 @@ namespace ApacheHBaseConnector
 					identitySchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_identity", "Message", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(identitySchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(identitySchema.ToArray());
 		}
 
 		private ColumnSet GetIndexesSchema()
@@ -1643,7 +1643,7 @@ namespace ApacheHBaseConnector
 					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "OrdinalPosition", "12", ord++, "short", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(indexesSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(indexesSchema.ToArray());
 		}
 
 		private ColumnSet GetProceduresSchema()
@@ -1662,7 +1662,7 @@ namespace ApacheHBaseConnector
 					proceduresSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedures", "ProcedureType", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(proceduresSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(proceduresSchema.ToArray());
 		}
 
 		private ColumnSet GetProcedureParametersSchema()
@@ -1690,7 +1690,7 @@ namespace ApacheHBaseConnector
 					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Ordinal", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(procedureParametersSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(procedureParametersSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1719,7 +1719,7 @@ namespace ApacheHBaseConnector
 					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(keyColumnsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(keyColumnsSchema.ToArray());
 		}
 
 		private ColumnSet GetConnectionPropsSchema()
@@ -1742,7 +1742,7 @@ namespace ApacheHBaseConnector
 					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "IsSessionProperty", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(connectionPropsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(connectionPropsSchema.ToArray());
 		}
 
 		private ColumnSet GetSqlInfoSchema()
@@ -1758,7 +1758,7 @@ namespace ApacheHBaseConnector
 					sqlInfoSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_sqlinfo", "VALUE", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(sqlInfoSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(sqlInfoSchema.ToArray());
 		}
 
 		/// <summary>
@@ -1781,7 +1781,7 @@ namespace ApacheHBaseConnector
 					queryStatsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_querystats", "AffectedRows", "255", ord++, "long", false, false, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(queryStatsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(queryStatsSchema.ToArray());
 		}
 
 		private ColumnSet GetSyncStatusSchema()
@@ -1804,7 +1804,7 @@ namespace ApacheHBaseConnector
 					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Other", "4000", ord++, "string", true, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(syncStatusSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(syncStatusSchema.ToArray());
 		}
 
 		private ColumnSet GetOptionsSchema()
@@ -1820,7 +1820,7 @@ namespace ApacheHBaseConnector
 					optionsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_options", "Value", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
-			return new ColumnSet(optionsSchema.o(typeof(EvdeFen.Sql.ColumnInfo)));
+			return new ColumnSet(optionsSchema.ToArray());
 		}
 		/// <summary>
 		/// Reads a string-array option where each entry has the form name = key, and turns it into
@@ -1916,7 +1916,7 @@ namespace ApacheHBaseConnector
 					}
 					catch (Exception ex)
 					{
-						throw new HBaseException("", ExceptionText.M(ex));
+						throw new HBaseException("", ExceptionText.Format(ex));
 					}
 				}
 			}
@@ -1940,7 +1940,7 @@ namespace ApacheHBaseConnector
 					}
 					catch (Exception ex)
 					{
-						throw new HBaseException("", ExceptionText.M(ex));
+						throw new HBaseException("", ExceptionText.Format(ex));
 					}
 				}
 			}
@@ -1981,11 +1981,11 @@ namespace ApacheHBaseConnector
 			{
 				foreach (var op in suops)
 				{
-					if (oper.b() > 0)
+					if (oper.Length() > 0)
 					{
-						oper.JW(", ");
+						oper.Append(", ");
 					}
-					oper.JW(op);
+					oper.Append(op);
 				}
 			}
 			out1.Add(CreateSqlInfoRow("SUPPORTED_OPERATORS", oper.ToString()));
@@ -2095,9 +2095,9 @@ namespace ApacheHBaseConnector
 								{
 									if (j != 0)
 									{
-										buf.JW(",");
+										buf.Append(",");
 									}
-									buf.JW(tokens[j]);
+									buf.Append(tokens[j]);
 								}
 								hashArray.Add(CreateOptionRow(Enum.GetName(typeof(EvdeFen.Sql.DbOptions), key), buf.ToString()));
 							}
@@ -2148,16 +2148,16 @@ namespace ApacheHBaseConnector
 			if (!(ValueHelper.IsEmpty(cga)))
 			{
 				var add = new XmlBuilder();
-				var tokens = ValueHelper.bj(cga, ',');
+				var tokens = ValueHelper.Split(cga, false, ",");
 				for (int i = 0; i < tokens.Length; i++)
 				{
 					var key = tokens[i];
 					var t = key.Trim();
-					if (add.b() > 0)
+					if (add.Length() > 0)
 					{
-						add.JW(",");
+						add.Append(",");
 					}
-					add.JW(t.ToUpper());
+					add.Append(t.ToUpper());
 				}
 				ret = add.ToString();
 			}
@@ -2180,16 +2180,16 @@ namespace ApacheHBaseConnector
 			if (!(ValueHelper.IsEmpty(cga)))
 			{
 				var add = new XmlBuilder();
-				var tokens = ValueHelper.bj(cga, ',');
+				var tokens = ValueHelper.Split(cga, false, ",");
 				for (int i = 0; i < tokens.Length; i++)
 				{
 					var key = tokens[i];
 					var t = key.Trim();
-					if (add.b() > 0)
+					if (add.Length() > 0)
 					{
-						add.JW(",");
+						add.Append(",");
 					}
-					add.JW(t.ToUpper());
+					add.Append(t.ToUpper());
 				}
 				ret = add.ToString();
 			}
@@ -2211,16 +2211,16 @@ namespace ApacheHBaseConnector
 			if (!(ValueHelper.IsEmpty(cga)))
 			{
 				var add = new XmlBuilder();
-				var tokens = ValueHelper.bj(cga, ',');
+				var tokens = ValueHelper.Split(cga, false, ",");
 				for (int i = 0; i < tokens.Length; i++)
 				{
 					var key = tokens[i];
 					var t = key.Trim();
-					if (add.b() > 0)
+					if (add.Length() > 0)
 					{
-						add.JW(",");
+						add.Append(",");
 					}
-					add.JW(t.ToUpper());
+					add.Append(t.ToUpper());
 				}
 				ret = add.ToString();
 			}
@@ -2297,25 +2297,25 @@ namespace ApacheHBaseConnector
 		private static String BuildForeignKeyName(EvdeFen.Sql.ColumnInfo cinfo, String refCat, String refSch, String refTable, String refCol)
 		{
 			var buf = new XmlBuilder();
-			buf.JW("FK");
+			buf.Append("FK");
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.IsEmpty(cinfo.GetCatalogName())))
 			{
-				buf.JW("_").JW(cinfo.GetCatalogName());
+				buf.Append("_").Append(cinfo.GetCatalogName());
 			}
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.IsEmpty(cinfo.GetSchemaName())))
 			{
-				buf.JW("_").JW(cinfo.GetSchemaName());
+				buf.Append("_").Append(cinfo.GetSchemaName());
 			}
-			buf.JW("_").JW(cinfo.GetTableName()).JW("_").JW(cinfo.GetColumnName()).JW("_REF");
+			buf.Append("_").Append(cinfo.GetTableName()).Append("_").Append(cinfo.GetColumnName()).Append("_REF");
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.IsEmpty(refCat)))
 			{
-				buf.JW("_").JW(refCat);
+				buf.Append("_").Append(refCat);
 			}
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.IsEmpty(refSch)))
 			{
-				buf.JW("_").JW(refSch);
+				buf.Append("_").Append(refSch);
 			}
-			buf.JW("_").JW(refTable).JW("_").JW(refCol);
+			buf.Append("_").Append(refTable).Append("_").Append(refCol);
 			var ret = buf.ToString();
 			return ret;
 		}
@@ -2327,16 +2327,16 @@ namespace ApacheHBaseConnector
 		private static String BuildPrimaryKeyName(String cat, String sch, String table, String col)
 		{
 			var buf = new XmlBuilder();
-			buf.JW("PK");
+			buf.Append("PK");
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleCatalogs, false) && !(ValueHelper.IsEmpty(cat)))
 			{
-				buf.JW("_").JW(cat);
+				buf.Append("_").Append(cat);
 			}
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SupportsMultipleSchemas, false) && !(ValueHelper.IsEmpty(sch)))
 			{
-				buf.JW("_").JW(sch);
+				buf.Append("_").Append(sch);
 			}
-			buf.JW("_").JW(table).JW("_").JW(col);
+			buf.Append("_").Append(table).Append("_").Append(col);
 			var ret = buf.ToString();
 			return ret;
 		}

@@ -168,8 +168,8 @@ namespace ApacheHBaseConnector
 						? command.GetUpsert().GetColumns()
 						: command.GetUpdate().GetColumns();
 					string[] ids = (command.GetStatementType() == EvdeFen.Sql.StatementType.UPSERT)
-						? queryHelper.ExtractIn(command.GetUpsert(), keyColumn)
-						: queryHelper.ExtractIn(command.GetUpdate(), keyColumn);
+						? queryHelper.GetUpsertValues(command.GetUpsert(), keyColumn)
+						: queryHelper.GetUpsertValues(command.GetUpdate(), keyColumn);
 					if (ids == null || ids.Length == 0)
 					{
 						throw new HBaseException("ApacheHBaseADOModify", "A " + HBaseConnectorBase.RowKeyColumn + " must be specified to update a record.");
@@ -244,7 +244,7 @@ namespace ApacheHBaseConnector
 				}
 				else
 				{
-					string[] ids = queryHelper.ExtractIn(command.GetDelete(), keyColumn);
+					string[] ids = queryHelper.GetUpsertValues(command.GetDelete(), keyColumn);
 					if (ids == null || ids.Length == 0)
 					{
 						throw new HBaseException("ApacheHBaseADOModify", "A " + HBaseConnectorBase.RowKeyColumn + " must be specified to delete a record.");

@@ -17,7 +17,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
 		translator.SetEvaluationResult(result);
 
 		ColumnMap columns = new ColumnMap();
-		if (info == ResultInfo.Complete && (query.GetQuery().GetStatementType() == StatementType.SELECT)) {
+		if (info == ResultInfo.Complete && (query.GetQuery().GetStatementType() == EvdeFen.Sql.StatementType.SELECT)) {
 			if (schema == null) {
 				schema = GetTableSchema(select);
 			}

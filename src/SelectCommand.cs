@@ -65,7 +65,7 @@ namespace ApacheHBaseConnector
 
 				// Build the list of conditions for the select statement in order to filter on the Apache HBase server.
 				ColumnMap columnFilters = new ColumnMap();
-				FilterBase select = queryHelper.CreateFilter(command.GetSelect(), keyColumn, webSchema, columnFilters);
+				FilterBase select = queryHelper.BuildFilter(command.GetSelect(), keyColumn, webSchema, columnFilters);
 				FilterList scanner = new FilterList();
 				scanner.SetOperator(0);
 				if (!ValueHelper.ToBoolean(cmdProperties.GetProperty("UseSQLFiltering"), false))
@@ -76,7 +76,7 @@ namespace ApacheHBaseConnector
 
 				if (ValueHelper.ToBoolean(cmdProperties.GetProperty("retrieveselectedcolumnsonly"), false))
 				{
-					queryHelper.UpdateRequestStringForSelectedColumns(command.GetSelect(), webSchema, cmdProperties, columnFilters);
+					queryHelper.AddColumnSelection(command.GetSelect(), webSchema, cmdProperties, columnFilters);
 				}
 
 				cmdProperties.SetProperty("PushSchema", "TRUE");

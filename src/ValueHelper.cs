@@ -10,6 +10,29 @@ internal static class ValueHelper {
 		return string.IsNullOrEmpty(value);
 	}
 
+	public static string DE(string value) {
+		return value ?? "";
+	}
+
+	// True when the filter is missing or is a LIKE pattern; else writes its plain text into the
+	// builder, emptied first, and returns false.
+	public static bool QD(string filter, XmlBuilder plain) {
+		if (filter == null || filter.IndexOf('%') >= 0) {
+			return true;
+		}
+		if (plain != null) {
+			plain.Clear();
+			plain.Append(filter);
+		}
+		return false;
+	}
+
+	// The LIKE pattern as a regular expression: % is any text, _ any one character.
+	public static System.Text.RegularExpressions.Regex Dt(string pattern) {
+		string body = System.Text.RegularExpressions.Regex.Escape(pattern ?? "").Replace("%", ".*").Replace("_", ".");
+		return new System.Text.RegularExpressions.Regex("^" + body + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+	}
+
 	public static string GetString(string value, string defaultValue) {
 		return IsEmpty(value) ? defaultValue : value;
 	}
@@ -119,6 +142,10 @@ internal class XmlBuilder {
 	public XmlBuilder Append(string value) {
 		text.Append(value);
 		return this;
+	}
+
+	public void Clear() {
+		text.Clear();
 	}
 
 	public int Length() {

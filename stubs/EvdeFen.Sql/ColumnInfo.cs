@@ -86,6 +86,46 @@ namespace EvdeFen.Sql {
 		public string GetValueAsString(string defaultValue, IFormatProvider culture) {
 			return IsNull() ? defaultValue : Convert.ToString(value, culture);
 		}
+
+		public static SqlValue FromObject(object value) {
+			if (value == null || value is DBNull) {
+				return new SqlValue(SqlValueType.NULL, null);
+			}
+			if (value is bool) {
+				return new SqlValue(SqlValueType.BOOLEAN, value);
+			}
+			if (value is DateTime) {
+				return new SqlValue(SqlValueType.DATETIME, value);
+			}
+			if (value is string) {
+				return new SqlValue(SqlValueType.STRING, value);
+			}
+			return new SqlValue(SqlValueType.NUMBER, value);
+		}
+
+		// Compares as numbers when both sides read as numbers, else as text.
+		public static int Compare(SqlValue a, SqlValue b) {
+			System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+			string x = a.GetValueAsString(null), y = b.GetValueAsString(null);
+			decimal m, n;
+			if (decimal.TryParse(x, System.Globalization.NumberStyles.Float, inv, out m) && decimal.TryParse(y, System.Globalization.NumberStyles.Float, inv, out n)) {
+				return m.CompareTo(n);
+			}
+			return string.Compare(x, y, StringComparison.Ordinal);
+		}
+
+		// NULL sorts before every value.
+		public static int CompareNullsFirst(SqlValue a, SqlValue b) {
+			return a.IsNull() || b.IsNull() ? (b.IsNull() ? 1 : 0) - (a.IsNull() ? 1 : 0) : Compare(a, b);
+		}
+
+		// True, false, or null when the value is NULL.
+		public static bool? ToTruth(SqlValue value) {
+			if (value.IsNull()) {
+				return null;
+			}
+			return value.GetValue() is bool ? (bool) value.GetValue() : Convert.ToBoolean(value.GetValue(), System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 
 	// A named command parameter.
@@ -118,9 +158,5 @@ namespace EvdeFen.Sql {
 			string bare = name.TrimStart('@');
 			return items.Find(p => string.Equals(p.GetName().TrimStart('@'), bare, StringComparison.OrdinalIgnoreCase));
 		}
-	}
-
-	public interface IDataConnection {
-		string GetConnectionProperty(string name);
 	}
 }

@@ -3,68 +3,43 @@ using System;
 using System.Collections.Generic;
 
 namespace EvdeFen.Sql {
-	public static class DbOptions {
-		public const string FlexibleSchema = "FlexibleSchema";
-		public const string ResultsIncludeSchema = "ResultsIncludeSchema";
-		public const string QueryEvaluation = "QueryEvaluation";
-		public const string NormalizationOptions = "NormalizationOptions";
-		public const string ExpandAsteriskColumn = "ExpandAsteriskColumn";
-		public const string IsBulkModeSupport = "IsBulkModeSupport";
-		public const string CustomizedSysTables = "CustomizedSysTables";
-		public const string CustomizedSysTableColumns = "CustomizedSysTableColumns";
-		public const string CustomizedSysViews = "CustomizedSysViews";
-		public const string CustomizedSysViewColumns = "CustomizedSysViewColumns";
-		public const string SortTables = "SortTables";
-		public const string SupportTransaction = "SupportTransaction";
-		public const string SupportsMultipleCatalogs = "SupportsMultipleCatalogs";
-		public const string SupportsMultipleSchemas = "SupportsMultipleSchemas";
-		public const string Dialect = "Dialect";
-		public const string DDLCapabilities = "DDLCapabilities";
-		public const string DMLCapabilities = "DMLCapabilities";
-		public const string IdentifierOpenQuote = "IdentifierOpenQuote";
-		public const string IdentifierCloseQuote = "IdentifierCloseQuote";
-		public const string IdentifierPattern = "IdentifierPattern";
-		public const string KeyProperties = "KeyProperties";
-		public const string NumericFunctions = "NumericFunctions";
-		public const string StringFunctions = "StringFunctions";
-		public const string TimeDateFunctions = "TimeDateFunctions";
-		public const string ReplicationSkipTables = "ReplicationSkipTables";
-		public const string ReplicationTimeCheckColumns = "ReplicationTimeCheckColumns";
+	public enum DbOptions {
+		FlexibleSchema, ResultsIncludeSchema, QueryEvaluation, NormalizationOptions, ExpandAsteriskColumn, IsBulkModeSupport, CustomizedSysTables, CustomizedSysTableColumns, CustomizedSysViews, CustomizedSysViewColumns, SortTables, SupportTransaction, SupportsMultipleCatalogs, SupportsMultipleSchemas, Dialect, DDLCapabilities, DMLCapabilities, IdentifierOpenQuote, IdentifierCloseQuote, IdentifierPattern, KeyProperties, NumericFunctions, StringFunctions, TimeDateFunctions, ReplicationSkipTables, ReplicationTimeCheckColumns
 	}
 
 	// The options a provider registers, read back by key.
 	public class DbOptionBuilder {
-		private readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<DbOptions, object> values = new Dictionary<DbOptions, object>();
 
-		public void Config(string key, object value) {
+		public void Config(DbOptions key, object value) {
 			values[key] = value;
 		}
 
-		public object GetConfigAsObject(string key) {
+		public object GetConfigAsObject(DbOptions key) {
 			object value;
 			values.TryGetValue(key, out value);
 			return value;
 		}
 
-		public bool GetConfigAsBoolean(string key) {
+		public bool GetConfigAsBoolean(DbOptions key) {
 			return GetConfigAsBoolean(key, false);
 		}
 
-		public bool GetConfigAsBoolean(string key, bool defaultValue) {
+		public bool GetConfigAsBoolean(DbOptions key, bool defaultValue) {
 			object value = GetConfigAsObject(key);
 			return value == null ? defaultValue : Convert.ToBoolean(value);
 		}
 
-		public string GetConfigAsString(string key) {
+		public string GetConfigAsString(DbOptions key) {
 			return GetConfigAsString(key, null);
 		}
 
-		public string GetConfigAsString(string key, string defaultValue) {
+		public string GetConfigAsString(DbOptions key, string defaultValue) {
 			object value = GetConfigAsObject(key);
 			return value == null ? defaultValue : Convert.ToString(value);
 		}
 
-		public string[] GetConfigAsStringArray(string key) {
+		public string[] GetConfigAsStringArray(DbOptions key) {
 			object value = GetConfigAsObject(key);
 			if (value is string[]) {
 				return (string[]) value;
@@ -98,5 +73,26 @@ namespace EvdeFen.Sql {
 		public const int DATETIME = 6;
 		public const int DOUBLE = 8;
 		public const int STRING = 16;
+		public const int INTEGER = 10;
+
+		// The value read as the type's .NET value; text that does not read as the type stays text.
+		public static object Convert(object value, int dataType) {
+			string text = value as string;
+			if (text == null) {
+				return value;
+			}
+			System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+			long l;
+			double d;
+			bool b;
+			DateTime t;
+			switch (dataType) {
+				case INTEGER: return long.TryParse(text, System.Globalization.NumberStyles.Integer, inv, out l) ? (object) l : text;
+				case DOUBLE: return double.TryParse(text, System.Globalization.NumberStyles.Float, inv, out d) ? (object) d : text;
+				case BOOLEAN: return bool.TryParse(text, out b) ? (object) b : text;
+				case DATETIME: return DateTime.TryParse(text, inv, System.Globalization.DateTimeStyles.None, out t) ? (object) t : text;
+				default: return text;
+			}
+		}
 	}
 }
