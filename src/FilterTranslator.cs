@@ -333,6 +333,10 @@ internal class FilterTranslator : FilterTranslatorBase {
 			}
 
 			if (value.IndexOf('%') >= 0) {
+				// The server's substring match is looser than LIKE, so the pattern is also applied locally.
+				if (this.evaluationResult != null) {
+					this.evaluationResult.AddUnsupportedElement(expression);
+				}
 				value = StringUtil.w(value, "%", "");
 				SingleColumnValueFilter columnFilter = new SingleColumnValueFilter();
 				columnFilter.SetColumn(sourceField);

@@ -67,7 +67,7 @@ internal class HBaseConnection : IDataConnection {
 			}
 		}
 		ApacheHBaseRegistry.CreateCommand(name).Execute(context);
-		return context.Results.ToArray();
+		return (context.Results.Count > 0 ? context.Results : context.saved).ToArray();
 	}
 
 	// Runs a statement on the server through the command the registry maps it to.

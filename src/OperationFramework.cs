@@ -39,7 +39,7 @@ internal class RequestContext : IRequestContext {
 	private readonly RowBuilder settings;
 	private readonly Dictionary<string, object> items;
 	private RowBuilder row = new RowBuilder();
-	private readonly List<RowBuilder> saved = new List<RowBuilder>();
+	internal readonly List<RowBuilder> saved = new List<RowBuilder>();
 	private IFinishable finisher;
 
 	// The result sets: each row that AddResultSet hands back to the caller.

@@ -103,6 +103,9 @@ internal static class ValueHelper {
 
 	// Copies every value of one row into another; with replace false the target keeps what it has.
 	public static void CopyRow(RowBuilder source, RowBuilder target, bool replace) {
+		if (source == target) {
+			return;
+		}
 		if (replace) {
 			target.Clear("*");
 		}
