@@ -66,10 +66,9 @@ internal class RequestContext : IRequestContext {
 	public void AddValue(string name, string value) { row.AddValue(name, value); }
 	public void AddRow(string name, string value) { row.SetProperty(name, value); }
 
-	// Saves the row being built and starts a new one; a finisher gets each saved row in turn.
+	// Saves a copy of the row being built, which stays current; a finisher gets each saved row in turn.
 	public void SaveRows() {
-		RowBuilder done = row;
-		row = new RowBuilder();
+		RowBuilder done = row.Copy();
 		saved.Add(done);
 		if (finisher != null) {
 			finisher.OnResponse(done);
@@ -77,8 +76,7 @@ internal class RequestContext : IRequestContext {
 	}
 
 	public void AddResultSet() {
-		Results.Add(row);
-		row = new RowBuilder();
+		Results.Add(row.Copy());
 	}
 
 	public RowBuilder[] CallProcedure(IOperation operation, RowBuilder inputs) {
