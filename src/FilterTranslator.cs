@@ -333,9 +333,13 @@ internal class FilterTranslator : FilterTranslatorBase {
 			}
 
 			if (value.IndexOf('%') >= 0) {
-				// The server's substring match is looser than LIKE, so the pattern is also applied locally.
+				// The server's substring match is looser than LIKE, so the pattern is also applied
+				// locally; a negated substring match would drop rows NOT LIKE keeps, so none is sent.
 				if (this.evaluationResult != null) {
 					this.evaluationResult.AddUnsupportedElement(expression);
+					if (negate || op.StartsWith("NOT")) {
+						return null;
+					}
 				}
 				value = StringUtil.w(value, "%", "");
 				SingleColumnValueFilter columnFilter = new SingleColumnValueFilter();

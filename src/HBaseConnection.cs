@@ -15,6 +15,13 @@ internal class HBaseConnection : IDataConnection {
 		foreach (KeyValuePair<string, string> setting in settings) {
 			properties.Put(setting.Key.Replace(" ", ""), setting.Value);
 		}
+		// Other holds the hidden settings (UseSQLFiltering, IncludeDisabledTables, ...) as name=value pairs.
+		foreach (string pair in ValueHelper.GetString(properties.Get("Other"), "").Split(new[] { ';', '\n' }, StringSplitOptions.RemoveEmptyEntries)) {
+			int equals = pair.IndexOf('=');
+			if (equals > 0) {
+				properties.Put(pair.Substring(0, equals).Trim(), pair.Substring(equals + 1).Trim());
+			}
+		}
 	}
 
 	public string GetConnectionProperty(string name) {

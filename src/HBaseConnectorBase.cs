@@ -43,7 +43,7 @@ namespace ApacheHBaseConnector
 				string server = left + ":" + rhoCtx.GetString("port") + StringHelper.Substring(tmp_server, portLoc);
 				return server.EndsWith("/") ? server : server + "/";
 			}
-			return tmp_server;
+			return tmp_server.EndsWith("/") ? tmp_server : tmp_server + "/";
 			
 		}
 

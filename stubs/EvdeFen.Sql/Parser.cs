@@ -324,8 +324,26 @@ namespace EvdeFen.Sql {
 		}
 
 		private SqlExpression ParseNot() {
-			if (tokens.TryNext("NOT")) return new SqlConditionNot(ParseNot());
+			if (tokens.TryNext("NOT")) return Negate(ParseNot());
 			return ParsePredicate();
+		}
+
+		private static readonly Dictionary<string, string> Opposites = new Dictionary<string, string> {
+			{ "=", "!=" }, { "!=", "=" }, { "<", ">=" }, { ">=", "<" }, { ">", "<=" }, { "<=", ">" }, { "LIKE", "NOT LIKE" },
+			{ "NOT LIKE", "LIKE" }, { "IN", "NOT IN" }, { "NOT IN", "IN" }, { "IS NULL", "IS NOT NULL" }, { "IS NOT NULL", "IS NULL" }
+		};
+
+		// The default normalization: NOT is pushed into the comparisons it covers.
+		private static SqlExpression Negate(SqlExpression e) {
+			if (e is SqlCriteria) {
+				SqlCriteria c = (SqlCriteria) e;
+				return new SqlCriteria(c.GetLeft(), Opposites[c.GetOperatorAsString()], c.GetRight());
+			}
+			if (e is SqlCondition) {
+				SqlCondition c = (SqlCondition) e;
+				return new SqlCondition(Negate(c.GetLeft()), c.GetLogicOp() == SqlLogicalOperator.And ? SqlLogicalOperator.Or : SqlLogicalOperator.And, Negate(c.GetRight()));
+			}
+			return e is SqlConditionNot ? ((SqlConditionNot) e).GetCondition() : new SqlConditionNot(e);
 		}
 
 		private SqlExpression ParsePredicate() {

@@ -153,13 +153,14 @@ namespace EvdeFen.Sql {
 			return parameterValue == null || parameterValue is DBNull ? null : Convert.ToString(parameterValue, CultureInfo.InvariantCulture);
 		}
 
-		// Binds the parameter from the collection; a parameter that is missing stays unbound.
+		// Binds the parameter from the collection.
 		public void Bind(QueryParameterCollection parameters) {
 			QueryParameter found = parameters == null ? null : parameters.Find(parameterName);
-			if (found != null) {
-				parameterValue = found.GetValue();
-				value = SqlValue.FromObject(parameterValue);
+			if (found == null) {
+				throw new SqlException("Parameter " + parameterName + " was not found in the parameter collection.");
 			}
+			parameterValue = found.GetValue();
+			value = SqlValue.FromObject(parameterValue);
 		}
 
 		public override SqlValue Evaluate(RowLookup row) {
