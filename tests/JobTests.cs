@@ -60,6 +60,17 @@ public class JobTests {
   }
 
   [Test]
+  public void JoinMatchesRowsOfTwoTables() {
+    using (ApacheHBaseConnection c = Server.Open()) {
+      Fill(c, "jobs_left", 3);
+      Fill(c, "jobs_right", 2);
+      DataTable rows = Query(c, "SELECT a.RowKey, b.[info:name] AS other FROM jobs_left a JOIN jobs_right b ON a.[info:n] = b.[info:n] ORDER BY a.RowKey");
+      CollectionAssert.AreEqual(new[] { "k1", "k2" }, Column(rows, "RowKey"));
+      CollectionAssert.AreEqual(new[] { "name1", "name2" }, Column(rows, "other"));
+    }
+  }
+
+  [Test]
   public void UpdateChangesOneRow() {
     using (ApacheHBaseConnection c = Server.Open()) {
       Fill(c, "jobs_update", 2);

@@ -222,14 +222,11 @@ namespace EvdeFen.Sql {
 
 		public static ResultSet Join(ResultSet left, SqlTable leftTable, ResultSet right, SqlJoin join) {
 			ColumnInfo[] columns = new ColumnInfo[left.Columns.Length + right.Columns.Length];
-			Array.Copy(left.Columns, columns, left.Columns.Length);
-			for (int i = 0; i < right.Columns.Length; i++) {
-				ColumnInfo c = right.Columns[i];
-				columns[left.Columns.Length + i] = new ColumnInfo(c.GetColumnName(), c.GetDataType(), c.GetColumnSize()) { TableName = join.GetTable().GetName(), Alias = join.GetTable().GetAlias() };
-			}
-			foreach (ColumnInfo c in left.Columns) {
-				c.TableName = c.TableName ?? leftTable.GetName();
-				c.Alias = leftTable.GetAlias();
+			for (int i = 0; i < columns.Length; i++) {
+				bool isLeft = i < left.Columns.Length;
+				ColumnInfo c = isLeft ? left.Columns[i] : right.Columns[i - left.Columns.Length];
+				SqlTable owner = isLeft ? leftTable : join.GetTable();
+				columns[i] = new ColumnInfo(c.GetColumnName(), c.GetDataType(), c.GetColumnSize()) { TableName = isLeft && c.TableName != null ? c.TableName : owner.GetName(), Alias = owner.GetAlias() };
 			}
 			List<object[]> rows = new List<object[]>();
 			foreach (object[] a in left.Rows) {
