@@ -87,6 +87,7 @@ internal class HBaseConnection : IDataConnection {
 		}
 		RowBuilder inputs = new RowBuilder();
 		if (name == "MODIFY") {
+			store.DropTable("LastResultInfo");
 			SqlQueryStatement source = ((SqlModifyStatement) statement).GetSelect();
 			if (source != null) {
 				FillFromSelect(source, statement.GetColumns(), parameters);
@@ -103,7 +104,9 @@ internal class HBaseConnection : IDataConnection {
 		RowBuilder[] rows = Run(name, inputs, command, parameters);
 		layouts.Remove(statement.GetTableName());
 		if (name == "MODIFY") {
-			lastModify = new ModifyStatus(statement.GetTable(), rows, command);
+			// sys_identity and the count read the rows the statement wrote, one per key, from LastResultInfo.
+			lastModify = new ModifyStatus(statement.GetTable(), null, command);
+			rows = store.Select("LastResultInfo");
 		}
 		List<object[]> results = new List<object[]>();
 		foreach (RowBuilder row in rows) {
@@ -276,7 +279,7 @@ internal class HBaseConnection : IDataConnection {
 	}
 }
 
-// The rows of the last INSERT, UPDATE or DELETE, for sys_identity.
+// The last INSERT, UPDATE or DELETE, for sys_identity; with no rows it reads LastResultInfo.
 internal class ModifyStatus {
 	private readonly SqlTable table;
 	private readonly RowBuilder[] rows;

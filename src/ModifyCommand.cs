@@ -46,6 +46,7 @@ namespace ApacheHBaseConnector
 			}
 			cmdProperties.AddProperty("tablename", pk);
 			bool resetTableMetadataOnDelete = false;
+			PendingKeys = new ArrayList<string>();
 			if (command.GetStatementType() == EvdeFen.Sql.StatementType.INSERT)
 			{
 				cmdProperties.SetProperty("operation","INSERT");
@@ -174,14 +175,16 @@ namespace ApacheHBaseConnector
 					{
 						throw new HBaseException("ApacheHBaseADOModify", "A " + HBaseConnectorBase.RowKeyColumn + " must be specified to update a record.");
 					}
-					foreach (string id in ids)
+					for (int jj = 0; jj < ids.Length; jj++)
 					{
-						colls.Add(new EvdeFen.Sql.SqlGeneralColumn(HBaseConnectorBase.RowKeyColumn, new EvdeFen.Sql.SqlValueExpression(HBaseConnectorBase.RowKeyColumn, new EvdeFen.Sql.SqlValue(EvdeFen.Sql.SqlValueType.STRING, id))));
-					}
-					bool rtoDel = BuildPayload(cmdProperties, colls, webSchema, true);
-					if (!resetTableMetadataOnDelete)
-					{
-						resetTableMetadataOnDelete = rtoDel;
+						EvdeFen.Sql.SqlCollection<EvdeFen.Sql.SqlColumn> collectionJJ = new EvdeFen.Sql.SqlCollection<EvdeFen.Sql.SqlColumn>();
+						collectionJJ.AddRange(colls);
+						collectionJJ.Add(new EvdeFen.Sql.SqlGeneralColumn(HBaseConnectorBase.RowKeyColumn, new EvdeFen.Sql.SqlValueExpression(HBaseConnectorBase.RowKeyColumn, new EvdeFen.Sql.SqlValue(EvdeFen.Sql.SqlValueType.STRING, ids[jj]))));
+						bool rtoDel = BuildPayload(cmdProperties, collectionJJ, webSchema, true, jj);
+						if (!resetTableMetadataOnDelete)
+						{
+							resetTableMetadataOnDelete = rtoDel;
+						}
 					}
 				}
 				context.CallProcedure(new HBaseUpdateOperation(), cmdProperties, this);
@@ -257,6 +260,8 @@ namespace ApacheHBaseConnector
 					CheckOrThrowIfPresent(cmdProperties, ids[0]);
 					cmdProperties.SetProperty("rowkey", ids[0]);
 					context.CallProcedure(new HBaseUpdateOperation(), cmdProperties, this);
+					PendingKeys.Add(ids[0]);
+					UpdateResultsInfoTable(PendingKeys);
 				}
 			}
 			if (resetTableMetadataOnDelete)
@@ -387,6 +392,10 @@ namespace ApacheHBaseConnector
 					if (isImplicitNo == true)
 					{
 						CheckOrThrowIfPresent(cmdProperties, value);
+					}
+					if (PendingKeys.Size() == loopSeq)
+					{
+						PendingKeys.Add(value);
 					}
 					cmdProperties.AddProperty("JSONRequestPath", "/json/Row[" + loopSeq + "]/key");
 					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.Enquote(value));
