@@ -71,12 +71,18 @@ public class JobTests {
   }
 
   [Test]
-  public void UpdateChangesOneRow() {
+  public void UpdateChangesOneRowOrEachRowTheKeysName() {
     using (ApacheHBaseConnection c = Server.Open()) {
-      Fill(c, "jobs_update", 2);
+      Fill(c, "jobs_update", 3);
       Assert.AreEqual(1, Exec(c, "UPDATE jobs_update SET [info:name] = @p0 WHERE RowKey = @p1", "changed", "k2"));
       DataTable rows = Query(c, "SELECT [info:name] FROM jobs_update ORDER BY RowKey");
-      CollectionAssert.AreEqual(new[] { "name1", "changed" }, Column(rows, "info:name"));
+      CollectionAssert.AreEqual(new[] { "name1", "changed", "name3" }, Column(rows, "info:name"));
+      Assert.AreEqual(2, Exec(c, "UPDATE jobs_update SET [info:name] = @p0 WHERE RowKey IN (@p1, @p2)", "both", "k1", "k3"));
+      rows = Query(c, "SELECT [info:name] FROM jobs_update ORDER BY RowKey");
+      CollectionAssert.AreEqual(new[] { "both", "changed", "both" }, Column(rows, "info:name"));
+      DataTable identity = Query(c, "SELECT Id, Operation FROM sys_identity");
+      CollectionAssert.AreEquivalent(new[] { "k1", "k3" }, Column(identity, "Id"));
+      CollectionAssert.AreEqual(new[] { "UPDATED", "UPDATED" }, Column(identity, "Operation"));
     }
   }
 
@@ -86,6 +92,7 @@ public class JobTests {
       Fill(c, "jobs_delete", 2);
       Assert.AreEqual(1, Exec(c, "DELETE FROM jobs_delete WHERE RowKey = 'k1'"));
       CollectionAssert.AreEqual(new[] { "k2" }, Column(Query(c, "SELECT * FROM jobs_delete"), "RowKey"));
+      CollectionAssert.AreEqual(new[] { "k1" }, Column(Query(c, "SELECT Id FROM sys_identity WHERE Operation = 'DELETED'"), "Id"));
     }
   }
 
@@ -103,8 +110,9 @@ public class JobTests {
     using (ApacheHBaseConnection c = Server.Open()) {
       Fill(c, "jobs_source", 3);
       Exec(c, "CREATE TABLE jobs_copy (info)");
-      Exec(c, "INSERT INTO jobs_copy (RowKey, [info:name]) SELECT RowKey, [info:name] FROM jobs_source WHERE RowKey <> 'k2'");
+      Assert.AreEqual(2, Exec(c, "INSERT INTO jobs_copy (RowKey, [info:name]) SELECT RowKey, [info:name] FROM jobs_source WHERE RowKey <> 'k2'"));
       CollectionAssert.AreEquivalent(new[] { "k1", "k3" }, Column(Query(c, "SELECT RowKey FROM jobs_copy"), "RowKey"));
+      CollectionAssert.AreEquivalent(new[] { "k1", "k3" }, Column(Query(c, "SELECT Id FROM sys_identity WHERE Operation = 'INSERTED'"), "Id"));
     }
   }
 
