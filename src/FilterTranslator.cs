@@ -52,7 +52,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 
 					{
 						columns.Put(sourceField, name);
-					} else if (!columns.ContainsKey(name))
+					} else if (ValueHelper.IsEmpty(sourceField) && !columns.ContainsKey(name))
 
 					{
 						columns.Put(name, name);
@@ -102,11 +102,8 @@ internal class FilterTranslator : FilterTranslatorBase {
 			SqlCondition condition = (SqlCondition) expression;
       FilterBase leftFilter = BuildFilterExpression(condition.GetLeft(), negate, parameters, schema, columns, values, validate);
       SqlExpression leftCriteria = condition.GetLeft();
-      while (leftCriteria is SqlCondition) {
-        leftCriteria = ((SqlCondition)leftCriteria).GetRight();
-      }
-      if (leftCriteria is SqlConditionNot) {
-        leftCriteria = ((SqlConditionNot)leftCriteria).GetCondition();
+      while (leftCriteria is SqlCondition || leftCriteria is SqlConditionNot) {
+        leftCriteria = leftCriteria is SqlCondition ? ((SqlCondition)leftCriteria).GetRight() : ((SqlConditionNot)leftCriteria).GetCondition();
       }
 
 			string leftName = "";
@@ -117,11 +114,8 @@ internal class FilterTranslator : FilterTranslatorBase {
       }
 
       SqlExpression rightCriteria = condition.GetRight();
-      while (rightCriteria is SqlCondition) {
-        rightCriteria = ((SqlCondition)rightCriteria).GetLeft();
-      }
-      if (rightCriteria is SqlConditionNot) {
-        rightCriteria = ((SqlConditionNot)rightCriteria).GetCondition();
+      while (rightCriteria is SqlCondition || rightCriteria is SqlConditionNot) {
+        rightCriteria = rightCriteria is SqlCondition ? ((SqlCondition)rightCriteria).GetLeft() : ((SqlConditionNot)rightCriteria).GetCondition();
       }
 
 			string rightName = "";
@@ -145,7 +139,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 						}
 					}
 
-					filterList.SetOperator(0);
+					filterList.SetOperator(negate ? 1 : 0);
 				}
 				break;
 				case EvdeFen.Sql.SqlLogicalOperator.Or: {
@@ -155,7 +149,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 						}
 					}
 
-					filterList.SetOperator(1);
+					filterList.SetOperator(negate ? 0 : 1);
 				}
 				break;
 				default: {
@@ -203,10 +197,12 @@ internal class FilterTranslator : FilterTranslatorBase {
 
       string op = criteria.GetOperatorAsString();
 			if (op.ToUpper().Equals("IN")) {
-				op = "=";
+				op = negate ? "!=" : "=";
 			} else if (op.ToUpper().Equals("NOT IN")) {
 				op = "!=";
 				negate = true;
+			} else if (negate) {
+				op = GetOppositeOperator(op);
 			}
 
 			string value = "";
@@ -236,6 +232,10 @@ internal class FilterTranslator : FilterTranslatorBase {
 					filter = CreateFilter(expression, columnName, sourceField, value, op, negate, columns);
 					if (filterList != null) {
 						filterList.AddFilter(filter);
+					}
+
+					if (value == null) {
+						continue;
 					}
 
 					if (joined.Length() > 0) {
@@ -304,6 +304,15 @@ internal class FilterTranslator : FilterTranslatorBase {
 		}
 
 		if (CaseInsensitiveCompare.F(columnName, HBaseConnectorBase.RowKeyName)) {
+			// The server cannot negate a LIKE pattern as NOT LIKE does, so a negated pattern is applied locally.
+			if (value.IndexOf('%') >= 0 && (negate || op.StartsWith("NOT"))) {
+				if (this.evaluationResult != null) {
+					this.evaluationResult.AddUnsupportedElement(expression);
+				}
+
+				return null;
+			}
+
 			if (value.StartsWith("%")) {
 				if (this.evaluationResult != null && (!(value.EndsWith("%")))) {
 					this.evaluationResult.ResultInfo = EvdeFen.Sql.ResultInfo.Partial;
@@ -337,9 +346,9 @@ internal class FilterTranslator : FilterTranslatorBase {
 				// locally; a negated substring match would drop rows NOT LIKE keeps, so none is sent.
 				if (this.evaluationResult != null) {
 					this.evaluationResult.AddUnsupportedElement(expression);
-					if (negate || op.StartsWith("NOT")) {
-						return null;
-					}
+				}
+				if (negate || op.StartsWith("NOT")) {
+					return null;
 				}
 				value = StringUtil.w(value, "%", "");
 				SingleColumnValueFilter columnFilter = new SingleColumnValueFilter();
@@ -406,6 +415,13 @@ internal class FilterTranslator : FilterTranslatorBase {
 		}
 
 		return "NO_OP";
+	}
+
+	// The operator that a NOT turns the given one into.
+	private static string GetOppositeOperator(string op) {
+		string[] pairs = { "=", "!=", "<", ">=", ">", "<=", "LIKE", "NOT LIKE" };
+		int index = Array.IndexOf(pairs, op.ToUpper());
+		return index < 0 ? op : pairs[index ^ 1];
 	}
 
 	// Connection instance.
