@@ -110,9 +110,9 @@ namespace ApacheHBaseConnector
 		   {
 			   NextUrl = HBaseConnectorBase.BuildBaseUrl(rhoContext.GetSettings()) + ValueHelper.UrlEncode(rhoContext.GetString("tablename")) + "/" + ValueHelper.UrlEncode(rhoContext.GetString("row_key"));
 			
-			   if (ValueHelper.IsEmpty(rhoContext.GetString("column")) == false)
+			   for (int i = 0; i < rhoContext.GetValueCount("columns"); i++)
 			   {
-					NextUrl = NextUrl + "/" + rhoContext.GetString("column");
+					NextUrl = NextUrl + (i == 0 ? "/" : ",") + rhoContext.GetValue("columns", i);
 			   }
 			
 			   if (ValueHelper.IsEmpty(rhoContext.GetString("timestamp")) == false)
@@ -206,7 +206,7 @@ namespace ApacheHBaseConnector
 		  throw new HBaseException("ApacheHBaseOpsReceiveData", e.Message);
 		}
 		
-		if (Request.GetStatusCode() == 204 || SchemaOnly)
+		if ((Request.GetStatusCode() == 204 || SchemaOnly) && IsSingleRow)
 		{
 		  try
 		  {

@@ -241,7 +241,7 @@ namespace HBaseRest
 			if (method == "GET")
 			{
 				if (row == null) { Status(ctx, 404, "Not found"); return; }
-				SortedDictionary<string, Cell> cells = column == null ? row : new SortedDictionary<string, Cell>(row.Where(c => c.Key == column || c.Key.StartsWith(column + ":")).ToDictionary(c => c.Key, c => c.Value), StringComparer.Ordinal);
+				SortedDictionary<string, Cell> cells = column == null ? row : new SortedDictionary<string, Cell>(row.Where(c => column.Split(',').Any(col => c.Key == col || c.Key.StartsWith(col + ":"))).ToDictionary(c => c.Key, c => c.Value), StringComparer.Ordinal);
 				if (cells.Count == 0) { Status(ctx, 404, "Not found"); return; }
 				Reply(ctx, 200, "application/x-protobuf", Proto.CellSet(new[] { new KeyValuePair<string, SortedDictionary<string, Cell>>(key, cells) }));
 				return;
