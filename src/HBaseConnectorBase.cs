@@ -68,7 +68,7 @@ namespace ApacheHBaseConnector
 		
 		  if (ValueHelper.IsEmpty(rhoCtx.GetString("scannerfilter")) == false)
 		  {
-			  scanSql.Append("<filter>").Append(rhoCtx.GetString("scannerfilter")).Append("</filter>");
+			  scanSql.Append("<filter>").Append(ValueHelper.XmlEncode(rhoCtx.GetString("scannerfilter"))).Append("</filter>");
 			
 		  }
 		  scanSql.Append("</Scanner>");

@@ -565,7 +565,7 @@ namespace ApacheHBaseConnector
 			}
 			catch (Exception ex)
 			{
-				throw new HBaseException("GetSchemas", ValueHelper.GetMessage(ex));
+				throw new HBaseException("GetCatalogs", ValueHelper.GetMessage(ex));
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
 
@@ -596,7 +596,7 @@ namespace ApacheHBaseConnector
 			}
 			catch (Exception ex)
 			{
-				throw new HBaseException("GetCatalogs", ValueHelper.GetMessage(ex));
+				throw new HBaseException("GetSchemas", ValueHelper.GetMessage(ex));
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
 

@@ -425,7 +425,7 @@ namespace ApacheHBaseConnector
 			{
 				for (int i = 0; i < columnCount.Count(); i++)
 				{
-					if (!(columnCount.ContainsKey(i) || seq <= 0 || columnCount.ContainsKey(seq)))
+					if (!(columnCount.ContainsKey(i) || columnCount.ContainsKey(seq)))
 					{
 						throw new HBaseException("ApacheHBaseModify", "The columns using the # syntax are incorrectly sequenced. They must start with 1 and increment sequentially.");
 					}

@@ -88,7 +88,7 @@ namespace ApacheHBaseConnector
 				request.Get(url);
 				return true;
 			}
-			catch (Exception)
+			catch (Exception ex) when (ex.Message.Contains("404 Not Found"))
 			{
 				return false;
 			}

@@ -50,9 +50,8 @@ namespace ApacheHBaseConnector {
 				}
 			}
 	
-			// A null keyword makes ToLower throw NullReferenceException. ToLower with no argument
-			// uses the current culture's casing rules.
-			result = supportedKeywords.ContainsKey(keyword.ToLower());
+			// A null keyword makes ToLowerInvariant throw NullReferenceException.
+			result = supportedKeywords.ContainsKey(keyword.ToLowerInvariant());
 			return result;
 		}
 		

@@ -26,7 +26,7 @@ internal sealed class SingleColumnValueFilter: FilterBase {
 	}
 
   public override string ToJson() {
-		string json = "{\"type\":\"SingleColumnValueFilter\",\"op\":\"" + CompareOp + "\",\"family\":\"" + StringUtil.XS(Family) + "\",\"qualifier\":\"" + StringUtil.XS(Qualifier) + "\",\"ifMissing\":" + StringUtil.DL(IfMissing).ToLower() + "," + "\"latestVersion\":" + StringUtil.DL(LatestVersion).ToLower() + ",\"comparator\":{\"type\":\"" + ComparatorName + "\",\"value\":\"" + (ComparatorName.Equals("SubstringComparator") ? EscapeJsonString(FilterValue) : StringUtil.XS(FilterValue)) + "\"}}";
+		string json = "{\"type\":\"SingleColumnValueFilter\",\"op\":\"" + CompareOp + "\",\"family\":\"" + StringUtil.XS(Family) + "\",\"qualifier\":\"" + StringUtil.XS(Qualifier) + "\",\"ifMissing\":" + StringUtil.DL(IfMissing).ToLower() + "," + "\"latestVersion\":" + StringUtil.DL(LatestVersion).ToLower() + ",\"comparator\":{\"type\":\"" + ComparatorName + "\",\"value\":\"" + (ComparatorName.Equals("SubstringComparator") || ComparatorName.Equals("RegexStringComparator") ? EscapeJsonString(FilterValue) : StringUtil.XS(FilterValue)) + "\"}}";
 		return json;
 	}
 

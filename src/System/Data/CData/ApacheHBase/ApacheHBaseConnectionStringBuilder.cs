@@ -1018,10 +1018,12 @@ namespace System.Data.CData.ApacheHBase {
       }
     }
     /// <summary>
-    /// Sets every backing field to the value named by its DefaultValue attribute. Remove hard-codes
+    /// Empties the base dictionary and sets every backing field to the value named by its
+    /// DefaultValue attribute. Remove hard-codes
     /// the same values, so the three places must change together whenever a default changes.
     /// </summary>
     public override void Clear() {
+      base.Clear();
       _AuthScheme = "NONE";
       _AutoCache = false;
       _CacheConnection = "";
