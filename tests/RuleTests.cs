@@ -15,6 +15,15 @@ public class RuleTests {
     return new FilterTranslator().BuildFilter(select, new QueryParameterCollection(), null, new ColumnMap()).ToJson();
   }
 
+  // The filter for NOT (where), and'ed with the condition also when one is given.
+  private static string Negated(string where, string also = null) {
+    SqlExpression criteria = new SqlConditionNot(SqlCommandInfo.Parse("SELECT * FROM t WHERE " + where).GetSelect().GetCriteria());
+    if (also != null) {
+      criteria = new SqlCondition(criteria, SqlLogicalOperator.And, SqlCommandInfo.Parse("SELECT * FROM t WHERE " + also).GetSelect().GetCriteria());
+    }
+    return new FilterTranslator().BuildFilterExpression(criteria, false, new QueryParameterCollection(), null, new ColumnMap(), null, false).ToJson();
+  }
+
   [Test]
   public void WhereClausesBecomeServerFilters() {
     Assert.AreEqual("{\"type\":\"RowFilter\",\"op\":\"EQUAL\",\"comparator\":{\"type\":\"BinaryComparator\",\"value\":\"YQ==\"}}", Filter("RowKey = 'a'"));
@@ -24,6 +33,13 @@ public class RuleTests {
     StringAssert.Contains("\"op\":\"GREATER\",\"family\":\"Y2Y=\",\"qualifier\":\"Yg==\"", and);
     StringAssert.StartsWith("{\"type\":\"FilterList\",\"op\":\"MUST_PASS_ONE\"", Filter("[cf:a] IN ('x', 'y')"));
     StringAssert.Contains("\"op\":\"NOT_EQUAL\"", Filter("[cf:a] <> 'x'"));
+    StringAssert.Contains("\"op\":\"NOT_EQUAL\"", Negated("[cf:a] = 'x'"));
+    StringAssert.Contains("\"op\":\"GREATER_OR_EQUAL\"", Negated("RowKey < 'b'"));
+    string notIn = Negated("[cf:a] IN ('x', 'y')");
+    StringAssert.StartsWith("{\"type\":\"FilterList\",\"op\":\"MUST_PASS_ALL\"", notIn);
+    StringAssert.DoesNotContain("\"op\":\"EQUAL\"", notIn);
+    string notOr = Negated("[cf:a] = 'x' OR [cf:a] = 'y'", "[cf:b] = 'z'");
+    StringAssert.StartsWith("{\"type\":\"FilterList\",\"op\":\"MUST_PASS_ALL\",\"filters\":[{\"type\":\"FilterList\",\"op\":\"MUST_PASS_ALL\"", notOr);
   }
 
   [Test]
@@ -44,6 +60,25 @@ public class RuleTests {
       c.Open();
       JobTests.Exec(c, "CREATE TABLE rules_url (info)");
       CollectionAssert.Contains(JobTests.Column(JobTests.Query(c, "SELECT TableName FROM sys_tables"), "TableName"), "rules_url");
+    }
+  }
+
+  [Test]
+  public void RowReadsReturnTheColumnsAskedAndKeepTheRow() {
+    using (ApacheHBaseConnection c = Server.Open()) {
+      JobTests.Fill(c, "rules_row", 1);
+      RowBuilder read = new RowBuilder();
+      read.SetProperty("server", "localhost");
+      read.SetProperty("port", Server.Port.ToString());
+      read.SetProperty("tablename", "rules_row");
+      read.SetProperty("row_key", "k1");
+      read.AddProperty("columns", "info:name");
+      RowBuilder[] rows = new RequestContext(new RowBuilder(), new Dictionary<string, object>()).CallProcedure(new HBaseSelectOperation(), read);
+      Assert.AreEqual("name1", rows[0].GetProperty("info:name"));
+      Assert.IsNull(rows[0].GetProperty("info:n"));
+      read.SetProperty("schemaonly", "TRUE");
+      new RequestContext(new RowBuilder(), new Dictionary<string, object>()).CallProcedure(new HBaseSelectOperation(), read);
+      CollectionAssert.AreEqual(new[] { "name1" }, JobTests.Column(JobTests.Query(c, "SELECT [info:name] FROM rules_row"), "info:name"));
     }
   }
 
@@ -76,6 +111,8 @@ public class RuleTests {
       JobTests.Exec(c, "INSERT INTO rules_local" + settings.Length + " (RowKey, [info:n]) VALUES ('k6', '6')");
       DataTable rows = JobTests.Query(c, "SELECT RowKey FROM rules_local" + settings.Length + " WHERE ([info:name] IS NULL OR NOT [info:n] IN (@p0, '2', '3')) AND RowKey <> 'k5' ORDER BY RowKey DESC LIMIT 2", "1");
       CollectionAssert.AreEqual(new[] { "k6", "k4" }, JobTests.Column(rows, "RowKey"));
+      rows = JobTests.Query(c, "SELECT RowKey FROM rules_local" + settings.Length + " WHERE RowKey NOT LIKE 'k1%' AND RowKey NOT LIKE '%6%' AND [info:name] NOT LIKE '%e5'");
+      CollectionAssert.AreEquivalent(new[] { "k2", "k3", "k4" }, JobTests.Column(rows, "RowKey"));
     }
   }
 
