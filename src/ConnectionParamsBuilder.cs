@@ -37,7 +37,7 @@ internal class ConnectionParamsBuilder {
 
 		if (ValueHelper.IsEmpty(row.GetProperty("user")) && !ValueHelper.IsEmpty(connection.GetConnectionProperty("User"))) {
 			row.SetProperty("user", connection.GetConnectionProperty("User"));
-			if (ValueHelper.IsEmpty(row.GetProperty(Fcg.Tt)) || (row.GetProperty(Fcg.Tt).ToUpper()).Equals("NONE")) {
+			if (ValueHelper.IsEmpty(row.GetProperty("authscheme")) || (row.GetProperty("authscheme").ToUpper()).Equals("NONE")) {
 				row.SetProperty("authscheme", "BASIC");
 			}
 		}

@@ -26,7 +26,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 		} else {
 			ColumnMap columnValues = new ColumnMap();
 			BuildFilterExpression(statement.GetCriteria(), false, parameters, null, null, columnValues, true);
-			return StringUtil.bF((string) (columnValues.Get(HBaseConnectorBase.RowKeyName)), ",");
+			return ValueHelper.Split((string) (columnValues.Get(HBaseConnectorBase.RowKeyName)), true, ",");
 		}
 
 		return null;
@@ -69,7 +69,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					count++;
 				}
 
-				names = StringUtil.XZ(names);
+				names = ValueHelper.Sort(names);
 				foreach (string column in names) {
 					request.AddProperty("columns", column);
 				}
@@ -225,7 +225,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					try {
 					  sqlValue = list.GetExprList()[index].Evaluate();
 					} catch(System.Exception ex) {
-						throw new HBaseException("ApacheHBaseAttributeBuilder", ExceptionText.Format(ex));
+						throw new HBaseException("ApacheHBaseAttributeBuilder", ValueHelper.GetMessage(ex));
 					}
 
 					value = OperationBase.EvaluateExpression(dataType, sqlValue, subType, this.connection);
@@ -284,7 +284,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					AppendColumnValue(values, columnName, value);
 					return CreateFilter(expression, columnName, sourceField, value, op, negate, columns);
 				} catch(System.Exception ex) {
-					throw new HBaseException("ApacheHBaseAttributeBuilder", ExceptionText.Format(ex));
+					throw new HBaseException("ApacheHBaseAttributeBuilder", ValueHelper.GetMessage(ex));
 				}
 			}
 		}
@@ -303,7 +303,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 			return null;
 		}
 
-		if (CaseInsensitiveCompare.F(columnName, HBaseConnectorBase.RowKeyName)) {
+		if (StringHelper.EqualsIgnoreCase(columnName, HBaseConnectorBase.RowKeyName)) {
 			// The server cannot negate a LIKE pattern as NOT LIKE does, so a negated pattern is applied locally.
 			if (value.IndexOf('%') >= 0 && (negate || op.StartsWith("NOT"))) {
 				if (this.evaluationResult != null) {
@@ -319,7 +319,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					this.evaluationResult.AddUnsupportedElement(expression);
 				}
 
-				value = StringUtil.w(value, "%", "");
+				value = value.Replace("%", "");
 				RowFilter rowFilter = new RowFilter(value);
 				rowFilter.SetComparatorType("SubstringComparator");
 				rowFilter.SetCompareOperator(negate ? GetOperatorToken("!=") : GetOperatorToken("="));
@@ -327,7 +327,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 			}
 
 			if (value.EndsWith("%")) {
-				return new PrefixFilter(CaseInsensitiveCompare.M(value, 0, value.Length - 1));
+				return new PrefixFilter(StringHelper.Substring(value, 0, value.Length - 1));
 			}
 
 			if (!(GetOperatorToken(op).Equals("NO_OP"))) {
@@ -350,7 +350,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 				if (negate || op.StartsWith("NOT")) {
 					return null;
 				}
-				value = StringUtil.w(value, "%", "");
+				value = value.Replace("%", "");
 				SingleColumnValueFilter columnFilter = new SingleColumnValueFilter();
 				columnFilter.SetColumn(sourceField);
 				columnFilter.SetCompareOpName(negate ? GetOperatorToken("!=") : GetOperatorToken("="));

@@ -65,7 +65,7 @@ namespace ApacheHBaseConnector
 	
 	  string scanningType = ValueHelper.GetString(rhoContext.GetString("typedetectionscheme"), "None");
 	
-	  if (StringHelper.AreEqual(scanningType, "RowScan"))
+	  if (StringHelper.EqualsIgnoreCase(scanningType, "RowScan"))
 	  {
 		  TypeDetectionMode = 1;
 	  }

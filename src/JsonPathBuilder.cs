@@ -138,11 +138,6 @@ internal class FileLogger {
 	}
 }
 
-internal static class Fcg {
-	// The setting that holds the authentication scheme.
-	public static string Tt = "authscheme";
-}
-
 internal static class ConnectionConfigurer {
 	// Hands the connection's request timeout on to an operation's inputs.
 	public static void Q(RowBuilder row, EvdeFen.Sql.IDataConnection connection) {

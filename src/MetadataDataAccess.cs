@@ -268,19 +268,19 @@ namespace ApacheHBaseConnector
 			schemaFilter = FindCriteriaValue(selStatement, "SchemaName", paramCollection, true);
 			tableFilter = FindCriteriaValue(selStatement, "TableName", paramCollection, true);
 			columnFilter = FindCriteriaValue(selStatement, "ColumnName", paramCollection, true);
-			// One builder is shared by the three ValueHelper.QD calls below, which use it to
-			// produce the schema, table and column values.
+			// One builder is shared by the three ValueHelper.IsPatternOrNull calls below, which use it
+			// to produce the schema, table and column values.
 			var m_value = new XmlBuilder();
 			// When FindCriteriaValue found no schema criterion, the plain criteria lookup is
-			// tried. Otherwise ValueHelper.QD on the filter decides between null and the text
-			// written into m_value.
+			// tried. Otherwise ValueHelper.IsPatternOrNull on the filter decides between null and the
+			// text written into m_value.
 			if (schemaFilter == null)
 			{
 				schemaValue = GetCriteriaValue(selStatement, "SchemaName", paramCollection);
 			}
 			else
 			{
-				schemaValue = (ValueHelper.QD(schemaFilter, m_value)) ? null : m_value.ToString();
+				schemaValue = (ValueHelper.IsPatternOrNull(schemaFilter, m_value)) ? null : m_value.ToString();
 			}
 			// Same choice as for the schema. The table value is passed to the connection, while
 			// tableFilter stays set for the row builders to apply.
@@ -290,7 +290,7 @@ namespace ApacheHBaseConnector
 			}
 			else
 			{
-				tableValue = (ValueHelper.QD(tableFilter, m_value)) ? null : m_value.ToString();
+				tableValue = (ValueHelper.IsPatternOrNull(tableFilter, m_value)) ? null : m_value.ToString();
 			}
 			// Same choice again for the column name. GetColumnRows both passes colValue on and
 			// applies columnFilter itself.
@@ -300,7 +300,7 @@ namespace ApacheHBaseConnector
 			}
 			else
 			{
-				colValue = (ValueHelper.QD(columnFilter, m_value)) ? null : m_value.ToString();
+				colValue = (ValueHelper.IsPatternOrNull(columnFilter, m_value)) ? null : m_value.ToString();
 			}
 			// The whole WHERE clause is evaluated once here. The result only decides whether any
 			// rows are produced at all.
@@ -387,7 +387,7 @@ namespace ApacheHBaseConnector
 													// GetProcedures can apply it to the ProcedureName
 													// column.
 													procedureFilter = procValue;
-													procValue = (ValueHelper.QD(procedureFilter, m_value)) ? null : m_value.ToString();
+													procValue = (ValueHelper.IsPatternOrNull(procedureFilter, m_value)) ? null : m_value.ToString();
 													output = GetProcedures(catValue, schemaValue, procValue);
 												}
 												else
@@ -401,7 +401,7 @@ namespace ApacheHBaseConnector
 														// Parameters use the same procedure-name handling as
 														// procedures. In addition, columnFilter is applied
 														// to the parameter names.
-														procValue = (ValueHelper.QD(procedureFilter, m_value)) ? null : m_value.ToString();
+														procValue = (ValueHelper.IsPatternOrNull(procedureFilter, m_value)) ? null : m_value.ToString();
 														output = GetProcedureParameters(catValue, schemaValue, procValue);
 													}
 													else
@@ -428,7 +428,7 @@ namespace ApacheHBaseConnector
 																for (int i = 0; i < connProps.Q(); i++)
 																{
 																	var props = connProps.H(i);
-																	var propName = ValueHelper.DE(props.GetProperty("PropertyName"));
+																	var propName = ValueHelper.GetString(props.GetProperty("PropertyName"), "");
 																	// The RTK, OAuthClientId and OAuthClientSecret rows
 																	// stay in the table, but their Value is never filled
 																	// from the connection.
@@ -616,19 +616,19 @@ namespace ApacheHBaseConnector
 		}
 		/// <summary>
 		/// Gets the tables from the connection using the given names, then narrows them with the
-		/// stored schemaFilter and tableFilter when ValueHelper.QD accepts them. Each TableInfo
-		/// becomes one row with the five standard columns and any extra columns.
+		/// stored schemaFilter and tableFilter when ValueHelper.IsPatternOrNull accepts them. Each
+		/// TableInfo becomes one row with the five standard columns and any extra columns.
 		/// </summary>
 		private RowBatch<RowBuilder> GetTables(String catalogName, String schemaName, String tableName, RowBatch<ExtraColumnSpec> extendedPropertiesArray)
 		{
 			TableInfoCollection tables = hbaseConnection.N(catalogName, schemaName, tableName);
-			// The filter is applied only when it is non-null and ValueHelper.QD with a null
-			// builder accepts it. The 5 passed to m is the same for every filter in this file.
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			// The filter is applied only when it is non-null and ValueHelper.IsPatternOrNull with a
+			// null builder accepts it. The 5 passed to m is the same for every filter in this file.
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				tables.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(tableFilter, null) && tableFilter != null)
+			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
 				tables.m(5, tableFilter, "TableName");
 			}
@@ -810,11 +810,11 @@ namespace ApacheHBaseConnector
 			CheckSchema(schemaName);
 			IndexInfoCollection indexes = null;
 			indexes = hbaseConnection.C(catalogName, schemaName, tableName);
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				indexes.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(tableFilter, null) && tableFilter != null)
+			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
 				indexes.m(5, tableFilter, "TableName");
 			}
@@ -876,11 +876,11 @@ namespace ApacheHBaseConnector
 		private RowBatch<RowBuilder> GetViews(String catalogName, String schemaName, String tableName, RowBatch<ExtraColumnSpec> extendedPropertiesArray)
 		{
 			TableInfoCollection tables = hbaseConnection.w(catalogName, schemaName, tableName);
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				tables.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(tableFilter, null) && tableFilter != null)
+			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
 				tables.m(5, tableFilter, "TableName");
 			}
@@ -915,11 +915,11 @@ namespace ApacheHBaseConnector
 		private RowBatch<RowBuilder> GetTablesAndViews(String catalogName, String schemaName, String tableName)
 		{
 			TableInfoCollection tables = hbaseConnection.r(catalogName, schemaName, tableName, false);
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				tables.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(tableFilter, null) && tableFilter != null)
+			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
 				tables.m(5, tableFilter, "TableName");
 			}
@@ -995,15 +995,15 @@ namespace ApacheHBaseConnector
 			{
 				columns = hbaseConnection.H(catalogName, schemaName, tableName);
 			}
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				columns.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(tableFilter, null) && tableFilter != null)
+			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
 				columns.m(5, tableFilter, "TableName");
 			}
-			if (ValueHelper.QD(columnFilter, null) && columnFilter != null)
+			if (ValueHelper.IsPatternOrNull(columnFilter, null) && columnFilter != null)
 			{
 				columns.m(5, columnFilter, "ColumnName");
 			}
@@ -1231,11 +1231,11 @@ namespace ApacheHBaseConnector
 		private RowBatch<RowBuilder> GetProcedures(String catalogName, String schemaName, String procName)
 		{
 			ProcedureInfoCollection schema = hbaseConnection.j(catalogName, schemaName, procName, false);
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				schema.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(procedureFilter, null) && procedureFilter != null)
+			if (ValueHelper.IsPatternOrNull(procedureFilter, null) && procedureFilter != null)
 			{
 				schema.m(5, procedureFilter, "ProcedureName");
 			}
@@ -1263,15 +1263,15 @@ namespace ApacheHBaseConnector
 			CheckCatalog(catalogName);
 			CheckSchema(schemaName);
 			ProcedureParameterCollection procParams = hbaseConnection.x(catalogName, schemaName, procName);
-			if (ValueHelper.QD(schemaFilter, null) && schemaFilter != null)
+			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				procParams.m(5, schemaFilter, "SchemaName");
 			}
-			if (ValueHelper.QD(procedureFilter, null) && procedureFilter != null)
+			if (ValueHelper.IsPatternOrNull(procedureFilter, null) && procedureFilter != null)
 			{
 				procParams.m(5, procedureFilter, "ProcedureName");
 			}
-			if (ValueHelper.QD(columnFilter, null) && columnFilter != null)
+			if (ValueHelper.IsPatternOrNull(columnFilter, null) && columnFilter != null)
 			{
 				procParams.m(5, columnFilter, "ColumnName");
 			}
@@ -1879,7 +1879,7 @@ namespace ApacheHBaseConnector
 					bool result_ = false;
 					if (StringHelper.EqualsIgnoreCase(value, "LIKE"))
 					{
-						result_ = PatternMatcher.H(con, ValueHelper.Dt(name));
+						result_ = PatternMatcher.H(con, ValueHelper.LikeToRegex(name));
 					}
 					else
 					{
@@ -1916,7 +1916,7 @@ namespace ApacheHBaseConnector
 					}
 					catch (Exception ex)
 					{
-						throw new HBaseException("", ExceptionText.Format(ex));
+						throw new HBaseException("", ValueHelper.GetMessage(ex));
 					}
 				}
 			}
@@ -1940,7 +1940,7 @@ namespace ApacheHBaseConnector
 					}
 					catch (Exception ex)
 					{
-						throw new HBaseException("", ExceptionText.Format(ex));
+						throw new HBaseException("", ValueHelper.GetMessage(ex));
 					}
 				}
 			}

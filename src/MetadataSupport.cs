@@ -16,7 +16,7 @@ internal class MetadataCollection<T> : List<T> {
 		MethodInfo getter = typeof(T).GetMethod("Get" + field, Type.EmptyTypes);
 		RemoveAll(item => {
 			string value = Convert.ToString(getter.Invoke(item, null));
-			return !(op == 5 ? PatternMatcher.H(value, ValueHelper.Dt(pattern)) : StringHelper.EqualsIgnoreCase(value, pattern));
+			return !(op == 5 ? PatternMatcher.H(value, ValueHelper.LikeToRegex(pattern)) : StringHelper.EqualsIgnoreCase(value, pattern));
 		});
 	}
 }
@@ -183,7 +183,7 @@ internal static class MetadataColumnFactory {
 	// The PseudoColumns setting: table=column pairs split by commas, for the named table or '*'.
 	public static RowBatch<PseudoColumnName> I(string setting, string table) {
 		RowBatch<PseudoColumnName> names = new RowBatch<PseudoColumnName>();
-		foreach (string pair in StringUtil.bF(setting, ",")) {
+		foreach (string pair in ValueHelper.Split(setting, true, ",")) {
 			string[] parts = pair.Split('=');
 			if (parts.Length == 2 && (parts[0].Trim() == "*" || StringHelper.EqualsIgnoreCase(parts[0].Trim(), table))) {
 				names.Add(new PseudoColumnName { Table = parts[0].Trim(), Column = parts[1].Trim() });

@@ -37,7 +37,7 @@ namespace ApacheHBaseConnector
 			{
 				if (!query.IsJoinQuery())
 				{
-					throw new TableSchemaException(ExceptionText.Format(ex));
+					throw new TableSchemaException(ValueHelper.GetMessage(ex));
 				}
 			}
 			if (string.IsNullOrEmpty(pk))
@@ -195,7 +195,7 @@ namespace ApacheHBaseConnector
 			}
 			else if (command.GetStatementType() == EvdeFen.Sql.StatementType.DELETE)
 			{
-				resetTableMetadataOnDelete = ValueHelper.ToBoolean(cmdProperties.GetProperty("ResetTableMetadataOnDelete"), false);
+				resetTableMetadataOnDelete = ValueHelper.ToBool(cmdProperties.GetProperty("ResetTableMetadataOnDelete"), false);
 				cmdProperties.SetProperty("operation","DELETE");
 				if (command.GetDelete().GetSelect() != null)
 				{
@@ -336,7 +336,7 @@ namespace ApacheHBaseConnector
 				bool existCol = true;
 				if (webSchema != null && webSchema.Exists(columnName))
 				{
-					columnName = ValueHelper.ValueOf(webSchema.GetColumnAttribute(columnName, "other:sourcefield"), columnName);
+					columnName = ValueHelper.GetString(webSchema.GetColumnAttribute(columnName, "other:sourcefield"), columnName);
 				}
 				else
 				{
@@ -383,7 +383,7 @@ namespace ApacheHBaseConnector
 				}
 				catch (Exception ex)
 				{
-					throw new HBaseException("", ExceptionText.Format(ex));
+					throw new HBaseException("", ValueHelper.GetMessage(ex));
 				}
 
 				// Ensure the column specified is the RowKey
@@ -398,7 +398,7 @@ namespace ApacheHBaseConnector
 						PendingKeys.Add(value);
 					}
 					cmdProperties.AddProperty("JSONRequestPath", "/json/Row[" + loopSeq + "]/key");
-					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.Enquote(value));
+					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.ToBase64(value));
 					hasRowKey = true;
 				}
 				else
@@ -412,9 +412,9 @@ namespace ApacheHBaseConnector
 						columnCount.Put(loopSeq, 0);
 					}
 					cmdProperties.AddProperty("JSONRequestPath", "/json/Row[" + loopSeq + "]/Cell[" + columnCount.Get(loopSeq) + "]/column");
-					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.Enquote(columnName));
+					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.ToBase64(columnName));
 					cmdProperties.AddProperty("JSONRequestPath", "/json/Row[" + loopSeq + "]/Cell[" + columnCount.Get(loopSeq) + "]/$");
-					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.Enquote(value));
+					cmdProperties.AddProperty("JSONRequestValue", ValueHelper.ToBase64(value));
 				}
 			}
 			if (!hasRowKey)
@@ -437,7 +437,7 @@ namespace ApacheHBaseConnector
 		private void CheckOrThrowIfPresent(RowBuilder cmdProperties, string rowKey)
 		{
 			RowBuilder newRow = context.CreateRow();
-			ValueHelper.AddRowCmdProperties(cmdProperties, newRow, true);
+			ValueHelper.CopyRow(cmdProperties, newRow, true);
 			newRow.SetProperty("row_key", rowKey);
 			newRow.SetProperty("pushschema", "FALSE");
 			RowBuilder[] rows = null;

@@ -45,14 +45,14 @@ namespace ApacheHBaseConnector
 				cmdProperties.SetProperty("operation", "DELETE");
 			}
 
-			if (ValueHelper.ValueOf(cmdProperties.GetProperty("operation"), "").ToUpper().Equals("INSERT"))
+			if (ValueHelper.GetString(cmdProperties.GetProperty("operation"), "").ToUpper().Equals("INSERT"))
 			{
 				if (this.TableExists())
 				{
 					throw new HBaseException("ApacheHBaseModifyTable", "Table [" + cmdProperties.GetProperty("TableName") + "] already exists.");
 				}
 			}
-			else if (ValueHelper.ValueOf(cmdProperties.GetProperty("operation"), "").ToUpper().Equals("UPDATE"))
+			else if (ValueHelper.GetString(cmdProperties.GetProperty("operation"), "").ToUpper().Equals("UPDATE"))
 			{
 				if (!this.TableExists())
 				{
@@ -66,7 +66,7 @@ namespace ApacheHBaseConnector
 			}
 			catch (HBaseException ex)
 			{
-				if (ValueHelper.ValueOf(cmdProperties.GetProperty("operation"), "").ToUpper().Equals("UPDATE") && ex.GetMessage().ToLower().Contains("400 bad request"))
+				if (ValueHelper.GetString(cmdProperties.GetProperty("operation"), "").ToUpper().Equals("UPDATE") && ex.GetMessage().ToLower().Contains("400 bad request"))
 				{
 					throw new HBaseException("ApacheHBaseDelete", "Update failed: The table could not be updated, please ensure that the table is enabled. (" + ex.GetMessage() + ")");
 				}
@@ -82,7 +82,7 @@ namespace ApacheHBaseConnector
 			try
 			{
 				HttpRequestClient request = new HttpRequestClient(cmdProperties, HBaseConnectorBase.GetConnectionId(context));
-				string url = HBaseConnectorBase.BuildBaseUrl(cmdProperties) + ValueHelper.EncodeUrl(cmdProperties.GetProperty("tablename")) + "/schema";
+				string url = HBaseConnectorBase.BuildBaseUrl(cmdProperties) + ValueHelper.UrlEncode(cmdProperties.GetProperty("tablename")) + "/schema";
 				request.SetThrowOnError(true);
 				request.SetAccept("application/x-protobuf");
 				request.Get(url);

@@ -1,7 +1,7 @@
 namespace ApacheHBaseConnector {
 internal sealed class PageFilter: FilterBase {
 	public PageFilter(int pageSize) {
-		FilterValue = StringUtil.DF(pageSize);
+		FilterValue = pageSize.ToString(System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public override string ToJson() {

@@ -5,7 +5,7 @@ internal sealed class PrefixFilter: FilterBase {
 	}
 
 	public override string ToJson() {
-		string json = "{\"type\":\"PrefixFilter\",\"value\":\"" + StringUtil.XS(FilterValue) + "\"}";
+		string json = "{\"type\":\"PrefixFilter\",\"value\":\"" + ValueHelper.ToBase64(FilterValue) + "\"}";
 		return json;
 	}
 }

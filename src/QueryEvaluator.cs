@@ -52,7 +52,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
   		StringMap<string, ColumnSet> schemas = connection.ExtractSchema(select);
   		return schemas.Get(select.GetTableName().ToLower());
 		} catch (Exception ex) {
-      throw new TableSchemaException("Get table schema failed, " + ExceptionText.Format(ex));
+      throw new TableSchemaException("Get table schema failed, " + ValueHelper.GetMessage(ex));
 		}
 	}
 

@@ -21,7 +21,7 @@ internal sealed class RowFilter: FilterBase {
 		if (ComparatorType == "SubstringComparator" || ComparatorType == "RegexStringComparator") {
 			return EscapeJsonString(FilterValue);
 		} else {
-			return StringUtil.XS(FilterValue);
+			return ValueHelper.ToBase64(FilterValue);
 		}
 	}
 

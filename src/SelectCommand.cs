@@ -40,7 +40,7 @@ namespace ApacheHBaseConnector
 				}
 				catch (Exception ex)
 				{
-					throw new TableSchemaException("Get table schema failed, " + ExceptionText.Format(ex));
+					throw new TableSchemaException("Get table schema failed, " + ValueHelper.GetMessage(ex));
 				}
 
 				EvdeFen.Sql.SqlCollection<string> distinctrequestedcols = command.GetStatement().GetColumnNames();
@@ -51,8 +51,8 @@ namespace ApacheHBaseConnector
 						EvdeFen.Sql.ColumnInfo col = webSchema.GetColumn(distinctrequestedcols.Get(i));
 						cmdProperties.SetProperty("SchemaColumnName#", col.GetColumnName());
 						cmdProperties.SetProperty("SchemaType#", MetadataColumnFactory.GetDataTypeAlias(col.GetDataType()));
-						cmdProperties.SetProperty("SchemaEncoding#", ValueHelper.ValueOf(col.GetExtraInfo("other:Encoding"), "None"));
-						cmdProperties.SetProperty("SchemaColumnSourceField#", ValueHelper.ValueOf(col.GetExtraInfo("other:sourcefield"), col.GetColumnName()));
+						cmdProperties.SetProperty("SchemaEncoding#", ValueHelper.GetString(col.GetExtraInfo("other:Encoding"), "None"));
+						cmdProperties.SetProperty("SchemaColumnSourceField#", ValueHelper.GetString(col.GetExtraInfo("other:sourcefield"), col.GetColumnName()));
 					}
 					else
 					{
@@ -68,13 +68,13 @@ namespace ApacheHBaseConnector
 				FilterBase select = queryHelper.BuildFilter(command.GetSelect(), keyColumn, webSchema, columnFilters);
 				FilterList scanner = new FilterList();
 				scanner.SetOperator(0);
-				if (!ValueHelper.ToBoolean(cmdProperties.GetProperty("UseSQLFiltering"), false))
+				if (!ValueHelper.ToBool(cmdProperties.GetProperty("UseSQLFiltering"), false))
 				{
 					scanner.AddFilter(select);
 				}
 				cmdProperties.SetProperty("ScannerFilter", scanner.ToJson());
 
-				if (ValueHelper.ToBoolean(cmdProperties.GetProperty("retrieveselectedcolumnsonly"), false))
+				if (ValueHelper.ToBool(cmdProperties.GetProperty("retrieveselectedcolumnsonly"), false))
 				{
 					queryHelper.AddColumnSelection(command.GetSelect(), webSchema, cmdProperties, columnFilters);
 				}

@@ -6,7 +6,7 @@ internal sealed class SingleColumnValueFilter: FilterBase {
 	}
 
 	public void SetColumn(string column) {
-		string[] parts = StringUtil.bF(column, ":");
+		string[] parts = ValueHelper.Split(column, true, ":");
 		Family = parts[0];
 		if (parts.Length > 1) {
 			Qualifier = parts[1];
@@ -26,7 +26,7 @@ internal sealed class SingleColumnValueFilter: FilterBase {
 	}
 
   public override string ToJson() {
-		string json = "{\"type\":\"SingleColumnValueFilter\",\"op\":\"" + CompareOp + "\",\"family\":\"" + StringUtil.XS(Family) + "\",\"qualifier\":\"" + StringUtil.XS(Qualifier) + "\",\"ifMissing\":" + StringUtil.DL(IfMissing).ToLower() + "," + "\"latestVersion\":" + StringUtil.DL(LatestVersion).ToLower() + ",\"comparator\":{\"type\":\"" + ComparatorName + "\",\"value\":\"" + (ComparatorName.Equals("SubstringComparator") || ComparatorName.Equals("RegexStringComparator") ? EscapeJsonString(FilterValue) : StringUtil.XS(FilterValue)) + "\"}}";
+		string json = "{\"type\":\"SingleColumnValueFilter\",\"op\":\"" + CompareOp + "\",\"family\":\"" + ValueHelper.ToBase64(Family) + "\",\"qualifier\":\"" + ValueHelper.ToBase64(Qualifier) + "\",\"ifMissing\":" + IfMissing.ToString().ToLower() + "," + "\"latestVersion\":" + LatestVersion.ToString().ToLower() + ",\"comparator\":{\"type\":\"" + ComparatorName + "\",\"value\":\"" + (ComparatorName.Equals("SubstringComparator") || ComparatorName.Equals("RegexStringComparator") ? EscapeJsonString(FilterValue) : ValueHelper.ToBase64(FilterValue)) + "\"}}";
 		return json;
 	}
 

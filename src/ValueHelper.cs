@@ -10,13 +10,9 @@ internal static class ValueHelper {
 		return string.IsNullOrEmpty(value);
 	}
 
-	public static string DE(string value) {
-		return value ?? "";
-	}
-
 	// True when the filter is missing or is a LIKE pattern; else writes its plain text into the
 	// builder, emptied first, and returns false.
-	public static bool QD(string filter, XmlBuilder plain) {
+	public static bool IsPatternOrNull(string filter, XmlBuilder plain) {
 		if (filter == null || filter.IndexOf('%') >= 0) {
 			return true;
 		}
@@ -28,7 +24,7 @@ internal static class ValueHelper {
 	}
 
 	// The LIKE pattern as a regular expression: % is any text, _ any one character.
-	public static System.Text.RegularExpressions.Regex Dt(string pattern) {
+	public static System.Text.RegularExpressions.Regex LikeToRegex(string pattern) {
 		string body = System.Text.RegularExpressions.Regex.Escape(pattern ?? "").Replace("%", ".*").Replace("_", ".");
 		return new System.Text.RegularExpressions.Regex("^" + body + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
 	}
@@ -37,20 +33,12 @@ internal static class ValueHelper {
 		return IsEmpty(value) ? defaultValue : value;
 	}
 
-	public static string ValueOf(string value, string defaultValue) {
-		return GetString(value, defaultValue);
-	}
-
 	public static bool ToBool(string value, bool defaultValue) {
 		if (IsEmpty(value)) {
 			return defaultValue;
 		}
 		string text = value.Trim().ToLowerInvariant();
 		return text == "true" || text == "1" || text == "yes" || text == "on";
-	}
-
-	public static bool ToBoolean(string value, bool defaultValue) {
-		return ToBool(value, defaultValue);
 	}
 
 	public static int ToInt(string value, int defaultValue) {
@@ -66,10 +54,6 @@ internal static class ValueHelper {
 		return Uri.EscapeDataString(value ?? "");
 	}
 
-	public static string EncodeUrl(string value) {
-		return UrlEncode(value);
-	}
-
 	public static string XmlEncode(string value) {
 		return System.Security.SecurityElement.Escape(value ?? "");
 	}
@@ -82,8 +66,9 @@ internal static class ValueHelper {
 		return value == null ? "" : Convert.ToBase64String(value);
 	}
 
-	// The HBase REST server carries row keys, columns and cell values in base64.
-	public static string Enquote(string value) {
+	// Base64 of the UTF-8 bytes: how the HBase REST server carries row keys, columns, cell values
+	// and the binary values of its filters.
+	public static string ToBase64(string value) {
 		return Convert.ToBase64String(Encoding.UTF8.GetBytes(value ?? ""));
 	}
 
@@ -92,7 +77,7 @@ internal static class ValueHelper {
 	}
 
 	public static string[] Split(string value, bool keepEmpty, string separator) {
-		return value.Split(new[] { separator }, keepEmpty ? StringSplitOptions.None : StringSplitOptions.RemoveEmptyEntries);
+		return value == null ? new string[0] : value.Split(new[] { separator }, keepEmpty ? StringSplitOptions.None : StringSplitOptions.RemoveEmptyEntries);
 	}
 
 	public static string[] Sort(string[] values) {
@@ -113,20 +98,11 @@ internal static class ValueHelper {
 			target.AddProperty(entry.Key, entry.Value);
 		}
 	}
-
-	// Copies a command's inputs into a new row for a called procedure.
-	public static void AddRowCmdProperties(RowBuilder source, RowBuilder target, bool replace) {
-		CopyRow(source, target, replace);
-	}
 }
 
 internal static class StringHelper {
 	public static bool EqualsIgnoreCase(string a, string b) {
 		return string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-	}
-
-	public static bool AreEqual(string a, string b) {
-		return EqualsIgnoreCase(a, b);
 	}
 
 	public static string Substring(string value, int start) {
