@@ -26,11 +26,11 @@ internal class ColumnSet : ColumnCollectionView {
 		return columns.Length > index ? columns[index].GetTableName() : null;
 	}
 
-	public int Q() {
+	public int Size() {
 		return columns.Length;
 	}
 
-	public ColumnInfo F(int index) {
+	public ColumnInfo GetColumn(int index) {
 		return columns[index];
 	}
 
@@ -52,10 +52,10 @@ internal class ColumnSet : ColumnCollectionView {
 	}
 
 	// Keeps the columns whose field matches the pattern; 5 is LIKE, anything else is equality.
-	public void m(int op, string pattern, string field) {
+	public void KeepMatching(int op, string pattern, string field) {
 		MetadataCollection<ColumnInfo> kept = new MetadataCollection<ColumnInfo>();
 		kept.AddRange(columns);
-		kept.m(op, pattern, field);
+		kept.KeepMatching(op, pattern, field);
 		columns = kept.ToArray();
 	}
 

@@ -254,8 +254,8 @@ internal class HBaseConnection : IDataConnection {
 			columns.AddRange(GetColumns(catalogName, schemaName, tableName));
 		} else {
 			TableInfoCollection tables = N(catalogName, schemaName, null);
-			for (int i = 0; i < tables.Q(); i++) {
-				columns.AddRange(GetColumns(catalogName, schemaName, tables.H(i).GetTableName()));
+			for (int i = 0; i < tables.Size(); i++) {
+				columns.AddRange(GetColumns(catalogName, schemaName, tables.Get(i).GetTableName()));
 			}
 		}
 		return new ColumnSet(columns.ToArray());

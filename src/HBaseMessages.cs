@@ -120,10 +120,5 @@ internal static class Messages {
 		}
 		return fields;
 	}
-
-	// Fills in the arguments of a message text.
-	public static string Format(string text, object[] args) {
-		return string.Format(text, args);
-	}
 }
 }

@@ -61,8 +61,8 @@ namespace ApacheHBaseConnector
 		}
 		/// <summary>
 		/// Ignores catalogName and schemaName and picks the column layout from tableName alone,
-		/// trying each system table name in turn with ValueHelper.bQ. The first test that passes
-		/// selects the matching cached-schema getter. A name that passes none of the tests throws
+		/// trying each system table name in turn with StringHelper.EqualsIgnoreCase. The first test
+		/// that passes selects the matching cached-schema getter. A name that passes none of the tests throws
 		/// instead of returning an empty layout.
 		/// </summary>
 		public override ColumnInfo[] GetColumns(String catalogName, String schemaName, String tableName)
@@ -183,7 +183,7 @@ namespace ApacheHBaseConnector
 																					// tables. ExecuteQuery calls this method before
 																					// reading data, so a query on an unknown table fails
 																					// here.
-																					throw new HBaseException("", MessageFormatter.o("The table [{0}] does not exist.", new Object[] { tableName }));
+																					throw new HBaseException("", MessageFormatter.Format("The table [{0}] does not exist.", new Object[] { tableName }));
 																				}
 																			}
 																		}
@@ -222,7 +222,7 @@ namespace ApacheHBaseConnector
 			// filter extraction or connection access takes place.
 			if (sqlParser.GetSelect() == null)
 			{
-				throw ErrorFactory.V(400, MessageFormatter.o("Only SELECT queries can be executed on metadata tables.", new object[0]));
+				throw ErrorFactory.Create(400, MessageFormatter.Format("Only SELECT queries can be executed on metadata tables.", new object[0]));
 			}
 			var selStatement = sqlParser.GetSelect();
 			var table = selStatement.GetTable();
@@ -240,16 +240,16 @@ namespace ApacheHBaseConnector
 					// the planner and visitor later receive through extendedColumns.
 					extendedColumns.Put(selStatement.GetTableName().ToLower(), new ColumnSet(columns));
 				}
-				// The planner's b call runs before the visitor is built, because the visitor takes
+				// The planner's Plan call runs before the visitor is built, because the visitor takes
 				// the planner itself as its statement context.
 				StatementPlanner preprocessor = new StatementPlanner(hbaseConnection);
-				preprocessor.b(sqlParser, extendedColumns);
+				preprocessor.Plan(sqlParser, extendedColumns);
 				var v = new StatementVisitor(hbaseConnection, (IStatementContext)preprocessor, table.GetCatalog(), table.GetSchema(), table.GetName(), extendedColumns);
 				selStatement.Accept(v);
 			}
-			// When FlagChecker.d accepts the type flags, an empty row batch is returned. Neither
-			// the criteria nor the connection data are read in that case.
-			if (FlagChecker.d(type))
+			// When FlagChecker.IsSchemaOnly accepts the type flags, an empty row batch is returned.
+			// Neither the criteria nor the connection data are read in that case.
+			if (FlagChecker.IsSchemaOnly(type))
 			{
 				var emptyResult = new MetadataResultSet(new RowBatch<RowBuilder>(), (EvdeFen.Sql.SqlStatement)selStatement, hbaseConnection, GetQueryRoot());
 				return emptyResult;
@@ -259,7 +259,7 @@ namespace ApacheHBaseConnector
 			String schemaValue = null;
 			var isPseudo = false;
 			// IsPseudoColumn from the WHERE clause switches GetColumnRows between pseudo columns
-			// only and ordinary columns. ValueHelper.a is given false as the fallback.
+			// only and ordinary columns. ValueHelper.ToBool is given false as the fallback.
 			isPseudo = ValueHelper.ToBool(GetCriteriaValue(selStatement, "IsPseudoColumn", paramCollection), false);
 			var catValue = GetCriteriaValue(selStatement, "CatalogName", paramCollection);
 			// These three fields outlive this call. GetTables, GetViews, GetIndexes, GetColumnRows
@@ -348,7 +348,7 @@ namespace ApacheHBaseConnector
 								{
 									if (StringHelper.EqualsIgnoreCase("sys_tablecolumns", selStatement.GetTableName()))
 									{
-										// An IsKey criterion that ValueHelper.a reads as true
+										// An IsKey criterion that ValueHelper.ToBool reads as true
 										// switches GetColumnRows to flag 3, which keeps key
 										// columns only. Without it, flag 1 returns every column.
 										var isKey = GetCriteriaValue(selStatement, "IsKey", paramCollection);
@@ -425,9 +425,9 @@ namespace ApacheHBaseConnector
 																// properties that the connection reports having set.
 																var connProps = ProviderDefinitions.GetPropertyMetadata();
 																var propNames = hbaseConnection.ListConnectionPropertyNames();
-																for (int i = 0; i < connProps.Q(); i++)
+																for (int i = 0; i < connProps.Size(); i++)
 																{
-																	var props = connProps.H(i);
+																	var props = connProps.Get(i);
 																	var propName = ValueHelper.GetString(props.GetProperty("PropertyName"), "");
 																	// The RTK, OAuthClientId and OAuthClientSecret rows
 																	// stay in the table, but their Value is never filled
@@ -438,7 +438,7 @@ namespace ApacheHBaseConnector
 																	}
 																	if (propNames.Contains(propName))
 																	{
-																		connProps.H(i).SetProperty("Value", hbaseConnection.GetConnectionProperty(propName));
+																		connProps.Get(i).SetProperty("Value", hbaseConnection.GetConnectionProperty(propName));
 																	}
 																}
 																// Connection properties whose lowercased name starts
@@ -457,8 +457,8 @@ namespace ApacheHBaseConnector
 																		// The row values are written in this order: name,
 																		// description, type, two empty fields, Session,
 																		// false, the current value, True and the name again.
-																		// The order must match the layout that connProps.F
-																		// receives together with PropertyMetadataTable.R.
+																		// The order must match the layout that connProps.AddRow
+																		// receives together with PropertyMetadataTable.Columns.
 																		var nprops = new RowBatch<string>();
 																		nprops.Add(propName);
 																		nprops.Add("This is a session property, used to save information about this connection.");
@@ -470,14 +470,14 @@ namespace ApacheHBaseConnector
 																		nprops.Add(hbaseConnection.GetConnectionProperty(propName));
 																		nprops.Add("True");
 																		nprops.Add(propName);
-																		connProps.F(nprops.ToArray(), PropertyMetadataTable.R);
+																		connProps.AddRow(nprops.ToArray(), PropertyMetadataTable.Columns);
 																	}
 																}
-																// connProps.F is called after both loops, and only
-																// then is the batch taken from connProps.P as the
-																// output.
-																connProps.F();
-																output = connProps.P();
+																// connProps.SortByName is called after both loops, and
+																// only then is the batch taken from connProps.GetRows
+																// as the output.
+																connProps.SortByName();
+																output = connProps.GetRows();
 															}
 															else
 															{
@@ -548,7 +548,7 @@ namespace ApacheHBaseConnector
 			// When no builder ran, an empty batch is used, so the caller always receives a result
 			// set and never null.
 			var ret = new MetadataResultSet((output == null) ? new RowBatch<RowBuilder>() : output, (EvdeFen.Sql.SqlStatement)selStatement, hbaseConnection, GetQueryRoot());
-			ret.E(-1);
+			ret.SetMaxRows(-1);
 			return ret;
 		}
 		/// <summary>
@@ -573,7 +573,7 @@ namespace ApacheHBaseConnector
 			{
 				foreach (String catalog in catalogs)
 				{
-					RowBuilder map = RowFactory.M();
+					RowBuilder map = new RowBuilder();
 					map.SetProperty("CatalogName", catalog);
 					out1.Add(map);
 				}
@@ -604,7 +604,7 @@ namespace ApacheHBaseConnector
 			{
 				foreach (EvdeFen.Sql.SchemaInfo schema in schemas)
 				{
-					RowBuilder map = RowFactory.M();
+					RowBuilder map = new RowBuilder();
 					map.SetProperty("CatalogName", schema.GetCatalogName());
 					map.SetProperty("SchemaName", schema.GetSchemaName());
 					out1.Add(map);
@@ -623,20 +623,20 @@ namespace ApacheHBaseConnector
 		{
 			TableInfoCollection tables = hbaseConnection.N(catalogName, schemaName, tableName);
 			// The filter is applied only when it is non-null and ValueHelper.IsPatternOrNull with a
-			// null builder accepts it. The 5 passed to m is the same for every filter in this file.
+			// null builder accepts it. The 5 passed to KeepMatching is the same for every filter in this file.
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				tables.m(5, schemaFilter, "SchemaName");
+				tables.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
-				tables.m(5, tableFilter, "TableName");
+				tables.KeepMatching(5, tableFilter, "TableName");
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < tables.Q(); i++)
+			for (int i = 0; i < tables.Size(); i++)
 			{
-				RowBuilder mapping = RowFactory.M();
-				EvdeFen.Sql.TableInfo table = tables.H(i);
+				RowBuilder mapping = new RowBuilder();
+				EvdeFen.Sql.TableInfo table = tables.Get(i);
 				mapping.SetProperty("CatalogName", table.GetCatalogName());
 				mapping.SetProperty("SchemaName", table.GetSchemaName());
 				mapping.SetProperty("TableName", table.GetTableName());
@@ -710,7 +710,7 @@ namespace ApacheHBaseConnector
 				{
 					foreach (var row in rows)
 					{
-						var record = RowFactory.M();
+						var record = new RowBuilder();
 						// With no key column name, the row's Id column is read instead of a named
 						// key column.
 						record.SetProperty("Id", row.GetProperty((ValueHelper.IsEmpty(columnName)) ? "Id" : columnName));
@@ -752,7 +752,7 @@ namespace ApacheHBaseConnector
 							var scopeIndex = (ValueHelper.IsEmpty(columnName)) ? (-1) : m.V(columnName, null);
 							while (dr.Next())
 							{
-								var record = RowFactory.M();
+								var record = new RowBuilder();
 								if (!(scopeIndex <= -1))
 								{
 									record.SetProperty("Id", (String)(dr.GetValue(scopeIndex, EvdeFen.Sql.DataType.STRING)));
@@ -812,17 +812,17 @@ namespace ApacheHBaseConnector
 			indexes = hbaseConnection.C(catalogName, schemaName, tableName);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				indexes.m(5, schemaFilter, "SchemaName");
+				indexes.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
-				indexes.m(5, tableFilter, "TableName");
+				indexes.KeepMatching(5, tableFilter, "TableName");
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < indexes.Q(); i++)
+			for (int i = 0; i < indexes.Size(); i++)
 			{
-				EvdeFen.Sql.IndexInfo index = indexes.Q(i);
-				RowBuilder mapping = RowFactory.M();
+				EvdeFen.Sql.IndexInfo index = indexes.Get(i);
+				RowBuilder mapping = new RowBuilder();
 				mapping.SetProperty("CatalogName", index.GetCatalogName());
 				mapping.SetProperty("SchemaName", index.GetSchemaName());
 				mapping.SetProperty("TableName", index.GetTableName());
@@ -878,17 +878,17 @@ namespace ApacheHBaseConnector
 			TableInfoCollection tables = hbaseConnection.w(catalogName, schemaName, tableName);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				tables.m(5, schemaFilter, "SchemaName");
+				tables.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
-				tables.m(5, tableFilter, "TableName");
+				tables.KeepMatching(5, tableFilter, "TableName");
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < tables.Q(); i++)
+			for (int i = 0; i < tables.Size(); i++)
 			{
-				RowBuilder mapping = RowFactory.M();
-				EvdeFen.Sql.TableInfo table = tables.H(i);
+				RowBuilder mapping = new RowBuilder();
+				EvdeFen.Sql.TableInfo table = tables.Get(i);
 				mapping.SetProperty("CatalogName", table.GetCatalogName());
 				mapping.SetProperty("SchemaName", table.GetSchemaName());
 				mapping.SetProperty("TableName", table.GetTableName());
@@ -917,22 +917,22 @@ namespace ApacheHBaseConnector
 			TableInfoCollection tables = hbaseConnection.r(catalogName, schemaName, tableName, false);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				tables.m(5, schemaFilter, "SchemaName");
+				tables.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
-				tables.m(5, tableFilter, "TableName");
+				tables.KeepMatching(5, tableFilter, "TableName");
 			}
 			if (ApacheHBaseRegistry.DbOptions.GetConfigAsBoolean(EvdeFen.Sql.DbOptions.SortTables, true))
 			{
-				tables.F();
+				tables.SortByName();
 			}
 			var tableSet = new RowBatch<EvdeFen.Sql.TableInfo>();
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < tables.Q(); i++)
+			for (int i = 0; i < tables.Size(); i++)
 			{
-				RowBuilder mapping = RowFactory.M();
-				EvdeFen.Sql.TableInfo table = tables.H(i);
+				RowBuilder mapping = new RowBuilder();
+				EvdeFen.Sql.TableInfo table = tables.Get(i);
 				// TableInfo objects that tableSet already contains are skipped, so an entry
 				// returned twice by the connection yields a single row.
 				if (!tableSet.Contains(table))
@@ -997,25 +997,26 @@ namespace ApacheHBaseConnector
 			}
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				columns.m(5, schemaFilter, "SchemaName");
+				columns.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(tableFilter, null) && tableFilter != null)
 			{
-				columns.m(5, tableFilter, "TableName");
+				columns.KeepMatching(5, tableFilter, "TableName");
 			}
 			if (ValueHelper.IsPatternOrNull(columnFilter, null) && columnFilter != null)
 			{
-				columns.m(5, columnFilter, "ColumnName");
+				columns.KeepMatching(5, columnFilter, "ColumnName");
 			}
 			var connectedPseudoColumns = hbaseConnection.GetConnectionProperty("PseudoColumns");
 			// The PseudoColumns connection property is combined with the table name into the list
-			// that MetadataColumnFactory.U checks explicitly requested pseudo columns against.
-			RowBatch<PseudoColumnName> pColumnMap = MetadataColumnFactory.I(connectedPseudoColumns, tableName);
+			// that MetadataColumnFactory.IsRequested checks explicitly requested pseudo columns
+			// against.
+			RowBatch<PseudoColumnName> pColumnMap = MetadataColumnFactory.GetPseudoColumns(connectedPseudoColumns, tableName);
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < columns.Q(); i++)
+			for (int i = 0; i < columns.Size(); i++)
 			{
-				RowBuilder mapping = RowFactory.M();
-				EvdeFen.Sql.ColumnInfo column = columns.F(i);
+				RowBuilder mapping = new RowBuilder();
+				EvdeFen.Sql.ColumnInfo column = columns.GetColumn(i);
 				var isProperyPseudoColumn = ValueHelper.ToBool(column.GetExtraInfo("IsPseudoColumn"), false);
 				// do not include pseudo columns unless isPseudo set or requested explicitly
 				if (isPseudo)
@@ -1025,7 +1026,7 @@ namespace ApacheHBaseConnector
 						continue;
 					}
 				}
-				else if (isProperyPseudoColumn && !(MetadataColumnFactory.U(pColumnMap, column.GetColumnName())))
+				else if (isProperyPseudoColumn && !(MetadataColumnFactory.IsRequested(pColumnMap, column.GetColumnName())))
 				{
 					continue;
 				}
@@ -1049,8 +1050,8 @@ namespace ApacheHBaseConnector
 						}
 					}
 				}
-				// A non-null column name must pass ValueHelper.bQ against the column's name. This
-				// is applied in addition to columnFilter.
+				// A non-null column name must pass StringHelper.EqualsIgnoreCase against the column's
+				// name. This is applied in addition to columnFilter.
 				if (!(columnName == null))
 				{
 					if (!(StringHelper.EqualsIgnoreCase(columnName, columns.S(i))))
@@ -1124,13 +1125,13 @@ namespace ApacheHBaseConnector
 						{
 							var tokens = new EvdeFen.Sql.SqlTokenizer(refs);
 							sp = new EvdeFen.Sql.SqlSelectStatement((EvdeFen.Sql.Dialect)null);
-							expr = SqlExpressionParser.I(tokens, sp);
+							expr = SqlExpressionParser.ParseExpression(tokens, sp);
 						}
 						catch (Exception)
 						{
 							// Any parse failure becomes an HBaseException with the ParseReference
 							// code, whatever its original cause.
-							throw new HBaseException("ParseReference", MessageFormatter.o("Reference value is invalid.", new object[0]));
+							throw new HBaseException("ParseReference", MessageFormatter.Format("Reference value is invalid.", new object[0]));
 						}
 						EvdeFen.Sql.SqlExpressionList exprList = null;
 						if (expr is EvdeFen.Sql.SqlExpressionList)
@@ -1145,7 +1146,7 @@ namespace ApacheHBaseConnector
 						}
 						foreach (var rr in exprList.GetExprList())
 						{
-							var kr = RowFactory.r(mapping);
+							var kr = mapping.Copy();
 							String r_cn = "";
 							String r_cat = "";
 							String r_sch = "";
@@ -1171,7 +1172,7 @@ namespace ApacheHBaseConnector
 									// that qualifier.
 									if (ltable == null)
 									{
-										throw new HBaseException("ParseReference", MessageFormatter.o("Reference value is invalid.", new object[0]));
+										throw new HBaseException("ParseReference", MessageFormatter.Format("Reference value is invalid.", new object[0]));
 									}
 									r_cat = ltable.GetCatalog();
 									r_sch = ltable.GetSchema();
@@ -1186,7 +1187,7 @@ namespace ApacheHBaseConnector
 									var ltable = ((EvdeFen.Sql.SqlGeneralColumn)rr).GetTable();
 									if (ltable == null)
 									{
-										throw new HBaseException("ParseReference", MessageFormatter.o("Reference value is invalid.", new object[0]));
+										throw new HBaseException("ParseReference", MessageFormatter.Format("Reference value is invalid.", new object[0]));
 									}
 									r_cat = ltable.GetCatalog();
 									r_sch = ltable.GetSchema();
@@ -1233,17 +1234,17 @@ namespace ApacheHBaseConnector
 			ProcedureInfoCollection schema = hbaseConnection.j(catalogName, schemaName, procName, false);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				schema.m(5, schemaFilter, "SchemaName");
+				schema.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(procedureFilter, null) && procedureFilter != null)
 			{
-				schema.m(5, procedureFilter, "ProcedureName");
+				schema.KeepMatching(5, procedureFilter, "ProcedureName");
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < schema.Q(); i++)
+			for (int i = 0; i < schema.Size(); i++)
 			{
-				RowBuilder mapping = RowFactory.M();
-				EvdeFen.Sql.SpInfo spinfo = schema.H(i);
+				RowBuilder mapping = new RowBuilder();
+				EvdeFen.Sql.SpInfo spinfo = schema.Get(i);
 				mapping.SetProperty("CatalogName", spinfo.GetCatalogName());
 				mapping.SetProperty("SchemaName", spinfo.GetSchemaName());
 				mapping.SetProperty("ProcedureName", spinfo.GetProcedureName());
@@ -1265,21 +1266,21 @@ namespace ApacheHBaseConnector
 			ProcedureParameterCollection procParams = hbaseConnection.x(catalogName, schemaName, procName);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
-				procParams.m(5, schemaFilter, "SchemaName");
+				procParams.KeepMatching(5, schemaFilter, "SchemaName");
 			}
 			if (ValueHelper.IsPatternOrNull(procedureFilter, null) && procedureFilter != null)
 			{
-				procParams.m(5, procedureFilter, "ProcedureName");
+				procParams.KeepMatching(5, procedureFilter, "ProcedureName");
 			}
 			if (ValueHelper.IsPatternOrNull(columnFilter, null) && columnFilter != null)
 			{
-				procParams.m(5, columnFilter, "ColumnName");
+				procParams.KeepMatching(5, columnFilter, "ColumnName");
 			}
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			for (int i = 0; i < procParams.Q(); i++)
+			for (int i = 0; i < procParams.Size(); i++)
 			{
-				RowBuilder mapping = RowFactory.M();
-				EvdeFen.Sql.SpParameterInfo paraminfo = procParams.b(i);
+				RowBuilder mapping = new RowBuilder();
+				EvdeFen.Sql.SpParameterInfo paraminfo = procParams.Get(i);
 				mapping.SetProperty("CatalogName", paraminfo.GetCatalogName());
 				mapping.SetProperty("SchemaName", paraminfo.GetSchemaName());
 				mapping.SetProperty("ProcedureName", paraminfo.GetProcedureName());
@@ -1306,7 +1307,7 @@ namespace ApacheHBaseConnector
 		private RowBatch<RowBuilder> GetQueryStats(String conn, String queryid)
 		{
 			var out1 = new RowBatch<RowBuilder>();
-			var array = ProcessRegistry.E(conn, queryid);
+			var array = ProcessRegistry.GetProcesses(conn, queryid);
 			foreach (var item in array)
 			{
 				out1.Add(ToQueryStatsRow(item));
@@ -1316,37 +1317,37 @@ namespace ApacheHBaseConnector
 
 		/// <summary>
 		/// The sync status reader is created for the connection, given the query text, and then
-		/// iterated while its g call returns true. Timestamps and the optional Info and Status
+		/// iterated while its Next call returns true. Timestamps and the optional Info and Status
 		/// columns are written only when present.
 		/// </summary>
 		private RowBatch<RowBuilder> GetSyncStatus(String query_)
 		{
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			var sync = SyncStatusReader.x(hbaseConnection, hbaseConnection.Fc());
-			sync.x(query_);
-			while (sync.g())
+			var sync = SyncStatusReader.Open(hbaseConnection, hbaseConnection.Fc());
+			sync.SetQuery(query_);
+			while (sync.Next())
 			{
-				RowBuilder column = RowFactory.M();
-				column.SetProperty("Query", sync.F());
-				column.SetProperty("Source", sync.b());
-				column.SetProperty("Destination", sync.d());
-				column.SetProperty("Other", sync.S());
-				if (!(sync.C() == null))
+				RowBuilder column = new RowBuilder();
+				column.SetProperty("Query", sync.GetQuery());
+				column.SetProperty("Source", sync.GetSource());
+				column.SetProperty("Destination", sync.GetDestination());
+				column.SetProperty("Other", sync.GetOther());
+				if (!(sync.GetLastModTime() == null))
 				{
-					column.SetProperty("LastModTime", sync.C().gW("yyyy-MM-dd'T'HH:mm:ssZ"));
+					column.SetProperty("LastModTime", sync.GetLastModTime().Format("yyyy-MM-dd'T'HH:mm:ssZ"));
 				}
-				if (!(sync.V() == null))
+				if (!(sync.GetLastRunTime() == null))
 				{
-					column.SetProperty("LastRunTime", sync.V().gW("yyyy-MM-dd'T'HH:mm:ssZ"));
+					column.SetProperty("LastRunTime", sync.GetLastRunTime().Format("yyyy-MM-dd'T'HH:mm:ssZ"));
 				}
-				column.SetProperty("AffectedRows", "" + (sync.N()));
-				if (!(sync.M() == null))
+				column.SetProperty("AffectedRows", "" + (sync.GetAffectedRows()));
+				if (!(sync.GetInfo() == null))
 				{
-					column.SetProperty("Info", sync.M());
+					column.SetProperty("Info", sync.GetInfo());
 				}
-				if (!(sync.w() == null))
+				if (!(sync.GetStatus() == null))
 				{
-					column.SetProperty("Status", sync.w());
+					column.SetProperty("Status", sync.GetStatus());
 				}
 				out1.Add(column);
 			}
@@ -1357,13 +1358,13 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private static RowBuilder ToQueryStatsRow(QueryProcess process)
 		{
-			RowBuilder sp = RowFactory.M();
-			sp.SetProperty("Id", process.h);
-			sp.SetProperty("ConnectionId", process.a);
-			sp.SetProperty("Sql", process.E);
-			sp.SetProperty("IsRunning", (process.C) ? ("true") : ("false"));
-			sp.SetProperty("StartTime", (process.r == null) ? (null) : (process.r.gW("yyyy-MM-dd HH:mm:ss")));
-			sp.SetProperty("AffectedRows", "" + (process.bat));
+			RowBuilder sp = new RowBuilder();
+			sp.SetProperty("Id", process.Id);
+			sp.SetProperty("ConnectionId", process.ConnectionId);
+			sp.SetProperty("Sql", process.Sql);
+			sp.SetProperty("IsRunning", (process.IsRunning) ? ("true") : ("false"));
+			sp.SetProperty("StartTime", (process.StartTime == null) ? (null) : (process.StartTime.Format("yyyy-MM-dd HH:mm:ss")));
+			sp.SetProperty("AffectedRows", "" + (process.AffectedRows));
 			RowBuilder row = sp;
 			return row;
 		}
@@ -1382,7 +1383,7 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_catalogs"
 					catalogsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					catalogsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_catalogs", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					catalogsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_catalogs", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(catalogsSchema.ToArray());
@@ -1400,8 +1401,8 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_schemas"
 					schemasSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					schemasSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_schemas", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					schemasSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_schemas", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					schemasSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_schemas", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					schemasSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_schemas", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(schemasSchema.ToArray());
@@ -1420,19 +1421,19 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_tablesviews"
 					tablesViewsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", "TableType", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", "IsUpdateable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", "TableType", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", "IsUpdateable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
 					// extended properties for both tables and views.
 					customTablesViews = GetCustomTablesViews(); // It already synchronized.
 					if (!(customTablesViews == null))
 					{
 						foreach (ExtraColumnSpec spec in customTablesViews)
 						{
-							tablesViewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tablesviews", spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+							tablesViewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tablesviews", spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 						}
 					}
 				}
@@ -1454,17 +1455,17 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_tables"
 					tablesSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					tablesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tables", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tables", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tables", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tables", "TableType", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					tablesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tables", "Description", "512", ord++, "string", false, true, "true", "", "", "", false, null, false));
+					tablesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tables", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tables", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tables", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tables", "TableType", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					tablesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tables", "Description", "512", ord++, "string", false, true, "true", "", "", "", false, null, false));
 					EnsureCustomTables();
 					if (!(customTables == null))
 					{
 						foreach (ExtraColumnSpec spec in customTables)
 						{
-							tablesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_tables", spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+							tablesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_tables", spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 						}
 					}
 				}
@@ -1485,18 +1486,18 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_views"
 					viewsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", "TableType", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", "IsUpdateable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", "TableType", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", "IsUpdateable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
 					EnsureCustomViews();
 					if (!(customViews == null))
 					{
 						foreach (ExtraColumnSpec spec in customViews)
 						{
-							viewsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_views", spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+							viewsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_views", spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 						}
 					}
 				}
@@ -1517,14 +1518,14 @@ namespace ApacheHBaseConnector
 					informationSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					// define the schema of "sys_information"
 					var ord = 0;
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "Product", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "Version", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "Datasource", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "NodeId", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "HelpURL", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "License", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "Location", "3", ord++, "string", false, true, null, "", "", "", false, null, false));
-					informationSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_information", "Environment", "3", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "Product", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "Version", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "Datasource", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "NodeId", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "HelpURL", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "License", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "Location", "3", ord++, "string", false, true, null, "", "", "", false, null, false));
+					informationSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_information", "Environment", "3", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(informationSchema.ToArray());
@@ -1571,35 +1572,35 @@ namespace ApacheHBaseConnector
 		private static void AddColumnSchema(RowBatch<EvdeFen.Sql.ColumnInfo> myColumns, String catalogName, String schemaName, String tableName, RowBatch<ExtraColumnSpec> extendedPropertiesArray)
 		{
 			var ord = 0;
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "ColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "DataType", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "DataTypeName", "32", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "Length", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "NumericScale", "5", ord++, "int", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsNullable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "Description", "1024", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "Ordinal", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsAutoIncrement", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsGeneratedColumn", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsReadOnly", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsKey", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "NumericPrecision", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsHidden", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "ColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "DataType", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "DataTypeName", "32", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "Length", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "NumericScale", "5", ord++, "int", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsNullable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "Description", "1024", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "Ordinal", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsAutoIncrement", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsGeneratedColumn", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsReadOnly", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsKey", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "NumericPrecision", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsHidden", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
 
 			// The map lists true as the value IsPseudoColumn accepts, and it is passed only on
 			// this column.
 			ColumnMap validValueMap = new ColumnMap();
 			validValueMap.Put("IsPseudoColumn", "true");
-			myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, "IsPseudoColumn", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false, false, null, validValueMap));
+			myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, "IsPseudoColumn", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false, false, null, validValueMap));
 
 			if (!(extendedPropertiesArray == null))
 			{
 				foreach (ExtraColumnSpec spec in extendedPropertiesArray)
 				{
-					myColumns.Add(MetadataColumnFactory.J(catalogName, schemaName, tableName, spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					myColumns.Add(MetadataColumnFactory.CreateColumn(catalogName, schemaName, tableName, spec.OutputName, "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 		}
@@ -1613,10 +1614,10 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_identity"
 					identitySchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					identitySchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_identity", "Id", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					identitySchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_identity", "Batch", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					identitySchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_identity", "Operation", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					identitySchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_identity", "Message", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					identitySchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_identity", "Id", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					identitySchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_identity", "Batch", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					identitySchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_identity", "Operation", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					identitySchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_identity", "Message", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(identitySchema.ToArray());
@@ -1631,16 +1632,16 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_indexes"
 					indexesSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "IndexName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "ColumnName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "IsUnique", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "IsPrimary", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "Type", "12", ord++, "short", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "SortOrder", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					indexesSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_indexes", "OrdinalPosition", "12", ord++, "short", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "IndexName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "ColumnName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "IsUnique", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "IsPrimary", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "Type", "12", ord++, "short", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "SortOrder", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					indexesSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_indexes", "OrdinalPosition", "12", ord++, "short", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(indexesSchema.ToArray());
@@ -1655,11 +1656,11 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_procedures"
 					proceduresSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					proceduresSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedures", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					proceduresSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedures", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					proceduresSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedures", "ProcedureName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					proceduresSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedures", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					proceduresSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedures", "ProcedureType", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					proceduresSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedures", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					proceduresSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedures", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					proceduresSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedures", "ProcedureName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					proceduresSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedures", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					proceduresSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedures", "ProcedureType", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(proceduresSchema.ToArray());
@@ -1674,20 +1675,20 @@ namespace ApacheHBaseConnector
 					// define the schema of "sys_procedureparameters"
 					procedureParametersSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "ProcedureName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "ColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Direction", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "DataType", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "DataTypeName", "32", ord++, "string", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "NumericPrecision", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Length", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "NumbericScale", "5", ord++, "int", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "IsNullable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "IsRequired", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					procedureParametersSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Ordinal", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "ProcedureName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "ColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Direction", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "DataType", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "DataTypeName", "32", ord++, "string", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "NumericPrecision", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Length", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "NumbericScale", "5", ord++, "int", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "IsNullable", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "IsRequired", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Description", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					procedureParametersSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_procedureparameters", "Ordinal", "12", ord++, "int", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(procedureParametersSchema.ToArray());
@@ -1705,18 +1706,18 @@ namespace ApacheHBaseConnector
 					// define columns for keycolumns.
 					keyColumnsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "IsKey", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "IsForeignKey", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "PrimaryKeyName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ForeignKeyName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedCatalogName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedSchemaName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedTableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
-					keyColumnsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "CatalogName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "SchemaName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "TableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "ColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "IsKey", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "IsForeignKey", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "PrimaryKeyName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "ForeignKeyName", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedCatalogName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedSchemaName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedTableName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
+					keyColumnsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_keycolumns", "ReferencedColumnName", "512", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(keyColumnsSchema.ToArray());
@@ -1731,15 +1732,15 @@ namespace ApacheHBaseConnector
 					// define columns for connection props.
 					connectionPropsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Name", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "ShortDescription", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Type", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Values", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Default", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Category", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Required", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "Value", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					connectionPropsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_connection_props", "IsSessionProperty", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Name", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "ShortDescription", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Type", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Values", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Default", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Category", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Required", "3", ord++, "boolean", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "Value", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					connectionPropsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_connection_props", "IsSessionProperty", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(connectionPropsSchema.ToArray());
@@ -1754,8 +1755,8 @@ namespace ApacheHBaseConnector
 					// define columns for sql info.
 					sqlInfoSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					sqlInfoSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_sqlinfo", "NAME", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					sqlInfoSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_sqlinfo", "VALUE", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					sqlInfoSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_sqlinfo", "NAME", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					sqlInfoSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_sqlinfo", "VALUE", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(sqlInfoSchema.ToArray());
@@ -1774,11 +1775,11 @@ namespace ApacheHBaseConnector
 					// define columns for query stats.
 					queryStatsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					queryStatsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_querystats", "Id", "255", ord++, "string", true, true, null, "", "", "", false, null, false));
-					queryStatsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_querystats", "Sql", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					queryStatsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_querystats", "StartTime", "255", ord++, "timestamp", false, true, null, "", "", "", false, null, false));
-					queryStatsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_querystats", "IsRunning", "3", ord++, "boolean", false, false, null, "", "", "", false, null, false));
-					queryStatsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_querystats", "AffectedRows", "255", ord++, "long", false, false, null, "", "", "", false, null, false));
+					queryStatsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_querystats", "Id", "255", ord++, "string", true, true, null, "", "", "", false, null, false));
+					queryStatsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_querystats", "Sql", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					queryStatsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_querystats", "StartTime", "255", ord++, "timestamp", false, true, null, "", "", "", false, null, false));
+					queryStatsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_querystats", "IsRunning", "3", ord++, "boolean", false, false, null, "", "", "", false, null, false));
+					queryStatsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_querystats", "AffectedRows", "255", ord++, "long", false, false, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(queryStatsSchema.ToArray());
@@ -1793,15 +1794,15 @@ namespace ApacheHBaseConnector
 					// define columns for sync status.
 					syncStatusSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Source", "4000", ord++, "string", false, true, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Destination", "4000", ord++, "string", false, true, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Query", "4000", ord++, "string", false, true, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "LastModTime", "255", ord++, "timestamp", false, true, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "LastRunTime", "255", ord++, "timestamp", false, true, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Status", "255", ord++, "string", false, false, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Info", "255", ord++, "string", false, false, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "AffectedRows", "255", ord++, "long", false, false, null, "", "", "", false, null, false));
-					syncStatusSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_syncstatus", "Other", "4000", ord++, "string", true, true, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "Source", "4000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "Destination", "4000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "Query", "4000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "LastModTime", "255", ord++, "timestamp", false, true, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "LastRunTime", "255", ord++, "timestamp", false, true, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "Status", "255", ord++, "string", false, false, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "Info", "255", ord++, "string", false, false, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "AffectedRows", "255", ord++, "long", false, false, null, "", "", "", false, null, false));
+					syncStatusSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_syncstatus", "Other", "4000", ord++, "string", true, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(syncStatusSchema.ToArray());
@@ -1816,8 +1817,8 @@ namespace ApacheHBaseConnector
 					// define columns for options.
 					optionsSchema = new RowBatch<EvdeFen.Sql.ColumnInfo>();
 					var ord = 0;
-					optionsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_options", "Name", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
-					optionsSchema.Add(MetadataColumnFactory.J("EvdeFen", "ApacheHBase", "sys_options", "Value", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
+					optionsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_options", "Name", "255", ord++, "string", false, true, null, "", "", "", false, null, false));
+					optionsSchema.Add(MetadataColumnFactory.CreateColumn("EvdeFen", "ApacheHBase", "sys_options", "Value", "2000", ord++, "string", false, true, null, "", "", "", false, null, false));
 				}
 			}
 			return new ColumnSet(optionsSchema.ToArray());
@@ -1847,7 +1848,7 @@ namespace ApacheHBaseConnector
 					// or key are dropped without an error.
 					if (!(st_.EOF()))
 					{
-						throw new HBaseException("ParseReference", MessageFormatter.o("CustomizedSysTableOrViewColumns value is invalid.", new object[0]));
+						throw new HBaseException("ParseReference", MessageFormatter.Format("CustomizedSysTableOrViewColumns value is invalid.", new object[0]));
 					}
 					if (!(ValueHelper.IsEmpty(colisr) || ValueHelper.IsEmpty(value)))
 					{
@@ -1866,7 +1867,7 @@ namespace ApacheHBaseConnector
 
 		/// <summary>
 		/// Keeps the rows whose columnName value matches name. LIKE uses PatternMatcher and = uses
-		/// StringHelper.F. Any other operator, or a null column value, drops the row.
+		/// StringHelper.EqualsIgnoreCase. Any other operator, or a null column value, drops the row.
 		/// </summary>
 		private static RowBatch<RowBuilder> FilterRows(String columnName, String value, String name, RowBatch<RowBuilder> conns)
 		{
@@ -1879,7 +1880,7 @@ namespace ApacheHBaseConnector
 					bool result_ = false;
 					if (StringHelper.EqualsIgnoreCase(value, "LIKE"))
 					{
-						result_ = PatternMatcher.H(con, ValueHelper.LikeToRegex(name));
+						result_ = PatternMatcher.IsMatch(con, ValueHelper.LikeToRegex(name));
 					}
 					else
 					{
@@ -1954,10 +1955,10 @@ namespace ApacheHBaseConnector
 		private RowBatch<RowBuilder> GetInformation()
 		{
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			RowBuilder m = RowFactory.M();
+			RowBuilder m = new RowBuilder();
 			m.SetProperty("Version", "18.0.6883.0");
 			m.SetProperty("Datasource", ProviderDefinitions.ProviderName);
-			m.SetProperty("NodeId", NodeIdentifier.H());
+			m.SetProperty("NodeId", NodeIdentifier.GetNodeId());
 			m.SetProperty("Location", Assembly.GetExecutingAssembly().Location);
 			m.SetProperty("Environment", System.Environment.Version.ToString());
 			out1.Add(m);
@@ -2238,7 +2239,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private static RowBuilder CreateSqlInfoRow(String key, String val)
 		{
-			RowBuilder mapping = RowFactory.M();
+			RowBuilder mapping = new RowBuilder();
 			mapping.SetProperty("NAME", key);
 			mapping.SetProperty("VALUE", val);
 			return mapping;
@@ -2246,7 +2247,7 @@ namespace ApacheHBaseConnector
 
 		private static RowBuilder CreateOptionRow(String key, String val)
 		{
-			RowBuilder mapping = RowFactory.M();
+			RowBuilder mapping = new RowBuilder();
 			mapping.SetProperty("Name", key);
 			mapping.SetProperty("Value", val);
 			return mapping;
@@ -2259,8 +2260,8 @@ namespace ApacheHBaseConnector
 		}
 		/// <summary>
 		/// An empty type falls back to the table's own type. VIEW sets the default to false and any
-		/// other type to true, and the table's IsUpdateable extra info is passed to ValueHelper.a
-		/// along with that default.
+		/// other type to true, and the table's IsUpdateable extra info is passed to
+		/// ValueHelper.ToBool along with that default.
 		/// </summary>
 		private static String IsUpdateable(EvdeFen.Sql.TableInfo t, String ttype)
 		{
@@ -2462,12 +2463,12 @@ namespace ApacheHBaseConnector
 			}
 			else
 			{
-				if (SqlExpressionParser.V(lhs))
+				if (SqlExpressionParser.IsParameter(lhs))
 				{
 					var parameter = ConnectionConfigurer.x(paramCollection, ((EvdeFen.Sql.SqlValueExpression)lhs).GetParameterName());
 					if (parameter == null)
 					{
-						throw ErrorFactory.V(400, MessageFormatter.o("Parameter {0} was not found in the parameter collection.", new Object[] { ((EvdeFen.Sql.SqlValueExpression)lhs).GetParameterName() }));
+						throw ErrorFactory.Create(400, MessageFormatter.Format("Parameter {0} was not found in the parameter collection.", new Object[] { ((EvdeFen.Sql.SqlValueExpression)lhs).GetParameterName() }));
 					}
 					else
 					{
@@ -2581,8 +2582,8 @@ namespace ApacheHBaseConnector
 
 		/// <summary>
 		/// Pairs the result column name with the key used to read its value from extra info. Two
-		/// specs count as equal when their OutputName values pass ValueHelper.bQ, whatever their
-		/// keys.
+		/// specs count as equal when their OutputName values pass StringHelper.EqualsIgnoreCase,
+		/// whatever their keys.
 		/// </summary>
 		private sealed class ExtraColumnSpec
 		{

@@ -6,59 +6,58 @@ using EvdeFen.Sql;
 
 // A list of metadata items that a LIKE pattern on one of their fields can narrow.
 internal class MetadataCollection<T> : List<T> {
-	public int Q() {
+	public int Size() {
 		return Count;
+	}
+
+	public T Get(int index) {
+		return this[index];
 	}
 
 	// Keeps the items whose field (read through its Get method) matches the pattern; 5 is LIKE,
 	// anything else is equality.
-	public void m(int op, string pattern, string field) {
+	public void KeepMatching(int op, string pattern, string field) {
 		MethodInfo getter = typeof(T).GetMethod("Get" + field, Type.EmptyTypes);
 		RemoveAll(item => {
 			string value = Convert.ToString(getter.Invoke(item, null));
-			return !(op == 5 ? PatternMatcher.H(value, ValueHelper.LikeToRegex(pattern)) : StringHelper.EqualsIgnoreCase(value, pattern));
+			return !(op == 5 ? PatternMatcher.IsMatch(value, ValueHelper.LikeToRegex(pattern)) : StringHelper.EqualsIgnoreCase(value, pattern));
 		});
 	}
 }
 
 internal class TableInfoCollection : MetadataCollection<TableInfo> {
-	public TableInfo H(int index) { return this[index]; }
-
-	public void F() {
+	public void SortByName() {
 		Sort((a, b) => string.Compare(a.GetTableName(), b.GetTableName(), StringComparison.OrdinalIgnoreCase));
 	}
 }
 
 internal class IndexInfoCollection : MetadataCollection<IndexInfo> {
-	public IndexInfo Q(int index) { return this[index]; }
 }
 
 internal class ProcedureInfoCollection : MetadataCollection<SpInfo> {
-	public SpInfo H(int index) { return this[index]; }
 }
 
 internal class ProcedureParameterCollection : MetadataCollection<SpParameterInfo> {
-	public SpParameterInfo b(int index) { return this[index]; }
 }
 
 // The connection properties as rows of sys_connection_props, ten strings a property.
 internal class PropertyMetadataTable {
-	public static readonly string[] R = { "Name", "ShortDescription", "Type", "Values", "Default", "Category", "Required", "Value", "IsSessionProperty", "PropertyName" };
+	public static readonly string[] Columns = { "Name", "ShortDescription", "Type", "Values", "Default", "Category", "Required", "Value", "IsSessionProperty", "PropertyName" };
 
 	private readonly RowBatch<RowBuilder> rows = new RowBatch<RowBuilder>();
 
 	public PropertyMetadataTable(string[] values) {
-		for (int i = 0; i + R.Length <= values.Length; i += R.Length) {
-			string[] record = new string[R.Length];
-			Array.Copy(values, i, record, 0, R.Length);
-			F(record, R);
+		for (int i = 0; i + Columns.Length <= values.Length; i += Columns.Length) {
+			string[] record = new string[Columns.Length];
+			Array.Copy(values, i, record, 0, Columns.Length);
+			AddRow(record, Columns);
 		}
 	}
 
-	public int Q() { return rows.Count(); }
-	public RowBuilder H(int index) { return rows[index]; }
+	public int Size() { return rows.Count(); }
+	public RowBuilder Get(int index) { return rows[index]; }
 
-	public void F(string[] values, string[] layout) {
+	public void AddRow(string[] values, string[] layout) {
 		RowBuilder row = new RowBuilder();
 		for (int i = 0; i < layout.Length; i++) {
 			row.SetProperty(layout[i], values[i]);
@@ -67,19 +66,19 @@ internal class PropertyMetadataTable {
 	}
 
 	// Orders the rows by name once every property is in.
-	public void F() {
+	public void SortByName() {
 		rows.Sort((a, b) => string.Compare(a.GetProperty("Name"), b.GetProperty("Name"), StringComparison.OrdinalIgnoreCase));
 	}
 
-	public RowBatch<RowBuilder> P() { return rows; }
+	public RowBatch<RowBuilder> GetRows() { return rows; }
 }
 
 // A running or finished query, as sys_querystats lists it.
 internal class QueryProcess {
-	public string h, a, E;
-	public bool C;
-	public DateStamp r;
-	public int bat;
+	public string Id, ConnectionId, Sql;
+	public bool IsRunning;
+	public DateStamp StartTime;
+	public int AffectedRows;
 }
 
 // A time that formats itself with a Java-style pattern.
@@ -88,14 +87,14 @@ internal class DateStamp {
 
 	public DateStamp(DateTime value) { this.value = value; }
 
-	public string gW(string format) {
+	public string Format(string format) {
 		return value.ToString(format.Replace("'", ""), System.Globalization.CultureInfo.InvariantCulture);
 	}
 }
 
 // The queries this process runs; the provider records none.
 internal static class ProcessRegistry {
-	public static QueryProcess[] E(string connectionId, string queryId) {
+	public static QueryProcess[] GetProcesses(string connectionId, string queryId) {
 		return new QueryProcess[0];
 	}
 }
@@ -105,38 +104,33 @@ internal class QueryRoot : IDataNode {
 	public IDataNode GetParent() { return null; }
 }
 
-internal static class RowFactory {
-	public static RowBuilder M() { return new RowBuilder(); }
-	public static RowBuilder r(RowBuilder row) { return row.Copy(); }
-}
-
 internal static class ErrorFactory {
-	public static HBaseException V(int code, string message) {
+	public static HBaseException Create(int code, string message) {
 		return new HBaseException(code.ToString(), message);
 	}
 }
 
 internal static class MessageFormatter {
-	public static string o(string format, object[] args) {
+	public static string Format(string format, object[] args) {
 		return string.Format(format, args);
 	}
 }
 
 // The type flags of a metadata request; 2 asks for the layout alone.
 internal static class FlagChecker {
-	public static bool d(int type) {
+	public static bool IsSchemaOnly(int type) {
 		return (type & 2) != 0;
 	}
 }
 
 internal static class PatternMatcher {
-	public static bool H(string value, System.Text.RegularExpressions.Regex pattern) {
+	public static bool IsMatch(string value, System.Text.RegularExpressions.Regex pattern) {
 		return value != null && pattern.IsMatch(value);
 	}
 }
 
 internal static class NodeIdentifier {
-	public static string H() {
+	public static string GetNodeId() {
 		return Environment.MachineName;
 	}
 }
@@ -160,11 +154,11 @@ internal static class MetadataColumnFactory {
 		return index < 0 ? "string" : Names[index];
 	}
 
-	public static ColumnInfo J(string catalog, string schema, string table, string name, string size, int ordinal, string type, bool isKey, bool isNullable, string description, string a, string b, string c, bool isReadonly, string reference, bool isHidden) {
-		return J(catalog, schema, table, name, size, ordinal, type, isKey, isNullable, description, a, b, c, isReadonly, reference, isHidden, false, null, null);
+	public static ColumnInfo CreateColumn(string catalog, string schema, string table, string name, string size, int ordinal, string type, bool isKey, bool isNullable, string description, string a, string b, string c, bool isReadonly, string reference, bool isHidden) {
+		return CreateColumn(catalog, schema, table, name, size, ordinal, type, isKey, isNullable, description, a, b, c, isReadonly, reference, isHidden, false, null, null);
 	}
 
-	public static ColumnInfo J(string catalog, string schema, string table, string name, string size, int ordinal, string type, bool isKey, bool isNullable, string description, string a, string b, string c, bool isReadonly, string reference, bool isHidden, bool isPseudo, string d, ColumnMap validValues) {
+	public static ColumnInfo CreateColumn(string catalog, string schema, string table, string name, string size, int ordinal, string type, bool isKey, bool isNullable, string description, string a, string b, string c, bool isReadonly, string reference, bool isHidden, bool isPseudo, string d, ColumnMap validValues) {
 		ColumnInfo column = new ColumnInfo(name, GetDataType(type), ValueHelper.ToInt(size, 255));
 		column.CatalogName = catalog;
 		column.SchemaName = schema;
@@ -181,7 +175,7 @@ internal static class MetadataColumnFactory {
 	}
 
 	// The PseudoColumns setting: table=column pairs split by commas, for the named table or '*'.
-	public static RowBatch<PseudoColumnName> I(string setting, string table) {
+	public static RowBatch<PseudoColumnName> GetPseudoColumns(string setting, string table) {
 		RowBatch<PseudoColumnName> names = new RowBatch<PseudoColumnName>();
 		foreach (string pair in ValueHelper.Split(setting, true, ",")) {
 			string[] parts = pair.Split('=');
@@ -192,7 +186,7 @@ internal static class MetadataColumnFactory {
 		return names;
 	}
 
-	public static bool U(RowBatch<PseudoColumnName> names, string column) {
+	public static bool IsRequested(RowBatch<PseudoColumnName> names, string column) {
 		return names.Exists(n => StringHelper.EqualsIgnoreCase(n.Column, column));
 	}
 }
@@ -204,11 +198,11 @@ using EvdeFen.Sql;
 
 internal static class SqlExpressionParser {
 	// Parses one expression from the tokens, such as a column's reference list.
-	public static SqlExpression I(SqlTokenizer tokens, SqlStatement statement) {
+	public static SqlExpression ParseExpression(SqlTokenizer tokens, SqlStatement statement) {
 		return new SqlParser(tokens).ParseExpression();
 	}
 
-	public static bool V(SqlExpression expression) {
+	public static bool IsParameter(SqlExpression expression) {
 		return expression is SqlValueExpression && ((SqlValueExpression) expression).IsParameter();
 	}
 }
@@ -227,7 +221,7 @@ internal class StatementPlanner : IStatementContext {
 	}
 
 	// Takes the layouts the statement's tables have.
-	public void b(SqlCommandInfo command, StringMap<string, ColumnSet> layouts) {
+	public void Plan(SqlCommandInfo command, StringMap<string, ColumnSet> layouts) {
 		schemas = layouts;
 	}
 
@@ -250,7 +244,7 @@ internal class StatementVisitor : ISqlVisitor {
 		ColumnSet schema = context.GetSchema(tableName);
 		foreach (SqlColumn column in statement.GetColumns()) {
 			if (schema != null && column is SqlGeneralColumn && !schema.Exists(column.GetColumnName())) {
-				throw new HBaseException("", MessageFormatter.o("'{0}' is not a valid column of [{1}].", new object[] { column.GetColumnName(), tableName }));
+				throw new HBaseException("", MessageFormatter.Format("'{0}' is not a valid column of [{1}].", new object[] { column.GetColumnName(), tableName }));
 			}
 		}
 	}
@@ -269,7 +263,7 @@ internal class MetadataResultSet : IResultSet {
 	}
 
 	// The most rows to read; -1 reads them all.
-	public void E(int value) {
+	public void SetMaxRows(int value) {
 		maxRows = value;
 	}
 
@@ -292,20 +286,20 @@ internal class MetadataResultSet : IResultSet {
 // The replication runs recorded at a cache location; this provider records none, so it reads no
 // entries.
 internal class SyncStatusReader {
-	public static SyncStatusReader x(HBaseConnection connection, string location) {
+	public static SyncStatusReader Open(HBaseConnection connection, string location) {
 		return new SyncStatusReader();
 	}
 
-	public void x(string query) { }
-	public bool g() { return false; }
-	public string F() { return null; }
-	public string b() { return null; }
-	public string d() { return null; }
-	public string S() { return null; }
-	public DateStamp C() { return null; }
-	public DateStamp V() { return null; }
-	public int N() { return 0; }
-	public string M() { return null; }
-	public string w() { return null; }
+	public void SetQuery(string query) { }
+	public bool Next() { return false; }
+	public string GetQuery() { return null; }
+	public string GetSource() { return null; }
+	public string GetDestination() { return null; }
+	public string GetOther() { return null; }
+	public DateStamp GetLastModTime() { return null; }
+	public DateStamp GetLastRunTime() { return null; }
+	public int GetAffectedRows() { return 0; }
+	public string GetInfo() { return null; }
+	public string GetStatus() { return null; }
 }
 }

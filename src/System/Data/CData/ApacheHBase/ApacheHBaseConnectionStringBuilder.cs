@@ -1547,7 +1547,7 @@ namespace System.Data.CData.ApacheHBase {
     /// stripped.
     /// </summary>
     private Exception InvalidKeyword(string keyword) {
-	    return new ArgumentException(ApacheHBaseConnector.Messages.Format("Keyword not supported: '{0}'", new object[] {keyword}));
+	    return new ArgumentException(ApacheHBaseConnector.MessageFormatter.Format("Keyword not supported: '{0}'", new object[] {keyword}));
     }
 
     /// <summary>
