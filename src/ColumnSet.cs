@@ -3,14 +3,8 @@ using System;
 using System.Globalization;
 using EvdeFen.Sql;
 
-// A list of columns that tells key and foreign key columns apart by position.
-internal abstract class ColumnCollectionView {
-	public abstract bool OU(int index);
-	public abstract bool x(int index);
-}
-
 // A table's columns, found by name without regard to case.
-internal class ColumnSet : ColumnCollectionView {
+internal class ColumnSet {
 	private ColumnInfo[] columns;
 
 	public ColumnSet(ColumnInfo[] columns) {
@@ -22,7 +16,7 @@ internal class ColumnSet : ColumnCollectionView {
 	}
 
 	// The name of the table that the column at the index belongs to.
-	public string GetColumnName(int index) {
+	public string GetTableName(int index) {
 		return columns.Length > index ? columns[index].GetTableName() : null;
 	}
 
@@ -34,20 +28,21 @@ internal class ColumnSet : ColumnCollectionView {
 		return columns[index];
 	}
 
-	public string S(int index) {
+	public string GetColumnName(int index) {
 		return columns[index].GetColumnName();
 	}
 
 	// The position of the named column, or -1.
-	public int V(string name, string table) {
+	public int IndexOf(string name, string table) {
 		return Array.FindIndex(columns, c => string.Equals(c.GetColumnName(), name, StringComparison.OrdinalIgnoreCase));
 	}
 
-	public override bool OU(int index) {
+	public bool IsKey(int index) {
 		return columns[index].GetIsKey();
 	}
 
-	public override bool x(int index) {
+	// True when the column at the index refers to another table's column.
+	public bool HasReference(int index) {
 		return !string.IsNullOrEmpty(columns[index].GetReference());
 	}
 

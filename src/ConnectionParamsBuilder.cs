@@ -78,7 +78,7 @@ internal class ConnectionParamsBuilder {
 			row.SetProperty("connectionobject", connection.GetConnectionProperty("connectionobject"));
 		}
 
-		ConnectionConfigurer.Q(row, connection);
+		ConnectionConfigurer.ApplyTimeout(row, connection);
 
 		row.SetProperty("PostDataAfterNegotiate", "false");
 	}

@@ -32,7 +32,7 @@ internal class HBaseConnection : IDataConnection {
 		return properties.GetKeys();
 	}
 
-	public bool o(string name, bool defaultValue) {
+	public bool GetBoolProperty(string name, bool defaultValue) {
 		return ValueHelper.ToBool(GetConnectionProperty(name), defaultValue);
 	}
 
@@ -44,8 +44,8 @@ internal class HBaseConnection : IDataConnection {
 	public string GetSchemaName() { return "ApacheHBase"; }
 
 	// The data access chain that statements run through.
-	public IDataAccess OG() {
-		IDataAccess access = ApacheHBaseRegistry.CreateDataAccess(o("SupportEnhancedSQL", true) ? DataAccessOptions.EnhancedQuery : DataAccessOptions.Default);
+	public IDataAccess CreateDataAccess() {
+		IDataAccess access = ApacheHBaseRegistry.CreateDataAccess(GetBoolProperty("SupportEnhancedSQL", true) ? DataAccessOptions.EnhancedQuery : DataAccessOptions.Default);
 		access.SetConnection(this);
 		return access;
 	}
@@ -53,7 +53,7 @@ internal class HBaseConnection : IDataConnection {
 	// Parses the SQL and runs it through the data access chain that the registry picks for it.
 	public IResultSet ExecuteQuery(string sql, QueryParameterCollection parameters) {
 		SQLQuery query = new SQLQuery(SqlCommandInfo.Parse(sql));
-		IDataAccess access = ApacheHBaseRegistry.IsMetadataTable(query.GetQuery()) ? ApacheHBaseRegistry.CreateMetadataAccess() : OG();
+		IDataAccess access = ApacheHBaseRegistry.IsMetadataTable(query.GetQuery()) ? ApacheHBaseRegistry.CreateMetadataAccess() : CreateDataAccess();
 		access.SetConnection(this);
 		return access.ExecuteQuery(query, parameters, 0);
 	}
@@ -118,7 +118,7 @@ internal class HBaseConnection : IDataConnection {
 	// Runs INSERT ... SELECT's query and keeps its rows, named by the INSERT's columns, for the
 	// MODIFY command to read from the local store.
 	private void FillFromSelect(SqlQueryStatement source, SqlCollection<SqlColumn> targets, QueryParameterCollection parameters) {
-		IDataAccess access = OG();
+		IDataAccess access = CreateDataAccess();
 		ResultSet rows = ResultSet.ReadAll(access.ExecuteQuery(new SQLQuery(new SqlCommandInfo(StatementType.SELECT, source)), parameters, 0));
 		store.DropTable(source.GetTableName());
 		foreach (object[] values in rows.Rows) {
@@ -204,20 +204,20 @@ internal class HBaseConnection : IDataConnection {
 		return store;
 	}
 
-	public ModifyStatus w() {
+	public ModifyStatus GetLastModify() {
 		return lastModify;
 	}
 
-	public string[] b() {
+	public string[] GetCatalogs() {
 		return new[] { GetCatalogName() };
 	}
 
-	public SchemaInfo[] V(string catalogName) {
+	public SchemaInfo[] GetSchemas(string catalogName) {
 		return new[] { new SchemaInfo { CatalogName = GetCatalogName(), SchemaName = GetSchemaName() } };
 	}
 
 	// The tables SYSTABLES lists, or only the one named.
-	public TableInfoCollection N(string catalogName, string schemaName, string tableName) {
+	public TableInfoCollection GetTables(string catalogName, string schemaName, string tableName) {
 		TableInfoCollection tables = new TableInfoCollection();
 		RowBuilder inputs = new RowBuilder();
 		inputs.SetProperty("Tables", GetConnectionProperty("Tables"));
@@ -234,26 +234,26 @@ internal class HBaseConnection : IDataConnection {
 	}
 
 	// HBase has no views.
-	public TableInfoCollection w(string catalogName, string schemaName, string tableName) {
+	public TableInfoCollection GetViews(string catalogName, string schemaName, string tableName) {
 		return new TableInfoCollection();
 	}
 
-	public TableInfoCollection r(string catalogName, string schemaName, string tableName, bool viewsOnly) {
-		return N(catalogName, schemaName, tableName);
+	public TableInfoCollection GetTablesAndViews(string catalogName, string schemaName, string tableName, bool viewsOnly) {
+		return GetTables(catalogName, schemaName, tableName);
 	}
 
 	// HBase keeps no indexes but the row key.
-	public IndexInfoCollection C(string catalogName, string schemaName, string tableName) {
+	public IndexInfoCollection GetIndexes(string catalogName, string schemaName, string tableName) {
 		return new IndexInfoCollection();
 	}
 
 	// The columns of the named table, or of every table.
-	public ColumnSet H(string catalogName, string schemaName, string tableName) {
+	public ColumnSet GetTableColumns(string catalogName, string schemaName, string tableName) {
 		List<ColumnInfo> columns = new List<ColumnInfo>();
 		if (tableName != null) {
 			columns.AddRange(GetColumns(catalogName, schemaName, tableName));
 		} else {
-			TableInfoCollection tables = N(catalogName, schemaName, null);
+			TableInfoCollection tables = GetTables(catalogName, schemaName, null);
 			for (int i = 0; i < tables.Size(); i++) {
 				columns.AddRange(GetColumns(catalogName, schemaName, tables.Get(i).GetTableName()));
 			}
@@ -261,20 +261,22 @@ internal class HBaseConnection : IDataConnection {
 		return new ColumnSet(columns.ToArray());
 	}
 
-	public ColumnSet o(string catalogName, string schemaName, string tableName) {
-		return H(catalogName, schemaName, tableName);
+	// The columns sys_keycolumns reads: HBase keeps no keys but the row key, which the table's
+	// columns mark.
+	public ColumnSet GetKeyColumns(string catalogName, string schemaName, string tableName) {
+		return GetTableColumns(catalogName, schemaName, tableName);
 	}
 
 	// HBase has no stored procedures.
-	public ProcedureInfoCollection j(string catalogName, string schemaName, string procedureName, bool withParameters) {
+	public ProcedureInfoCollection GetProcedures(string catalogName, string schemaName, string procedureName, bool withParameters) {
 		return new ProcedureInfoCollection();
 	}
 
-	public ProcedureParameterCollection x(string catalogName, string schemaName, string procedureName) {
+	public ProcedureParameterCollection GetProcedureParameters(string catalogName, string schemaName, string procedureName) {
 		return new ProcedureParameterCollection();
 	}
 
-	public string Fc() {
+	public string GetCacheLocation() {
 		return GetConnectionProperty("CacheLocation");
 	}
 }
@@ -291,10 +293,10 @@ internal class ModifyStatus {
 		this.command = command;
 	}
 
-	public SqlTable E() { return table; }
-	public RowBuilder[] o() { return rows; }
-	public string d() { return null; }
-	public SqlCommandInfo N() { return command; }
+	public SqlTable GetTable() { return table; }
+	public RowBuilder[] GetRows() { return rows; }
+	public string GetBatchName() { return null; }
+	public SqlCommandInfo GetCommand() { return command; }
 }
 
 // Named tables of rows held in memory for the length of a connection.
@@ -321,7 +323,7 @@ internal class LocalDataStore {
 		tables.Get(table).Add(row);
 	}
 
-	public IResultSet x(string table) {
+	public IResultSet Query(string table) {
 		List<ColumnInfo> columns = new List<ColumnInfo>();
 		RowBuilder[] rows = Select(table);
 		foreach (RowBuilder row in rows) {

@@ -140,7 +140,7 @@ internal class FileLogger {
 
 internal static class ConnectionConfigurer {
 	// Hands the connection's request timeout on to an operation's inputs.
-	public static void Q(RowBuilder row, EvdeFen.Sql.IDataConnection connection) {
+	public static void ApplyTimeout(RowBuilder row, EvdeFen.Sql.IDataConnection connection) {
 		string timeout = connection.GetConnectionProperty("Timeout");
 		if (!ValueHelper.IsEmpty(timeout)) {
 			row.SetProperty("timeout", timeout);
@@ -149,10 +149,10 @@ internal static class ConnectionConfigurer {
 
 	// The value compared with the named column in the WHERE clause's AND-ed criteria: by = alone,
 	// or also by LIKE when the pattern is wanted.
-	public static EvdeFen.Sql.SqlExpression x(EvdeFen.Sql.SqlExpression criteria, string name, bool withPattern) {
+	public static EvdeFen.Sql.SqlExpression GetComparedValue(EvdeFen.Sql.SqlExpression criteria, string name, bool withPattern) {
 		if (criteria is EvdeFen.Sql.SqlCondition && ((EvdeFen.Sql.SqlCondition) criteria).GetLogicOp() == EvdeFen.Sql.SqlLogicalOperator.And) {
 			EvdeFen.Sql.SqlCondition condition = (EvdeFen.Sql.SqlCondition) criteria;
-			return x(condition.GetLeft(), name, withPattern) ?? x(condition.GetRight(), name, withPattern);
+			return GetComparedValue(condition.GetLeft(), name, withPattern) ?? GetComparedValue(condition.GetRight(), name, withPattern);
 		}
 		EvdeFen.Sql.SqlCriteria found = criteria as EvdeFen.Sql.SqlCriteria;
 		if (found != null && found.GetLeft() is EvdeFen.Sql.SqlColumn && StringHelper.EqualsIgnoreCase(found.GetResolvedLeftName(), name)
@@ -162,7 +162,7 @@ internal static class ConnectionConfigurer {
 		return null;
 	}
 
-	public static EvdeFen.Sql.QueryParameter x(EvdeFen.Sql.QueryParameterCollection parameters, string name) {
+	public static EvdeFen.Sql.QueryParameter FindParameter(EvdeFen.Sql.QueryParameterCollection parameters, string name) {
 		return parameters == null ? null : parameters.Find(name);
 	}
 }

@@ -561,7 +561,7 @@ namespace ApacheHBaseConnector
 			String[] catalogs = null;
 			try
 			{
-				catalogs = hbaseConnection.b();
+				catalogs = hbaseConnection.GetCatalogs();
 			}
 			catch (Exception ex)
 			{
@@ -592,7 +592,7 @@ namespace ApacheHBaseConnector
 			EvdeFen.Sql.SchemaInfo[] schemas = null;
 			try
 			{
-				schemas = hbaseConnection.V(catalogName);
+				schemas = hbaseConnection.GetSchemas(catalogName);
 			}
 			catch (Exception ex)
 			{
@@ -621,7 +621,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private RowBatch<RowBuilder> GetTables(String catalogName, String schemaName, String tableName, RowBatch<ExtraColumnSpec> extendedPropertiesArray)
 		{
-			TableInfoCollection tables = hbaseConnection.N(catalogName, schemaName, tableName);
+			TableInfoCollection tables = hbaseConnection.GetTables(catalogName, schemaName, tableName);
 			// The filter is applied only when it is non-null and ValueHelper.IsPatternOrNull with a
 			// null builder accepts it. The 5 passed to KeepMatching is the same for every filter in this file.
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
@@ -660,20 +660,20 @@ namespace ApacheHBaseConnector
 		/// Reports the outcome of the connection's last batch operation, with one row per affected
 		/// record. With no status object the result is empty. Rows come from the status's in-memory
 		/// list when present, and otherwise from the LastResultInfo data read through
-		/// hbaseConnection.Q.
+		/// hbaseConnection.ExecuteDS.
 		/// </summary>
 		private RowBatch<RowBuilder> GetIdentity()
 		{
-			var status = hbaseConnection.w();
+			var status = hbaseConnection.GetLastModify();
 			var outputArray = new RowBatch<RowBuilder>();
 			if (!(status == null))
 			{
 				// The Id value is taken from the first key column of the table the last operation
 				// used, when one can be found.
-				var columnName = GetKeyColumnName(status.E());
-				var rows = status.o();
-				var batchName = status.d();
-				var sqlp = status.N();
+				var columnName = GetKeyColumnName(status.GetTable());
+				var rows = status.GetRows();
+				var batchName = status.GetBatchName();
+				var sqlp = status.GetCommand();
 				// The operation name is derived from the last statement's type: INSERT, UPDATE,
 				// DELETE and UPSERT map to past-tense labels. Any other type, or a missing
 				// statement, leaves UNKNOWN.
@@ -740,16 +740,16 @@ namespace ApacheHBaseConnector
 					var dds = hbaseConnection.ExecuteDS();
 					try
 					{
-						var dr = dds.x("LastResultInfo");
+						var dr = dds.Query("LastResultInfo");
 						var m = new ColumnSet(dr.GetMetadata());
 						try
 						{
-							var successIndex = m.V("Success", null);
-							var codeIndex = m.V("ErrorStatusCode", null);
-							var warnIndex = m.V("ErrorMessage", null);
+							var successIndex = m.IndexOf("Success", null);
+							var codeIndex = m.IndexOf("ErrorStatusCode", null);
+							var warnIndex = m.IndexOf("ErrorMessage", null);
 							// With no key column, scopeIndex is -1 and the rows are built without
 							// an Id.
-							var scopeIndex = (ValueHelper.IsEmpty(columnName)) ? (-1) : m.V(columnName, null);
+							var scopeIndex = (ValueHelper.IsEmpty(columnName)) ? (-1) : m.IndexOf(columnName, null);
 							while (dr.Next())
 							{
 								var record = new RowBuilder();
@@ -809,7 +809,7 @@ namespace ApacheHBaseConnector
 			CheckCatalog(catalogName);
 			CheckSchema(schemaName);
 			IndexInfoCollection indexes = null;
-			indexes = hbaseConnection.C(catalogName, schemaName, tableName);
+			indexes = hbaseConnection.GetIndexes(catalogName, schemaName, tableName);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				indexes.KeepMatching(5, schemaFilter, "SchemaName");
@@ -875,7 +875,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private RowBatch<RowBuilder> GetViews(String catalogName, String schemaName, String tableName, RowBatch<ExtraColumnSpec> extendedPropertiesArray)
 		{
-			TableInfoCollection tables = hbaseConnection.w(catalogName, schemaName, tableName);
+			TableInfoCollection tables = hbaseConnection.GetViews(catalogName, schemaName, tableName);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				tables.KeepMatching(5, schemaFilter, "SchemaName");
@@ -914,7 +914,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private RowBatch<RowBuilder> GetTablesAndViews(String catalogName, String schemaName, String tableName)
 		{
-			TableInfoCollection tables = hbaseConnection.r(catalogName, schemaName, tableName, false);
+			TableInfoCollection tables = hbaseConnection.GetTablesAndViews(catalogName, schemaName, tableName, false);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				tables.KeepMatching(5, schemaFilter, "SchemaName");
@@ -985,15 +985,15 @@ namespace ApacheHBaseConnector
 			CheckCatalog(catalogName);
 			CheckSchema(schemaName);
 			ColumnSet columns;
-			// Flags 2 and 4 read the column set through the connection's o call, while flags 1 and
-			// 3 use H.
+			// Flags 2 and 4 read the column set through the connection's GetKeyColumns call, while
+			// flags 1 and 3 use GetTableColumns.
 			if (flag >= 2)
 			{
-				columns = hbaseConnection.o(catalogName, schemaName, tableName);
+				columns = hbaseConnection.GetKeyColumns(catalogName, schemaName, tableName);
 			}
 			else
 			{
-				columns = hbaseConnection.H(catalogName, schemaName, tableName);
+				columns = hbaseConnection.GetTableColumns(catalogName, schemaName, tableName);
 			}
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
@@ -1031,11 +1031,11 @@ namespace ApacheHBaseConnector
 					continue;
 				}
 
-				// Flag 3 keeps only the columns that the column view's OU accepts for this index.
-				// Flag 4 does the same through x.
+				// Flag 3 keeps only the columns that the column set's IsKey accepts for this index.
+				// Flag 4 does the same through HasReference.
 				if (flag == 3)
 				{
-					if (!(((ColumnCollectionView)(object)columns).OU(i)))
+					if (!(columns.IsKey(i)))
 					{
 						continue;
 					}
@@ -1044,7 +1044,7 @@ namespace ApacheHBaseConnector
 				{
 					if (flag == 4)
 					{
-						if (!(((ColumnCollectionView)(object)columns).x(i)))
+						if (!(columns.HasReference(i)))
 						{
 							continue;
 						}
@@ -1054,7 +1054,7 @@ namespace ApacheHBaseConnector
 				// name. This is applied in addition to columnFilter.
 				if (!(columnName == null))
 				{
-					if (!(StringHelper.EqualsIgnoreCase(columnName, columns.S(i))))
+					if (!(StringHelper.EqualsIgnoreCase(columnName, columns.GetColumnName(i))))
 					{
 						continue;
 					}
@@ -1231,7 +1231,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private RowBatch<RowBuilder> GetProcedures(String catalogName, String schemaName, String procName)
 		{
-			ProcedureInfoCollection schema = hbaseConnection.j(catalogName, schemaName, procName, false);
+			ProcedureInfoCollection schema = hbaseConnection.GetProcedures(catalogName, schemaName, procName, false);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				schema.KeepMatching(5, schemaFilter, "SchemaName");
@@ -1263,7 +1263,7 @@ namespace ApacheHBaseConnector
 		{
 			CheckCatalog(catalogName);
 			CheckSchema(schemaName);
-			ProcedureParameterCollection procParams = hbaseConnection.x(catalogName, schemaName, procName);
+			ProcedureParameterCollection procParams = hbaseConnection.GetProcedureParameters(catalogName, schemaName, procName);
 			if (ValueHelper.IsPatternOrNull(schemaFilter, null) && schemaFilter != null)
 			{
 				procParams.KeepMatching(5, schemaFilter, "SchemaName");
@@ -1323,7 +1323,7 @@ namespace ApacheHBaseConnector
 		private RowBatch<RowBuilder> GetSyncStatus(String query_)
 		{
 			RowBatch<RowBuilder> out1 = new RowBatch<RowBuilder>();
-			var sync = SyncStatusReader.Open(hbaseConnection, hbaseConnection.Fc());
+			var sync = SyncStatusReader.Open(hbaseConnection, hbaseConnection.GetCacheLocation());
 			sync.SetQuery(query_);
 			while (sync.Next())
 			{
@@ -2110,14 +2110,14 @@ namespace ApacheHBaseConnector
 		}
 
 		/// <summary>
-		/// Follows the data-access chain from the connection's OG call through GetNext, looking for
-		/// a NativeDataAccess node. Reaching null, or an exception from GetNext, ends the walk with
-		/// false.
+		/// Follows the data-access chain from the connection's CreateDataAccess call through GetNext,
+		/// looking for a NativeDataAccess node. Reaching null, or an exception from GetNext, ends the
+		/// walk with false.
 		/// </summary>
 		private static bool HasNativeDataAccess(HBaseConnection conn)
 		{
 			bool result = false;
-			var node = conn.OG();
+			var node = conn.CreateDataAccess();
 			while (!(node == null))
 			{
 				if (node is NativeDataAccess)
@@ -2456,7 +2456,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private String EvaluateCriteriaValue(EvdeFen.Sql.SqlQueryStatement stmt, String val, EvdeFen.Sql.QueryParameterCollection paramCollection, bool isPseudo)
 		{
-			EvdeFen.Sql.SqlExpression lhs = ConnectionConfigurer.x(stmt.GetCriteria(), val, isPseudo);
+			EvdeFen.Sql.SqlExpression lhs = ConnectionConfigurer.GetComparedValue(stmt.GetCriteria(), val, isPseudo);
 			if (lhs == null)
 			{
 				return null;
@@ -2465,7 +2465,7 @@ namespace ApacheHBaseConnector
 			{
 				if (SqlExpressionParser.IsParameter(lhs))
 				{
-					var parameter = ConnectionConfigurer.x(paramCollection, ((EvdeFen.Sql.SqlValueExpression)lhs).GetParameterName());
+					var parameter = ConnectionConfigurer.FindParameter(paramCollection, ((EvdeFen.Sql.SqlValueExpression)lhs).GetParameterName());
 					if (parameter == null)
 					{
 						throw ErrorFactory.Create(400, MessageFormatter.Format("Parameter {0} was not found in the parameter collection.", new Object[] { ((EvdeFen.Sql.SqlValueExpression)lhs).GetParameterName() }));

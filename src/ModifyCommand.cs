@@ -31,7 +31,7 @@ namespace ApacheHBaseConnector
 			{
 				columns = apacheHBaseConnection.GetColumns(sqlTable.GetCatalog(), sqlTable.GetSchema(), sqlTable.GetName());
 				webSchema = new ColumnSet(columns);
-				pk = webSchema.GetColumnName(0);
+				pk = webSchema.GetTableName(0);
 			}
 			catch (Exception ex)
 			{

@@ -38,7 +38,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
 			}
 		}
 
-    if (this.connection.o("UseSQLFiltering", false)) {
+    if (this.connection.GetBoolProperty("UseSQLFiltering", false)) {
 			result.ResultInfo = ResultInfo.None;
       return result;
 		} else {

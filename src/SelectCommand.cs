@@ -36,7 +36,7 @@ namespace ApacheHBaseConnector
 					StringMap<string, ColumnSet> colSchema = apacheHBaseConnection.ExtractSchema(command.GetSelect());
 
 					webSchema = colSchema.Get(command.GetSelect().GetTableName().ToLower());
-					cmdProperties.SetProperty("TableName", webSchema.GetColumnName(0));
+					cmdProperties.SetProperty("TableName", webSchema.GetTableName(0));
 				}
 				catch (Exception ex)
 				{
