@@ -69,7 +69,7 @@ internal class ColumnSet {
 
 	public int GetSchemaType(string name) {
 		ColumnInfo column = GetColumn(name);
-		return column == null ? 16 : column.GetDataType();
+		return column == null ? DataType.STRING : column.GetDataType();
 	}
 
 	public int GetTextFormat(string name) {

@@ -45,7 +45,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 					string sourceField = "";
 						if (schema != null && schema.Exists(name)) {
 							name = schema.GetColumn(selected.Get(index).GetColumnName()).GetColumnName();
-							sourceField = schema.GetColumnAttribute(selected.Get(index).GetColumnName(), ((string) ("other:sourcefield")));
+							sourceField = schema.GetColumnAttribute(selected.Get(index).GetColumnName(), "other:sourcefield");
 						}
 
 					if (!ValueHelper.IsEmpty(sourceField) && !columns.ContainsKey(sourceField))
@@ -181,11 +181,11 @@ internal class FilterTranslator : FilterTranslatorBase {
 			string columnName = column.GetColumnName();
 
 			string sourceField = columnName;
-			int dataType = 16;
+			int dataType = DataType.STRING;
 			int subType = 0;
 			if (schema != null && schema.Exists(columnName)) {
 				columnName = schema.GetColumn(columnName).GetColumnName();
-				sourceField = ValueHelper.GetString(schema.GetColumnAttribute(columnName, ((string) ("other:sourcefield"))), columnName);
+				sourceField = ValueHelper.GetString(schema.GetColumnAttribute(columnName, "other:sourcefield"), columnName);
 				dataType = schema.GetSchemaType(columnName);
         subType = schema.GetTextFormat(columnName);
 			} else {

@@ -74,7 +74,7 @@ namespace ApacheHBaseConnector
 	  // include disabled tables
 	  //
 	  bool includeDisabledTables = ValueHelper.ToBool(Context.GetString("includedisabledtables"), false);
-	  StringMap<string, string> disabledTables = new StringMap<string, string>();
+	  StringMap<string, string> enabledTables = new StringMap<string, string>();
 	  if (includeDisabledTables == false)
 	  {
 		api.SetUrl(HBaseConnectorBase.BuildBaseUrl(Context.GetSettings()) + "status/cluster");
@@ -111,11 +111,10 @@ namespace ApacheHBaseConnector
 		//
 		try
 		{
-		  TableListResponse statuses = null;
-		  statuses = TableListResponse.GetParser().ParseFrom(bytes);
+		  ClusterStatusResponse statuses = ClusterStatusResponse.GetParser().ParseFrom(bytes);
 		  for(int i = 0; i < statuses.GetLiveNodes().Count; i++)
 		  {
-			  TableListResponse.ClusterStatus.LiveNode serverInfo = statuses.GetLiveNodes()[i];
+			  ClusterStatusResponse.ClusterStatus.LiveNode serverInfo = statuses.GetLiveNodes()[i];
 			  for(int j = 0; j < serverInfo.GetRegions().Count; j++)
 			  {
 				string table = serverInfo.GetRegions()[j].GetName().ToUtf8String();
@@ -124,7 +123,7 @@ namespace ApacheHBaseConnector
 				{
 				  table = StringHelper.Substring(table, 0, commaLoc);
 				}
-				disabledTables.Put(table, "");
+				enabledTables.Put(table, "");
 			  }
 		  }
 		}
@@ -142,7 +141,7 @@ namespace ApacheHBaseConnector
 	  for (int i = 0; i < tableList.GetNames().Count; i++)
 	  {
 		string value = tableList.GetNames()[i];
-		if (includeDisabledTables || disabledTables.ContainsKey(value))
+		if (includeDisabledTables || enabledTables.ContainsKey(value))
 		{
 		  row.AddValue("name", value);
 		  rhoContext.SaveRows();

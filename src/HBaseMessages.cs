@@ -25,15 +25,15 @@ internal class TableNamesResponse {
 	}
 }
 
-internal class TableListResponse {
+internal class ClusterStatusResponse {
 	private readonly List<ClusterStatus.LiveNode> liveNodes = new List<ClusterStatus.LiveNode>();
 
 	public List<ClusterStatus.LiveNode> GetLiveNodes() { return liveNodes; }
 
-	public static TableListResponse GetParser() { return new TableListResponse(); }
+	public static ClusterStatusResponse GetParser() { return new ClusterStatusResponse(); }
 
-	public TableListResponse ParseFrom(byte[] bytes) {
-		TableListResponse result = new TableListResponse();
+	public ClusterStatusResponse ParseFrom(byte[] bytes) {
+		ClusterStatusResponse result = new ClusterStatusResponse();
 		foreach (byte[] node in Messages.Fields(bytes, 1)) {
 			ClusterStatus.LiveNode live = new ClusterStatus.LiveNode();
 			foreach (byte[] region in Messages.Fields(node, 6)) {

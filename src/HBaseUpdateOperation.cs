@@ -88,7 +88,7 @@ namespace ApacheHBaseConnector
 	  JsonPathBuilder builder = new JsonPathBuilder();
 	  for (int i = 0; i < Context.GetValueCount("JSONRequestPath"); i++)
 	  {
-		builder.Add(ValueHelper.GetString(Context.GetValue("JSONRequestPath", i), ""), ValueHelper.GetString(Context.GetValue("JSONRequestValue", i), ""), JsonValueTypes<JsonValueKind>.Text);
+		builder.Add(ValueHelper.GetString(Context.GetValue("JSONRequestPath", i), ""), ValueHelper.GetString(Context.GetValue("JSONRequestValue", i), ""), JsonValueKind.Text);
 	  }
 	
 	  return builder.ToString();

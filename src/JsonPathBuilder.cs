@@ -6,10 +6,6 @@ internal enum JsonValueKind {
 	Text
 }
 
-internal static class JsonValueTypes<T> {
-	public static readonly JsonValueKind Text = JsonValueKind.Text;
-}
-
 // Builds a JSON document from paths such as /json/Row[0]/Cell[1]/column and their values.
 internal class JsonPathBuilder {
 	private readonly Node root = new Node();

@@ -465,7 +465,7 @@ namespace ApacheHBaseConnector
 		{
 			try
 			{
-				EvdeFen.Sql.ColumnInfo[] columns = new EvdeFen.Sql.ColumnInfo[] { new EvdeFen.Sql.ColumnInfo(HBaseConnectorBase.RowKeyColumn, 16, 255) };
+				EvdeFen.Sql.ColumnInfo[] columns = new EvdeFen.Sql.ColumnInfo[] { new EvdeFen.Sql.ColumnInfo(HBaseConnectorBase.RowKeyColumn, EvdeFen.Sql.DataType.STRING, 255) };
 				apacheHBaseConnection.ExecuteDS().DropTable("LastResultInfo");
 				apacheHBaseConnection.ExecuteDS().CreateTable(columns);
 				foreach (string s in ids)

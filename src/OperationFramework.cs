@@ -133,7 +133,7 @@ internal class OperationBase {
 		if (value == null || value.IsNull()) {
 			return null;
 		}
-		if (dataType == 6 && value.GetValue() is DateTime) {
+		if (dataType == EvdeFen.Sql.DataType.DATETIME && value.GetValue() is DateTime) {
 			string format = connection == null ? null : connection.GetConnectionProperty("DatetimeFormat");
 			return ((DateTime) value.GetValue()).ToString(ValueHelper.GetString(format, "yyyy-MM-dd'T'HH:mm:ss.fffzzz"), System.Globalization.CultureInfo.InvariantCulture);
 		}

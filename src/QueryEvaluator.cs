@@ -62,7 +62,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
 	}
 
   public void SetConnection(IDataConnection value) {
-		this.connection = (HBaseConnection)(object) value;
+		this.connection = (HBaseConnection) value;
 	}
 
   private HBaseConnection connection;
