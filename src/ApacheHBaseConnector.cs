@@ -13,16 +13,14 @@ namespace ApacheHBaseConnector {
             SetBuildOptions(EvdeFen.Sql.RebuildOptions.SQLite.Clone());
         }
         public override string GetDialect() {
-            string dialect = DEFAULT_DIALECT;
-            return dialect;
+            return DEFAULT_DIALECT;
         }
         /// <summary>
         /// The copy runs the constructor, so it starts from the preset options, not from any
         /// options later changed on this instance.
         /// </summary>
         public override EvdeFen.Sql.SqlBuilder Clone() {
-            EvdeFen.Sql.SqlBuilder copy = new SqLiteSqlBuilder();
-            return copy;
+            return new SqLiteSqlBuilder();
         }
     }
     internal sealed class MySqlSqlBuilder : EvdeFen.Sql.SqlBuilder {
@@ -31,12 +29,10 @@ namespace ApacheHBaseConnector {
             SetBuildOptions(EvdeFen.Sql.RebuildOptions.MySQL.Clone());
         }
         public override string GetDialect() {
-            string dialect = MYSQL_DIALECT;
-            return dialect;
+            return MYSQL_DIALECT;
         }
         public override EvdeFen.Sql.SqlBuilder Clone() {
-            EvdeFen.Sql.SqlBuilder copy = new MySqlSqlBuilder();
-            return copy;
+            return new MySqlSqlBuilder();
         }
     }
     internal sealed class OracleSqlBuilder : EvdeFen.Sql.SqlBuilder {
@@ -44,12 +40,10 @@ namespace ApacheHBaseConnector {
             SetBuildOptions(EvdeFen.Sql.RebuildOptions.Oracle.Clone());
         }
         public override string GetDialect() {
-            string dialect = ORACLE_DIALECT;
-            return dialect;
+            return ORACLE_DIALECT;
         }
         public override EvdeFen.Sql.SqlBuilder Clone() {
-            EvdeFen.Sql.SqlBuilder copy = new OracleSqlBuilder();
-            return copy;
+            return new OracleSqlBuilder();
         }
     }
 }

@@ -7,8 +7,7 @@ internal class CloseConnectionOperation: OperationBase, IOperation, IFinishable 
 		XmlBuilder info = new XmlBuilder();
 		info.Append("<rsb:info                      desc='Closes the connection to Apache HBase.'>");
 		info.Append("</rsb:info>");
-		string descriptor = info.ToString();
-		return descriptor;
+		return info.ToString();
 	}
 
   public void Execute(IRequestContext context) {

@@ -12,8 +12,7 @@ internal class DeleteTableOperation: OperationBase, IOperation {
 		info.Append("<output name='Success'");
 		info.Append("        desc='Used to determine if the deletion was successful.' />");
 		info.Append("</rsb:info>");
-		string descriptor = info.ToString();
-		return descriptor;
+		return info.ToString();
 	}
 
   public void Execute(IRequestContext context) {

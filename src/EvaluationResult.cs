@@ -3,13 +3,11 @@ using EvdeFen.Sql;
 
 internal class EvaluationResult: IQueryEvaluationResult {
   public SQLQuery GetExecutableQuery() {
-		SQLQuery query = null;
-		return query;
+		return null;
 	}
 
   public EvdeFen.Sql.ResultInfo GetResultInfo() {
-		EvdeFen.Sql.ResultInfo info = this.ResultInfo;
-		return info;
+		return this.ResultInfo;
 	}
 
   protected internal void AddUnsupportedElement(object element) {
@@ -22,13 +20,11 @@ internal class EvaluationResult: IQueryEvaluationResult {
 	}
 
   public ArrayList<object> GetUnsupportedElements() {
-		ArrayList<object> elements = this.UnsupportedElements;
-		return elements;
+		return this.UnsupportedElements;
 	}
 
   public StringMap<EvdeFen.Sql.OperationRank, ArrayList<object>> GetUnsupportedOperations() {
-		StringMap<EvdeFen.Sql.OperationRank, ArrayList<object>> operations = null;
-		return operations;
+		return null;
 	}
 
   public EvdeFen.Sql.ResultInfo ResultInfo;

@@ -40,8 +40,7 @@ internal sealed class FilterList: FilterBase {
 			json.Append("]}");
 		}
 
-		string result = json.ToString();
-		return result;
+		return json.ToString();
 	}
 
 	internal ArrayList<FilterBase> Filters;

@@ -84,8 +84,7 @@ internal class FilterTranslator : FilterTranslatorBase {
 
 	// Gets the filter for the WHERE criteria of the statement.
 	public FilterBase BuildFilter(SqlStatement statement, QueryParameterCollection parameters, ColumnSet schema, ColumnMap columns) {
-		FilterBase filter = BuildFilterExpression(statement.GetCriteria(), false, parameters, schema, columns, null, false);
-		return filter;
+		return BuildFilterExpression(statement.GetCriteria(), false, parameters, schema, columns, null, false);
 	}
 
 	public FilterBase BuildFilterExpression(SqlExpression expression, bool negate, QueryParameterCollection parameters, ColumnSet schema, ColumnMap columns, ColumnMap values, bool validate) {

@@ -47,8 +47,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		public IQueryEvaluationResult CanExecute(SQLQuery query)
 		{
-			IQueryEvaluationResult result = new PartialEvaluationResult(ResultInfo.Partial);
-			return result;
+			return new PartialEvaluationResult(ResultInfo.Partial);
 		}
 		/// <summary>
 		/// Returns the typed HBase connection, or null when SetConnection has not yet received an
@@ -56,8 +55,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		public IDataConnection GetConnection()
 		{
-			IDataConnection result = hbaseConnection;
-			return result;
+			return hbaseConnection;
 		}
 		/// <summary>
 		/// Ignores catalogName and schemaName and picks the column layout from tableName alone,
@@ -204,8 +202,7 @@ namespace ApacheHBaseConnector
 			}
 			// Every branch above either assigns row or throws, so row is always set when this line
 			// runs.
-			var result = row.GetColumns();
-			return result;
+			return row.GetColumns();
 		}
 
 		/// <summary>
@@ -251,8 +248,7 @@ namespace ApacheHBaseConnector
 			// Neither the criteria nor the connection data are read in that case.
 			if (FlagChecker.IsSchemaOnly(type))
 			{
-				var emptyResult = new MetadataResultSet(new RowBatch<RowBuilder>(), (EvdeFen.Sql.SqlStatement)selStatement, hbaseConnection, GetQueryRoot());
-				return emptyResult;
+				return new MetadataResultSet(new RowBatch<RowBuilder>(), (EvdeFen.Sql.SqlStatement)selStatement, hbaseConnection, GetQueryRoot());
 			}
 			String colValue = null;
 			String tableValue = null;
@@ -579,8 +575,7 @@ namespace ApacheHBaseConnector
 				}
 			}
 
-			RowBatch<RowBuilder> result = out1;
-			return result;
+			return out1;
 		}
 		/// <summary>
 		/// Each SchemaInfo returned by the connection for catalogName becomes a row with
@@ -611,8 +606,7 @@ namespace ApacheHBaseConnector
 				}
 			}
 
-			RowBatch<RowBuilder> result = out1;
-			return result;
+			return out1;
 		}
 		/// <summary>
 		/// Gets the tables from the connection using the given names, then narrows them with the
@@ -1365,8 +1359,7 @@ namespace ApacheHBaseConnector
 			sp.SetProperty("IsRunning", (process.IsRunning) ? ("true") : ("false"));
 			sp.SetProperty("StartTime", (process.StartTime == null) ? (null) : (process.StartTime.Format("yyyy-MM-dd HH:mm:ss")));
 			sp.SetProperty("AffectedRows", "" + (process.AffectedRows));
-			RowBuilder row = sp;
-			return row;
+			return sp;
 		}
 
 		/// <summary>
@@ -2255,8 +2248,7 @@ namespace ApacheHBaseConnector
 
 		private static bool IsSupported(String key)
 		{
-			bool v = ProviderDefinitions.IsSupportedKeyword(key);
-			return v;
+			return ProviderDefinitions.IsSupportedKeyword(key);
 		}
 		/// <summary>
 		/// An empty type falls back to the table's own type. VIEW sets the default to false and any
@@ -2278,14 +2270,12 @@ namespace ApacheHBaseConnector
 			{
 				defValue = true;
 			}
-			var ret = (ValueHelper.ToBool(t.GetExtraInfo("IsUpdateable"), defValue)) ? ("true") : ("false");
-			return ret;
+			return (ValueHelper.ToBool(t.GetExtraInfo("IsUpdateable"), defValue)) ? ("true") : ("false");
 		}
 
 		private static String[] GetOperators()
 		{
-			var operators = ProviderDefinitions.GetOperators();
-			return operators;
+			return ProviderDefinitions.GetOperators();
 		}
 
 		/// <summary>
@@ -2317,8 +2307,7 @@ namespace ApacheHBaseConnector
 				buf.Append("_").Append(refSch);
 			}
 			buf.Append("_").Append(refTable).Append("_").Append(refCol);
-			var ret = buf.ToString();
-			return ret;
+			return buf.ToString();
 		}
 
 		/// <summary>
@@ -2338,8 +2327,7 @@ namespace ApacheHBaseConnector
 				buf.Append("_").Append(sch);
 			}
 			buf.Append("_").Append(table).Append("_").Append(col);
-			var ret = buf.ToString();
-			return ret;
+			return buf.ToString();
 		}
 
 		/// <summary>
@@ -2417,8 +2405,7 @@ namespace ApacheHBaseConnector
 		/// </summary>
 		private String GetCriteriaValue(EvdeFen.Sql.SqlQueryStatement stmt, String name, EvdeFen.Sql.QueryParameterCollection paramCollection)
 		{
-			var data = FindCriteriaValue(stmt, name, paramCollection, false);
-			return data;
+			return FindCriteriaValue(stmt, name, paramCollection, false);
 		}
 
 		/// <summary>
@@ -2544,8 +2531,7 @@ namespace ApacheHBaseConnector
 				result = result.GetParent();
 			}
 			while (!((result == null)) && (!((result is QueryRoot))));
-			QueryRoot realret = (QueryRoot)result;
-			return realret;
+			return (QueryRoot)result;
 		}
 		/// <summary>
 		/// One lock for every static layout, so building one layout blocks the others until it is

@@ -15,8 +15,7 @@ namespace ApacheHBaseConnector
 			schemaBuilder.Append("<input name='*' \t  \t desc='Inputs may vary for various operations.' />");
 			schemaBuilder.Append("<output name='Success' \t desc='Used to determine if the deletion was successful.' />");
 			schemaBuilder.Append("</rsb:info>");
-			string schema = schemaBuilder.ToString();
-			return schema;
+			return schemaBuilder.ToString();
 		}
 
 		public void Execute(IRequestContext requestContext)

@@ -12,8 +12,7 @@ namespace ApacheHBaseConnector
 			schemaBuilder.Append("<input name='ColumnFamily#' \t  \t desc='The name of the column family to add to the table.' />");
 			schemaBuilder.Append("<output name='Success' \t desc='Used to determine if the deletion was successful.' />");
 			schemaBuilder.Append("</rsb:info>");
-			string schema = schemaBuilder.ToString();
-			return schema;
+			return schemaBuilder.ToString();
 		}
 
 		public void Execute(IRequestContext requestContext)

@@ -5,8 +5,7 @@ internal sealed class PageFilter: FilterBase {
 	}
 
 	public override string ToJson() {
-		string json = "{\"type\":\"PageFilter\",\"value\":\"" + FilterValue + "\"}";
-		return json;
+		return "{\"type\":\"PageFilter\",\"value\":\"" + FilterValue + "\"}";
 	}
 }
 }

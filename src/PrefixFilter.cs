@@ -5,8 +5,7 @@ internal sealed class PrefixFilter: FilterBase {
 	}
 
 	public override string ToJson() {
-		string json = "{\"type\":\"PrefixFilter\",\"value\":\"" + ValueHelper.ToBase64(FilterValue) + "\"}";
-		return json;
+		return "{\"type\":\"PrefixFilter\",\"value\":\"" + ValueHelper.ToBase64(FilterValue) + "\"}";
 	}
 }
 }

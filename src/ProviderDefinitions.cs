@@ -108,8 +108,7 @@ namespace ApacheHBaseConnector {
 			list.Add("Password");
 			list.Add("ProxyPassword");
 	
-			var names = list.ToArray();
-			return names;
+			return list.ToArray();
 		}
 	
 		/// <summary>

@@ -57,8 +57,7 @@ internal class QueryEvaluator: EvdeFen.Sql.IQueryEvaluation {
 	}
 
   public IDataConnection GetConnection() {
-		IDataConnection value = this.connection;
-		return value;
+		return this.connection;
 	}
 
   public void SetConnection(IDataConnection value) {

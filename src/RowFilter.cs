@@ -13,8 +13,7 @@ internal sealed class RowFilter: FilterBase {
 	}
 
   public override string ToJson() {
-		string json = "{\"type\":\"RowFilter\",\"op\":\"" + CompareOperator + "\",\"comparator\":{\"type\":\"" + ComparatorType + "\",\"value\":\"" + GetComparatorValue() + "\"}}";
-		return json;
+		return "{\"type\":\"RowFilter\",\"op\":\"" + CompareOperator + "\",\"comparator\":{\"type\":\"" + ComparatorType + "\",\"value\":\"" + GetComparatorValue() + "\"}}";
 	}
 
   private string GetComparatorValue() {

@@ -14,8 +14,7 @@ namespace ApacheHBaseConnector
 			schemaBuilder.Append("<input name='*' \t  \t desc='Inputs may vary for various operations.' />");
 			schemaBuilder.Append("<output name='*' \t  \t desc='Entities may be returned with many values.' />");
 			schemaBuilder.Append("</rsb:info>");
-			string schema = schemaBuilder.ToString();
-			return schema;
+			return schemaBuilder.ToString();
 		}
 
 		public void Execute(IRequestContext requestContext)

@@ -26,8 +26,7 @@ internal sealed class SingleColumnValueFilter: FilterBase {
 	}
 
   public override string ToJson() {
-		string json = "{\"type\":\"SingleColumnValueFilter\",\"op\":\"" + CompareOp + "\",\"family\":\"" + ValueHelper.ToBase64(Family) + "\",\"qualifier\":\"" + ValueHelper.ToBase64(Qualifier) + "\",\"ifMissing\":" + IfMissing.ToString().ToLower() + "," + "\"latestVersion\":" + LatestVersion.ToString().ToLower() + ",\"comparator\":{\"type\":\"" + ComparatorName + "\",\"value\":\"" + (ComparatorName.Equals("SubstringComparator") || ComparatorName.Equals("RegexStringComparator") ? EscapeJsonString(FilterValue) : ValueHelper.ToBase64(FilterValue)) + "\"}}";
-		return json;
+		return "{\"type\":\"SingleColumnValueFilter\",\"op\":\"" + CompareOp + "\",\"family\":\"" + ValueHelper.ToBase64(Family) + "\",\"qualifier\":\"" + ValueHelper.ToBase64(Qualifier) + "\",\"ifMissing\":" + IfMissing.ToString().ToLower() + "," + "\"latestVersion\":" + LatestVersion.ToString().ToLower() + ",\"comparator\":{\"type\":\"" + ComparatorName + "\",\"value\":\"" + (ComparatorName.Equals("SubstringComparator") || ComparatorName.Equals("RegexStringComparator") ? EscapeJsonString(FilterValue) : ValueHelper.ToBase64(FilterValue)) + "\"}}";
 	}
 
 	private static string EscapeJsonString(string value) {

@@ -12,8 +12,7 @@ namespace ApacheHBaseConnector
 			schemaBuilder.Append("<output name='id' \t  \t desc='Id of the returned entity.' />");
 			schemaBuilder.Append("<output name='*' \t  \t desc='Entities may be returned with many values.' />");
 			schemaBuilder.Append("</rsb:info>");
-			string schema = schemaBuilder.ToString();
-			return schema;
+			return schemaBuilder.ToString();
 		}
 
 		public void Execute(IRequestContext requestContext)

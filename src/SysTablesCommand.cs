@@ -10,8 +10,7 @@ namespace ApacheHBaseConnector
 			schemaBuilder.Append("<output name='tablename' \t  \t desc='The name of the returned table.' />");
 			schemaBuilder.Append("<output name='*' \t  \t desc='Entities may be returned with many values.' />");
 			schemaBuilder.Append("</rsb:info>");
-			string schema = schemaBuilder.ToString();
-			return schema;
+			return schemaBuilder.ToString();
 		}
 
 		public void Execute(IRequestContext requestContext)

@@ -94,8 +94,7 @@ namespace System.Data.CData.ApacheHBase {
             v.Add(lowerCaseKey, UndocumentedProperties[lowerCaseKey]);
           }
         }
-        string ret = v.Build();
-        return (ret);
+        return v.Build();
       }
       // The text is not handed to the base parser directly. It is first read entry by entry and
       // re-emitted through the writer, and only that rebuilt string reaches the base setter.
